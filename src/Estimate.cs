@@ -1,0 +1,81 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+/// <summary>
+/// Rating prompt button: fills the localized alert text, hides the buy button once purchased, and
+/// routes the alert's answer to the store.
+/// </summary>
+public class Estimate : MonoBehaviour {
+
+    void Start ()
+    {
+        if (Util.CommonUtil.IsChinese())
+        {
+            str_arr[0] = "请给个好评吧";
+            str_arr[1] = "有了大家的支持我们会更加努力的做出更多的精品游戏，动动小手给个好评吧，谢谢!";
+            str_arr[2] = "稍后提醒";
+            str_arr[3] = "给好评";
+        }
+        else
+        {
+            str_arr[0] = "Rate this game";
+            str_arr[1] = "Rate this game please! We appreciate your comments as they means a lot to us!";
+            str_arr[2] = "Remind Me Later";
+            str_arr[3] = "Rate it Now";
+        }
+        // If the purchase already happened, hide the button now; otherwise wait for the purchase
+        // event so it hides later in the session.
+        if (Buy.GetInstance().Payed)
+        {
+            OnPayed();
+        }
+        else
+        {
+            Buy.GetInstance().BoughtAction += OnPayed;
+        }
+
+    }
+
+    void OnPayed()
+    {
+        GameObject btn = GameObject.Find("buyBtn");
+        if (btn)
+        {
+            btn.SetActive(false);
+        }
+    }
+
+    static int appID = 123456789;
+    static string googlePlayId = "com.sampleworks.games.greenvalley";
+
+    /// <summary>
+    /// Order matters to the alert: title, message, then the two button labels. ShowAlertDialog
+    /// rejects fewer than three entries.
+    /// </summary>
+    string[] str_arr = new string[4];
+
+    public void OnClick()
+    {
+        MyFlurry.LogEvent("去评价");
+        // CallBack is a single static slot, so this replaces whatever handler another screen set
+        // last.
+        MyAlert.CallBack = test;
+        MyAlert.GetInstance().ShowAlertDialog(str_arr);
+
+    }
+
+    static  void test(int index)
+    { 
+        if (index == 1)
+        {
+
+            var url = "itms-apps://itunes.apple.com/us/app/id" + appID + "?mt=8&action=write-review";
+        }
+        if (index == -2)
+        {
+            MapOnClick.RateToOther("com.sampleworks.games.greenvalley.huawei", "com.huawei.appmarket");
+        }
+    }
+
+
+}

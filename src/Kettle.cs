@@ -1,0 +1,165 @@
+using UnityEngine;
+using DG.Tweening;
+using Util;
+
+
+/// <summary>
+/// Watering can or fertiliser, picked by IsNPK, that grows plants it is held over.
+/// </summary>
+public class Kettle : MonoBehaviour
+{
+    Container_Soil[] _Soils;
+    ModelDrag drag;
+    Transform Pos;
+    SceneContrl contrl;
+    Transform tf;
+    Tweener tweener;
+    Tweener tweener_1;
+   public bool IsNPK;
+
+    /// <summary>
+    /// 音效
+    /// </summary>
+    AudioSource source;
+    /// <summary>
+    /// 特效
+    /// </summary>
+    GameObject Water;
+     public bool Play=true;
+
+
+    void Start()
+    {
+        contrl = FindObjectOfType<SceneContrl>();
+        source = GetComponent<AudioSource>();
+        if (Play)
+        {
+            if (!IsNPK)
+            {
+                // A plain can's water effect is its parent's second child; the fertiliser's is its
+                // own second child.
+                Water = transform.parent.GetChild(1).gameObject;
+                
+            }
+            else
+            {
+                Water = transform.GetChild(1).gameObject;
+             
+            }
+        }
+        
+        // Soil list is refreshed on every scene load.
+        contrl.LoadedScene.AddListener(Init);
+        Init();
+        drag = GetComponent<ModelDrag>();
+        if (drag == null)
+        {
+            drag = transform.parent.GetComponent<ModelDrag>();
+        }
+        drag.DragEvent.AddListener(() => {
+            if (!Watering())
+            {
+                if(tweener_1==null)
+                {
+                    tweener?.Kill();
+                    tweener = null;
+                    // Turns back upright when not over soil; tweener_1 keeps this from restarting
+                    // each frame.
+                    tweener_1 = transform.DORotate(Vector3.zero, 0.3f);
+                }
+                   
+            }
+        });
+
+        Pos = transform.GetChild(0);
+
+        if (transform.childCount > 1)
+        {
+            tf = transform.GetChild(1);
+        }
+
+        drag.OverEvent.AddListener(() =>
+        {
+            if (Play)
+            {
+                Water.SetActive(false);
+            }
+            if (tf != null)
+                tf.gameObject.SetActive(false);
+            if (tweener_1 == null)
+            {
+                tweener?.Kill();
+                tweener = null;
+                transform.eulerAngles = Vector3.zero;
+                tweener_1 = transform.DORotate(Vector3.zero, 0.3f);
+            }
+        });
+    }
+
+    /// <summary>
+    /// 真正的浇水方法
+    /// </summary>
+    bool Watering()
+    {
+        for (int i = 0; i < _Soils.Length; i++)
+        {
+            // Checks 2 units above the soil against the spout point, e.g. soil at (0,0) and spout
+            // at (0,3) gives 1 < 1.7.
+            if (Vector2.Distance(_Soils[i].Pos()+Vector2.up*2, Pos.position) < 1.7f)
+            {
+                if (Play)
+                {
+                    Water.SetActive(true);
+                }
+                if (source != null && !source.isPlaying)
+                {
+                    source.Play();
+                }
+                // These four seeds need water at stage 1 and fertiliser at stage 2; the wrong tool
+                // does nothing.
+                if(_Soils[i].PlantName== "Seed_ym"|| _Soils[i].PlantName == "Seed_mz"|| _Soils[i].PlantName == "Seed_td"|| _Soils[i].PlantName == "Seed_xhs")
+                {
+                    if (IsNPK && _Soils[i].Count == 2)
+                    {
+                        print(_Soils[i].Count);
+                        _Soils[i].GrowUp();
+                    }
+                    if(!IsNPK&&_Soils[i].Count==1)
+                    {
+                        _Soils[i].GrowUp(); _Soils[i].TipsSr.sprite = _Soils[i].sf;
+                    }
+                  
+
+                }
+                    
+                else
+                {
+                    // Other plants grow on any tool.
+                    _Soils[i].GrowUp();
+                if(_Soils[i].Count == 1)
+                        _Soils[i].TipsSr.sprite = _Soils[i].js;
+                }
+                if (tf != null && !tf.gameObject.activeSelf)
+                {
+                    tf.gameObject.SetActive(true);
+                }
+                // Starts the 33° pour tilt only once per stretch over soil.
+                if (tweener == null)
+                {
+                    tweener_1?.Kill();
+                    tweener_1 = null;
+                    tweener = transform.DORotate(Vector3.forward * 33, 0.3f);
+                }
+                // Only the first soil in range is watered each frame.
+                return true;
+            }
+        }
+        return false;
+    }
+
+    void Init()
+    {
+        _Soils = FindObjectsOfType<Container_Soil>();
+
+    }
+}

@@ -1,0 +1,50 @@
+using System.Collections;
+using DG.Tweening;
+using UnityEngine;
+
+public class Prompt_Dialog_Box : MonoBehaviour
+{
+    private BoxCollider box;
+
+    private Transform child_1;
+
+    private Transform child_2;
+
+    private int FingerID = int.MinValue;
+
+    private Vector2 StartPos;
+
+    private void Start()
+    {
+        this.box = base.GetComponent<BoxCollider>();
+        this.child_1 = base.transform.GetChild(0);
+        this.child_2 = base.transform.GetChild(1);
+        base.StartCoroutine(this.Move());
+    }
+
+    /// <summary>
+    /// The two panels leapfrog. One that passes ±6 is mirrored about the other, e.g. child_1 at 6.2
+    /// with child_2 at 3.3 moves to 0.4.
+    /// </summary>
+    protected void Update()
+    {
+        if (this.child_1.localPosition.y > 6f || this.child_1.localPosition.y < -6f)
+        {
+            this.child_1.localPosition = new Vector3(this.child_1.localPosition.x, 2f * this.child_2.localPosition.y - this.child_1.localPosition.y, this.child_1.localPosition.z);
+        }
+        if (this.child_2.localPosition.y > 6f || this.child_2.localPosition.y < -6f)
+        {
+            this.child_2.localPosition = new Vector3(this.child_2.localPosition.x, 2f * this.child_1.localPosition.y - this.child_2.localPosition.y, this.child_2.localPosition.z);
+        }
+    }
+
+    private IEnumerator Move()
+    {
+        while (true) {
+            // Every 10 s both panels move up 2.919 over 0.5 s.
+            yield return new WaitForSeconds(10f);
+            this.child_1.DOLocalMoveY(this.child_1.localPosition.y + 2.919f, 0.5f, false);
+            this.child_2.DOLocalMoveY(this.child_2.localPosition.y + 2.919f, 0.5f, false);
+        }
+    }
+}
