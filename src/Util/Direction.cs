@@ -1,0 +1,10 @@
+namespace Obj
+{
+    public enum Direction
+    {
+        up,
+        down,
+        left,
+        right
+    }
+}
