@@ -1453,7 +1453,7 @@ public class OrderContrl : ObjProperty
             return SortingOrder(sr.transform.position);
         }
 
-        print(sr + MoveDistance + Parent);
+        print("" + sr + MoveDistance + Parent);
         var SortOrder =
             SortingOrder(
                 new UnityEngine.Vector2(sr.transform.position.x, sr.transform.position.y - MoveDistance));

@@ -1,0 +1,85 @@
+// Stand-in for Unity's UnityEvent and UI: Image, Text, Button (onClick), ScrollRect and the pointer
+// handler interfaces. The host clicks a Button through Host.Click.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public abstract class UnityEventBase
+    {
+        internal abstract UnityEventBase CloneFor(Dictionary<Object, Object> map);
+    }
+
+    /// <summary>Listeners run in the order they were added; a clone points listeners on cloned objects at the clones.</summary>
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        readonly List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction call) => listeners.Add(call);
+        public void RemoveListener(UnityAction call) => listeners.Remove(call);
+        public void RemoveAllListeners() => listeners.Clear();
+        public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
+
+        internal override UnityEventBase CloneFor(Dictionary<Object, Object> map)
+        {
+            var copy = (UnityEvent)Activator.CreateInstance(GetType(), true);
+            foreach (var l in listeners)
+                if (l.Target is Object o && map.TryGetValue(o, out var target))
+                    copy.listeners.Add((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), target, l.Method));
+                else if (l.Target is Object) copy.listeners.Add(l);
+            return copy;
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : Behaviour
+    {
+        public Color color = Color.white;
+        public RectTransform rectTransform => transform as RectTransform;
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+        public void SetNativeSize()
+        {
+            if (sprite != null && rectTransform != null) rectTransform.sizeDelta = sprite.rect.size;
+        }
+    }
+
+    public class Text : Graphic
+    {
+        public string text = "";
+    }
+
+    public class Button : Behaviour
+    {
+        public class ButtonClickedEvent : Events.UnityEvent { }
+        public bool interactable = true;
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+    }
+
+    public class ScrollRect : Behaviour
+    {
+        public RectTransform content;
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler { }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+
+    public class PointerEventData
+    {
+        public Vector2 position;
+    }
+
+    public class EventTrigger : MonoBehaviour { }
+}
