@@ -43,7 +43,12 @@ namespace UnityEngine
         static string FilePath => Host.Setting("prefs", Path.Combine(Path.GetTempPath(), "game.prefs"));
         static Dictionary<string, object> Values
             => values ??= File.Exists(FilePath) ? JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(FilePath)) : new Dictionary<string, object>();
-        static void Put(string key, object value) { Values[key] = value; Save(); }
+        static void Put(string key, object value)
+        {
+            if (Values.TryGetValue(key, out var old) && Equals(old, value)) return;
+            Values[key] = value;
+            Save();
+        }
         public static void Save() => File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values));
 
         public static int GetInt(string key, int fallback = 0) => Values.TryGetValue(key, out var v) && v is long l ? (int)l : v is int i ? i : fallback;
