@@ -1,0 +1,63 @@
+// Stand-in for Unity's WWW: a real HTTP GET in the background; the promotion server's host name is pointed at this machine (setting promo_host).
+using System;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public class WWW : CustomYieldInstruction
+    {
+        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+
+        byte[] bytes = new byte[0];
+        Texture2D tex;
+        volatile bool done;
+
+        public WWW(string url)
+        {
+            System.Uri uri = new System.Uri(url);
+            if (uri.Host == PromoServer.HostName)
+            {
+                url = uri.Scheme + "://" + PromoServer.Address + uri.PathAndQuery;
+            }
+            Task.Run(async () =>
+            {
+                try
+                {
+                    bytes = await client.GetByteArrayAsync(url);
+                }
+                catch (Exception e)
+                {
+                    Host.Log("WWW " + url + " failed: " + e.Message);
+                }
+                done = true;
+            });
+        }
+
+        public bool isDone { get { return done; } }
+
+        public override bool keepWaiting { get { return !done; } }
+
+        public string text { get { return Encoding.UTF8.GetString(bytes); } }
+
+        // Size from the PNG header; like Unity, anything else gives an 8x8 texture.
+        public Texture2D texture
+        {
+            get
+            {
+                if (tex == null)
+                {
+                    bool png = bytes.Length >= 24 && bytes[1] == 'P' && bytes[2] == 'N' && bytes[3] == 'G';
+                    tex = png ? new Texture2D(BigEndian(16), BigEndian(20)) : new Texture2D(8, 8);
+                }
+                return tex;
+            }
+        }
+
+        int BigEndian(int at)
+        {
+            return bytes[at] << 24 | bytes[at + 1] << 16 | bytes[at + 2] << 8 | bytes[at + 3];
+        }
+    }
+}
