@@ -94,7 +94,7 @@ namespace UnityEngine
         public float orthographicSize = 5;
 
         public static Camera main
-            => Object.FindObjectsOfType<Camera>().OrderBy(c => c.CompareTag("MainCamera") ? 0 : 1).FirstOrDefault();
+            => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 
         float aspect => (float)Screen.width / Screen.height;
 

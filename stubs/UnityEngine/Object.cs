@@ -138,7 +138,7 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object
             => Host.objects.Where(g => !g.destroyed && g.activeInHierarchy)
-                .SelectMany(g => g.components).OfType<T>().Where(c => !(c is Behaviour b) || b.enabled).ToArray();
+                .SelectMany(g => g.components).OfType<T>().Where(c => !c.destroyed).ToArray();
     }
 
     public sealed class GameObject : Object

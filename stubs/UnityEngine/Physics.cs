@@ -66,7 +66,7 @@ namespace UnityEngine
         {
             hit = default;
             float best = float.PositiveInfinity;
-            foreach (var box in Object.FindObjectsOfType<BoxCollider>())
+            foreach (var box in Object.FindObjectsOfType<BoxCollider>().Where(b => b.enabled))
             {
                 // the ray in the box's own space, then a slab test against its local box
                 var o = box.transform.InverseTransformPoint(ray.origin) - box.center;
@@ -105,7 +105,7 @@ namespace UnityEngine
         {
             var hit = default(RaycastHit2D);
             float best = float.PositiveInfinity;
-            foreach (var c in Object.FindObjectsOfType<Collider2D>())
+            foreach (var c in Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled))
             {
                 var b = c.bounds;
                 var o = new Vector3(origin.x - b.center.x, origin.y - b.center.y, 0);
@@ -121,7 +121,7 @@ namespace UnityEngine
 
         internal static void Triggers()
         {
-            var all = Object.FindObjectsOfType<Collider2D>();
+            var all = Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled).ToArray();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Length; i++)
                 for (int j = i + 1; j < all.Length; j++)
