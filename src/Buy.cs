@@ -59,6 +59,7 @@ public class Buy:MonoBehaviour
             // Any bought callback sets Payed, whatever productId it reports.
             Payed = true;
             print(productId);
+            if (BoughtAction != null) BoughtAction();
             
         };
 

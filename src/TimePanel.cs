@@ -24,11 +24,10 @@ public class TimePanel : MonoBehaviour
         }
 
         TimeManager.GetInstance();
-        StartCoroutine(ShowTime());
     }
     private void OnEnable()
     {
-        
+        StartCoroutine(ShowTime());
 
     }
 

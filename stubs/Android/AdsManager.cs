@@ -11,6 +11,7 @@ namespace JavaSide
         public static bool BannerShown { get { return banner && !bannerHidden && !adsRemoved; } }
         public static int BannerPosition { get; private set; }
         static bool banner, bannerHidden, adsRemoved;
+        static AndroidJavaProxy lastClient;
 
         AndroidJavaProxy client;
 
@@ -21,7 +22,14 @@ namespace JavaSide
                 InterstitialsShown = 0;
                 BannerPosition = 0;
                 banner = bannerHidden = adsRemoved = false;
+                lastClient = null;
             };
+        }
+
+        // Reports an error to the client, as the ads network does when an ad fails to load.
+        public static void Fail(string message)
+        {
+            Later(lastClient, "OnError", message);
         }
 
         internal override object Call(string method, object[] args)
@@ -30,7 +38,7 @@ namespace JavaSide
             {
                 case "init":
                     // args: activity, client, test, orientation and maybe a server address, which is not called.
-                    client = (AndroidJavaProxy)args[1];
+                    client = lastClient = (AndroidJavaProxy)args[1];
                     Later(client, "OnSplashComplete");
                     return null;
                 case "cacheAds":
