@@ -13,7 +13,7 @@ static class World
     public static void Fresh(string screen = "1920x1080", string language = "English")
     {
         Environment.SetEnvironmentVariable("GAME_QUIET", "1");
-        Environment.SetEnvironmentVariable("GAME_PREFS", Path.Combine(Path.GetTempPath(), "game-tests.prefs"));
+        Environment.SetEnvironmentVariable("GAME_PREFS", Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId + ".prefs"));
         Environment.SetEnvironmentVariable("GAME_SCREEN", screen);
         Environment.SetEnvironmentVariable("GAME_LANGUAGE", language);
         Host.Reset();
