@@ -192,6 +192,7 @@ public class Container : MonoBehaviour
     }
     public void ClearStain()
     {
+        ChildOrder.WashStain_time = -1;
         Transform t = ChildOrder.transform.Find("wuzi");
         if (t!=null)
         {

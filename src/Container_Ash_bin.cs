@@ -14,14 +14,15 @@ public class Container_Ash_bin :Container
     }
     public override void ComeIn(Transform LastParent, OrderContrl orderContrl)
     {
-        // The base call has already reparented and tweened the object, so this move replaces that
-        // fall.
+        // The base call has already reparented and tweened the object; that fall is killed so this
+        // move replaces it.
         base.ComeIn(LastParent, orderContrl);
         StepWithCount();
         if (IsAllowType(orderContrl._type))
         {
                 //它的位置和垃圾桶的重合 进垃圾桶后播放粒子特效
                     orderContrl.SetParent(transform);
+                    orderContrl.KillDotween();
                 // Collider and drag script stay off during the 0.5 second tween so the object
                 // cannot be grabbed mid-flight; the non-destroy branch turns them back on.
                 orderContrl.box.enabled =false;

@@ -116,7 +116,7 @@ public class OrderContrl : ObjProperty
 
     private SceneContrl sceneContrl;
 
-    private float WashStain_time;
+    internal float WashStain_time;
 
     /// <summary>
     /// Counts SetVessels calls since the drag began. After more than 9 re-entries through
