@@ -98,6 +98,22 @@ namespace UnityEngine
                     if (Serialized(f)) f.SetValue(to, CopyValue(f.GetValue(from), f.FieldType, map));
         }
 
+        // Unity's serializer leaves no serialized string, list, array, event or [Serializable] class null.
+        internal static void FillSerialized(object target, int depth = 0)
+        {
+            if (depth > 7) return;
+            for (var t = target.GetType(); t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!Serialized(f) || f.GetValue(target) != null || typeof(Object).IsAssignableFrom(f.FieldType) || f.FieldType.IsValueType) continue;
+                    object value = f.FieldType == typeof(string) ? "" : f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0)
+                        : f.FieldType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null ? null
+                        : Activator.CreateInstance(f.FieldType, true);
+                    if (value != null && !(value is string) && !(value is Array) && !(value is IList) && !(value is Events.UnityEventBase)) FillSerialized(value, depth + 1);
+                    f.SetValue(target, value);
+                }
+        }
+
         static bool Serialized(FieldInfo f)
             => !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && SerializableType(f.FieldType);
 
@@ -106,7 +122,8 @@ namespace UnityEngine
             if (t.IsArray) return SerializableType(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return SerializableType(t.GetGenericArguments()[0]);
             return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
-                || typeof(Events.UnityEventBase).IsAssignableFrom(t) || t.IsDefined(typeof(SerializableAttribute), false)
+                || typeof(Events.UnityEventBase).IsAssignableFrom(t)
+                || t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly
                 || t.Namespace == "UnityEngine";
         }
 
@@ -188,6 +205,7 @@ namespace UnityEngine
         internal Component AddComponentRaw(Type type)
         {
             var c = (Component)Activator.CreateInstance(type, true);
+            FillSerialized(c);
             c.gameObject = this;
             components.Add(c);
             return c;
