@@ -50,10 +50,10 @@ public class Bacteria : MonoBehaviour
         switch (this._bacteria)
         {
             case bacteria.red:
-                base.StartCoroutine(this.RedBacteria());
+                base.StartCoroutine("RedBacteria");
                 break;
             case bacteria.blue:
-                base.StartCoroutine(this.blue());
+                base.StartCoroutine("blue");
                 break;
             case bacteria.yellow:
                 this.YellowBacteria();

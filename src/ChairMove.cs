@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ChairMove : TouchFrame
 {
-    private int fingerId;
+    private int fingerId = int.MinValue;
 
     public float MinValue = 2f;
 

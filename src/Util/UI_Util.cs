@@ -63,7 +63,7 @@ namespace Util
         {
             //如果全局对象存在，就不重复实例化
             if (!GameObject.Find("UIUtil"))
-                new GameObject("UIUtil");
+                new GameObject("UIUtil", typeof(UI_Util));
 
 
             UI_Util.image = image;

@@ -5,6 +5,9 @@ namespace DragonBones
     {
         AnimationState last;
 
+        // The name of the animation played last, or "" before any.
+        public string lastAnimationName => last != null ? last.name : "";
+
         // A null name plays the last animation again. playTimes 0 or -1 loops forever.
         public AnimationState Play(string animationName = null, int playTimes = -1)
             => last = new AnimationState(animationName ?? last?.name ?? "", playTimes);
