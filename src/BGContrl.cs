@@ -203,6 +203,8 @@ public class BGContrl : MonoBehaviour
         NightSR.DOFade(SM_Count % 2, 2.4f);
         NightCloud.DOFade(SM_Count % 2, 2.4f);
         NightHill.DOFade(SM_Count % 2, 2.4f);
+        NightCloud2.DOFade(SM_Count % 2, 2.4f);
+        NightHill2.DOFade(SM_Count % 2, 2.4f);
         BtnCollider.enabled = false;
         SunOrMoonSR.transform.DOLocalMove(new Vector2(-13, 3), 0.8f).OnComplete(() =>
         {
