@@ -38,6 +38,7 @@ public class Bacteria : MonoBehaviour
     private GameObject Canvas;
 
     private ParticleSystem system;
+    private Coroutine blink;
 
     private void Awake()
     {
@@ -50,10 +51,10 @@ public class Bacteria : MonoBehaviour
         switch (this._bacteria)
         {
             case bacteria.red:
-                base.StartCoroutine("RedBacteria");
+                this.blink = base.StartCoroutine(this.RedBacteria());
                 break;
             case bacteria.blue:
-                base.StartCoroutine("blue");
+                this.blink = base.StartCoroutine(this.blue());
                 break;
             case bacteria.yellow:
                 this.YellowBacteria();
@@ -85,8 +86,8 @@ public class Bacteria : MonoBehaviour
 
     private void OnDisable()
     {
-        base.StopCoroutine("blue");
-        base.StopCoroutine("RedBacteria");
+        if (this.blink != null)
+            base.StopCoroutine(this.blink);
     }
 
     private void OnClick()
