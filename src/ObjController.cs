@@ -82,7 +82,7 @@ public class ObjController: MonoBehaviour
         clone.name = name.ToLower();
         drag = clone.GetComponent<ModelDrag>();
         var temp = clone.GetComponent<OrderContrl>();
-        temp._type = type;
+        temp.type = temp._type = type;
         temp.FitBox();
         if (First)
         {

@@ -10,7 +10,7 @@ public class ObjProperty : MonoBehaviour {
     public Dictionary<string, ObjData> ObjDataDic = new Dictionary<string, ObjData>();
     protected float weight;
 
-    protected ObjType type;
+    protected internal ObjType type;
 
 
     protected Collider2D Collider2d;

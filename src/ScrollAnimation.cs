@@ -28,7 +28,7 @@ public class ScrollAnimation : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (GridGB.activeSelf)
+        if (GridGB.activeSelf && _Time > 0)
         {
             // The tray auto-closes after _Time seconds of being open; OpenScroll and TimetoReset
             // put it back to 10.

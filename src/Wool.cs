@@ -63,7 +63,7 @@ public class Wool : MonoBehaviour
                         Myself.Sr.sprite = sprites[1];
                         Myself.FitBox();
                     }
-                    Myself._type = ObjType.clothes;
+                    Myself.type = Myself._type = ObjType.clothes;
                     system.Play();
                     system.transform.position = transform.position;
                     wools[i].gameObject.SetActive(false);

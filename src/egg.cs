@@ -49,7 +49,7 @@ public class egg : MonoBehaviour
             transform.GetChild(0).gameObject.SetActive(false);
 
             transform.GetChild(1).gameObject.SetActive(true);
-            Egg_order._type = ObjType.animals;
+            Egg_order.type = Egg_order._type = ObjType.animals;
 
             // The rename stops Incubator, which only hatches children named "Egg", from hatching
             // it again.

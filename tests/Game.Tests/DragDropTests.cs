@@ -1,0 +1,337 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.Rendering;
+using UnityEngine.UI;
+using Util;
+using Xunit;
+
+public class DragDropTests
+{
+    static readonly (string name, float x, float y)[] Limbs = { ("box", 0, 0), ("zuotui", -.25f, -.6f), ("youtui", .25f, -.6f),
+        ("zuoshou", -.5f, 0), ("youshou", .5f, 0), ("shenti", 0, 0), ("tou", 0, .8f) };
+
+    // Inspector fields that are not public.
+    static FieldInfo F(object o, string name) => o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+
+    // The room "Windmill" with its ground line at y -3, the cameras, the shared objects and 30 sounds "s0".."s29".
+    static Transform Farm()
+    {
+        World.Fresh();
+        Transform room = null;
+        Host.Load(() =>
+        {
+            room = World.Make("Windmill").transform;
+            var cam = World.Camera();
+            var limits = cam.gameObject.AddComponent<MoveCamera>();
+            limits.Left = -20; limits.Right = 20;
+            World.Make<Camera>("UICamera").transform.position = new Vector3(0, 0, -10);
+            var sc = World.Make<SceneContrl>("SceneContrl");
+            sc.MainCamera = cam.gameObject; sc.LoadedScene = new UnityEvent();
+            sc.enabled = false; // room switching is not part of these jobs; its sound pool is filled here
+            for (int i = 0; i < 30; i++) AudionManager.GetInstance().AddSound(new AudioClip { name = "s" + i });
+            World.Make<Cloth>("Cloth");
+            Host.AddPrefab("eat", World.Make<ParticleSystem>("eat").gameObject);
+            var ground = World.Make<LinearEquation>("Ground", room).transform;
+            ground.tag = "Ground";
+            foreach (var x in new[] { -20, 20 }) World.Make("point", ground).transform.position = new Vector3(x, -3);
+        });
+        return room;
+    }
+
+    static OrderContrl Init(OrderContrl o, ObjType type)
+    {
+        o._type = type; o.StartData = new List<StartParentData>(); o.sprites = new Sprite[0];
+        return o;
+    }
+
+    static OrderContrl Thing(string name, ObjType type, Vector3 at, Transform parent, float w = 1, float h = 1)
+    {
+        var go = World.Make(name, parent, typeof(SpriteRenderer), typeof(BoxCollider), typeof(ModelDrag), typeof(OrderContrl), typeof(SortingGroup));
+        go.transform.position = at;
+        go.GetComponent<SpriteRenderer>().sprite = World.Sprite(w, h);
+        go.GetComponent<BoxCollider>().size = new Vector3(w, h, 1);
+        return Init(go.GetComponent<OrderContrl>(), type);
+    }
+
+    static OrderContrl Bin(string name, Vector3 at, Transform room)
+    {
+        var o = Thing(name, ObjType.container, at, room, 2, .6f);
+        o.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(2, .6f);
+        o.gameObject.AddComponent<Container>();
+        return o;
+    }
+
+    // A character (typed food): hit area "box" with mouth "zui", limbs (0.4 x 0.6) each holding a cloth piece, and a head.
+    static OrderContrl Critter(string name, Vector3 at, Transform parent)
+    {
+        var go = new GameObject(name, typeof(RectTransform));
+        go.transform.SetParent(parent, false);
+        go.transform.position = at;
+        foreach (var (n, x, y) in Limbs)
+        {
+            var limb = World.Make(n, go.transform, typeof(SpriteRenderer));
+            limb.transform.localPosition = new Vector3(x, y);
+            var size = n == "box" ? new Vector2(1, 2) : n == "tou" ? new Vector2(.8f, .8f) : new Vector2(.4f, .6f);
+            limb.GetComponent<SpriteRenderer>().sprite = World.Sprite(size.x, size.y);
+            if (n == "box" || n == "tou") limb.AddComponent<BoxCollider2D>().size = size;
+            if (n != "tou") World.Make(n == "box" ? "zui" : "piece", limb.transform, typeof(SpriteRenderer)).transform.localPosition = new Vector3(0, n == "box" ? .8f : 0);
+        }
+        var box = go.AddComponent<BoxCollider>();
+        box.size = new Vector3(1, 2.4f, 1); box.center = new Vector3(0, .1f);
+        go.AddComponent<ModelDrag>();
+        var o = Init(go.AddComponent<OrderContrl>(), ObjType.food);
+        o.linearEquation = Object.FindObjectOfType<LinearEquation>();
+        var ch = go.AddComponent<character>();
+        foreach (var face in new[] { "smile", "eat", "blink" }) F(ch, face).SetValue(ch, World.Sprite());
+        go.AddComponent<SortingGroup>();
+        return o;
+    }
+
+    static void Drag(Component c, Vector3 to)
+    {
+        Host.PressWorld(c.transform.position);
+        Host.MoveWorld(to);
+        Host.ReleaseWorld(to);
+    }
+
+    [Fact]
+    public void ADroppedThingFallsOntoTheGroundLineOrGoesIntoTheNearestContainerTakingItOrSlidesOffACliff()
+    {
+        var room = Farm();
+        OrderContrl crate = null, box = null, ball = null, basket = null;
+        Host.Load(() =>
+        {
+            Bin("bowl", new Vector3(-3, -1), room).OnlySeed = true;
+            basket = Bin("basket", new Vector3(-3, -2.2f), room);
+            var cliff = World.Make("cliff", room, typeof(BoxCollider2D), typeof(OrderContrl));
+            cliff.transform.position = new Vector3(5, 0);
+            cliff.GetComponent<BoxCollider2D>().size = new Vector2(2, 2);
+            Init(cliff.GetComponent<OrderContrl>(), ObjType.cliff);
+            World.Make("edge", cliff.transform).transform.localPosition = new Vector3(-1.5f, 0);
+            World.Make("edge", cliff.transform).transform.localPosition = new Vector3(1.5f, 0);
+            crate = Thing("crate", ObjType.other, new Vector3(-1, 3.5f), room);
+            box = Thing("box", ObjType.other, new Vector3(0, 2), room);
+            ball = Thing("ball", ObjType.other, new Vector3(2, 2), room);
+        });
+        Host.PressWorld(crate.position);
+        Assert.Contains(Host.Output, l => l is "sound s15" or "sound s16" or "sound s17" or "sound s18");
+        Assert.Equal(50, crate.sorting.sortingOrder);
+        Host.MoveWorld(new Vector3(1, 1));
+        Assert.Equal(new Vector3(1, 1), crate.position);
+        Host.ReleaseWorld(new Vector3(1, 1));
+        Drag(box, new Vector3(-3, 1));
+        Drag(ball, new Vector3(4.6f, .9f));
+        Host.Run(1.6f);
+        Assert.Equal(("Ground", 0), (crate.transform.parent.name, crate.sorting.sortingOrder));
+        Assert.Equal(new Vector3(1, -2.5f, crate.SortingOrder(Vector2.up * -3)), crate.position);
+        Assert.Same(basket.transform, box.transform.parent);
+        Assert.Equal(new Vector2(-3, -2), (Vector2)box.position);
+        Assert.Equal(new Vector2(3.5f, -2.5f), (Vector2)ball.position);
+    }
+
+    [Fact]
+    public void ACharacterBlinksEatsHoldsThingsSleepsAndSmilesAndSwaysWhenPickedUp()
+    {
+        var room = Farm();
+        OrderContrl dog = null, apple = null, cup = null, ball = null;
+        Host.Load(() =>
+        {
+            dog = Critter("gou", Vector3.zero, room);
+            apple = Critter("apple", new Vector3(4, 2), room);
+            cup = Thing("cup", ObjType.other, new Vector3(-4, 2), room, .4f, .4f);
+            ball = Thing("ball", ObjType.other, new Vector3(-2, 3), room, .4f, .4f);
+        });
+        var head = dog.transform.Find("tou").GetComponent<SpriteRenderer>();
+        var arm = dog.transform.Find("zuoshou");
+        var general = head.sprite;
+        Sprite Face(string name) => (Sprite)F(dog.Character, name).GetValue(dog.Character);
+        bool blinked = false;
+        for (int i = 0; i < 660 && !blinked; i++) { Host.Frame(); blinked = head.sprite == Face("blink"); }
+        Assert.True(blinked);
+        Drag(apple, new Vector3(.1f, .8f)); // at the mouth
+        Assert.True(apple == null);
+        Assert.Same(Face("eat"), head.sprite);
+        Assert.True(World.Printed("effect eat") && World.Printed("sound s28"));
+        Drag(cup, new Vector3(-.9f, -.5f));
+        Drag(ball, new Vector3(0, 1.3f));
+        Host.Run(1.3f);
+        Assert.Equal((cup, "zuoshou"), (dog.OrderLeft, cup.transform.parent.name));
+        Assert.Equal((new Vector3(-.2f, -.3f), Vector3.one * .5f), (cup.localPosition, cup.localScale));
+        Assert.Equal((ball, "tou"), (dog.OrderCenter, ball.transform.parent.name));
+        dog.Character.Sleep(); // as a seat does
+        Assert.Same(Face("blink"), head.sprite);
+        Host.PressWorld(Vector3.zero);
+        Assert.Same(Face("smile"), head.sprite);
+        Host.MoveWorld(new Vector3(.5f, 0)); // 54 pixels to the right
+        Assert.Equal(360 - .4f * 54, arm.localEulerAngles.z, 1);
+        Host.ReleaseWorld(new Vector3(.5f, 0));
+        Assert.Equal((0f, general), (arm.localEulerAngles.z, head.sprite)); // put down awake
+    }
+
+    [Fact]
+    public void AHatSitsWhereItsLayoutSaysOnEachCharacter()
+    {
+        var room = Farm();
+        OrderContrl dog = null;
+        Host.Load(() => dog = Critter("dog", Vector3.zero, room));
+        var names = new[] { "houzi", "gou", "cjl", "dx", "huli", "ls", "lu", "hm", "mao", "niao", "shizi", "tuzi", "zhu" };
+        for (int k = 0; k < 18; k++)
+        {
+            dog.name = names[k % 13];
+            OrderContrl hat = null;
+            Host.Load(() => { hat = Thing("mz", ObjType.clothes, new Vector3(3, 3), room, .6f, .4f); hat.cap_ID = k; });
+            Drag(hat, new Vector3(0, 1));
+            Host.Run(.35f);
+            var want = ((Dictionary<string, capData>)F(CapData.GetInstance(), "TransData" + (k + 1)).GetValue(CapData.GetInstance()))[dog.name];
+            Assert.Same(dog.transform.Find("tou"), hat.transform.parent);
+            Assert.Equal((want.pos, want.Scale), (hat.localPosition, hat.localScale));
+            Assert.Equal(Quaternion.Euler(want.Rotation), hat.transform.localRotation);
+        }
+    }
+
+    [Fact]
+    public void AnOutfitDressesTheLimbsFromTheTableAndTestWritesThatTable()
+    {
+        var room = Farm();
+        OrderContrl dog = null, yi = null;
+        Host.Load(() => { dog = Critter("gou", Vector3.zero, room); yi = Thing("yi1", ObjType.clothes, new Vector3(4, 2), room); });
+        Drag(yi, new Vector3(.2f, .1f));
+        var table = Object.FindObjectOfType<Cloth>().Cloths_Dic["yi1"].clothDataDic;
+        foreach (var limb in new[] { "zuotui", "youtui", "zuoshou", "youshou", "shenti" })
+        {
+            var piece = dog.transform.Find(limb).GetChild(0);
+            Assert.Equal(table.ContainsKey(limb) ? Color.white : Color.clear, piece.GetComponent<SpriteRenderer>().color);
+            if (table.TryGetValue(limb, out var d)) { Assert.Equal(d.Pos, piece.localPosition); piece.name = d.name; }
+        }
+        Assert.Equal((dog.transform, false), (yi.transform.parent, yi.gameObject.activeSelf));
+        Assert.True(World.Printed("effect eat"));
+        World.Make<Test>("Test");
+        Host.Frame();
+        var written = JsonConvert.DeserializeObject<ClothDic>(Host.Output.Last(l => l?.StartsWith("{\"Dic\"") == true));
+        var shipped = JsonConvert.DeserializeObject<ClothDic>(Resources.Load<TextAsset>("Clothjson").text);
+        Assert.Equal(20, written.Dic.Count);
+        Assert.Equal(JsonConvert.SerializeObject(shipped.Dic["yi1"]), JsonConvert.SerializeObject(written.Dic["yi1"]));
+    }
+
+    [Fact]
+    public void TakingAThingOutOfADispenserBringsANewOneOfTheDispensersKind()
+    {
+        var room = Farm();
+        ObjController spawner = null;
+        Host.Load(() =>
+        {
+            var shelf = World.Make("Prefabs");
+            shelf.SetActive(false);
+            spawner = World.Make<ObjController>("Seed", room);
+            spawner.transform.position = new Vector3(-2, 2);
+            spawner.type = ObjType.seed;
+            F(spawner, "Prefabs").SetValue(spawner, Thing("thing", ObjType.other, Vector3.zero, shelf.transform).gameObject);
+            F(spawner, "LargePattern").SetValue(spawner, true);
+        });
+        Host.Frame();
+        var first = spawner.clone.GetComponent<OrderContrl>();
+        Assert.Equal(ObjType.seed, first.Gettype());
+        Drag(first, new Vector3(1, 1));
+        Host.Run(1.1f);
+        Assert.NotSame(first.gameObject, spawner.clone);
+        Assert.True(spawner.clone.transform.parent == spawner.transform && World.Printed("effect eat"));
+    }
+
+    [Fact]
+    public void ASpriteFollowsTheMouseAndAButtonRaisesItsEvents()
+    {
+        World.Fresh();
+        World.Camera();
+        var sprite = World.Make<SpriteRenderer>("sprite");
+        sprite.sprite = World.Sprite();
+        sprite.gameObject.AddComponent<SpriteDrag>();
+        var button = World.Make("button", null, typeof(BoxCollider), typeof(MyButton)).GetComponent<MyButton>();
+        button.transform.position = new Vector3(4, 0);
+        int down = 0, up = 0;
+        button.MouseDown.AddListener(() => down++);
+        button.MouseUp.AddListener(() => up++);
+        Drag(sprite, new Vector3(2, 1));
+        Host.Frame();
+        Assert.Equal(new Vector3(2, 1), sprite.transform.position);
+        Host.Tap(new Vector3(4, 0));
+        Host.PressWorld(new Vector3(4, 0));
+        Host.ReleaseWorld(new Vector3(0, -3)); // released off the button
+        Assert.Equal((2, 1), (down, up));
+    }
+
+    [Fact]
+    public void ASteepDragLiftsACharacterOutOfTheTrayTheRoomKeepsItAndDroppingItBackMakesRoom()
+    {
+        var room = Farm();
+        ScrollItem[] t = null;
+        Host.Load(() =>
+        {
+            var view = new GameObject("Scroll View", typeof(RectTransform), typeof(ScrollRect));
+            view.transform.SetParent(room);
+            view.transform.position = new Vector3(0, -3.5f);
+            var grid = new GameObject("Grid", typeof(RectTransform), typeof(FitScroll)).transform;
+            grid.SetParent(view.transform, false);
+            World.Make<BoxCollider>("Renwubanshi_1", view.transform).size = new Vector3(8, 2, 1);
+            t = new[] { "houzi", "gou", "mao" }.Select((name, i) =>
+            {
+                var c = Critter(name, new Vector3(2 * i - 2, -3.5f, -1), grid); // in front of the tray
+                ((RectTransform)c.transform).sizeDelta = new Vector2(2, 2);
+                c.GetComponent<ModelDrag>().Canmove = false;
+                c.gameObject.AddComponent<AudioSource>();
+                World.Make("yizi", c.transform);
+                var item = c.gameObject.AddComponent<ScrollItem>();
+                item.OutEvent = new UnityEvent();
+                return item;
+            }).ToArray();
+        });
+        Host.PressWorld(new Vector3(0, -3.5f));
+        Host.MoveWorld(new Vector3(.1f, -2.5f)); // steep and upward
+        Host.MoveWorld(new Vector3(.2f, -1.5f)); // lifted out
+        Assert.Null(t[1].transform.parent);
+        Assert.True(World.Printed("sound gou"));
+        Assert.Equal((-1f, 1f), (t[0].endPos.x, t[2].endPos.x));
+        Host.MoveWorld(new Vector3(.2f, 1.5f));
+        Host.ReleaseWorld(new Vector3(.2f, 1.5f));
+        Host.Run(1.5f);
+        Assert.Equal(("Ground", -1f), (t[1].transform.parent.name, ((RectTransform)t[0].transform).anchoredPosition.x));
+        var spot = t[1].transform.position;
+        t[1].ToGrid(); // leaving the room and coming back, as SceneContrl does
+        t[1].ToScene("Main");
+        Assert.Equal("Grid", t[1].transform.parent.name);
+        t[1].ToScene("Windmill");
+        Assert.Equal(("Ground", spot), (t[1].transform.parent.name, t[1].transform.position));
+        Drag(t[1], new Vector3(.5f, -3.5f));
+        Assert.Equal((1, true), (t[1].transform.GetSiblingIndex(), t[1].transform.Find("yizi").gameObject.activeSelf));
+        Assert.Equal((-2f, 0f, 2f), (t[0].endPos.x, t[1].endPos.x, t[2].endPos.x));
+    }
+
+    [Fact]
+    public void TheTrayOpensAndClosesWithItsSoundsAndCameraAndClosesByItselfOnlyOnce()
+    {
+        Farm();
+        ScrollAnimation tray = null;
+        GameObject open = null;
+        Host.Load(() =>
+        {
+            tray = new GameObject("Scroll View", typeof(RectTransform), typeof(ScrollAnimation)).GetComponent<ScrollAnimation>();
+            World.Make("Grid", tray.transform);
+            open = World.Make<Button>("Open").gameObject;
+            F(tray, "OpenBtn").SetValue(tray, open);
+            open.GetComponent<Button>().onClick.AddListener(tray.OpenScroll);
+        });
+        Host.Frame();
+        Host.Click(open);
+        Assert.True(World.Printed("sound s19") && !open.activeSelf);
+        Host.Run(1);
+        var rect = (RectTransform)tray.transform;
+        var cam = Camera.main.transform;
+        Assert.Equal((141f, -.7f), (rect.anchoredPosition.y, cam.position.y));
+        Host.Run(10.5f); // closes by itself 10 s after opening
+        Assert.Equal((-500f, 0f, true), (rect.anchoredPosition.y, cam.position.y, open.activeSelf));
+        Assert.Single(Host.Output, l => l == "sound s20");
+    }
+}
