@@ -147,9 +147,6 @@ public class Container_Soil : Container
         if (!Have)
         {
 
-            // Have is set before any check, so even a rejected drop makes the plot refuse every
-            // later drop.
-            Have = true;
             float ordermin = orderContrl.box.bounds.min.y;
             if (IsAllowType(orderContrl._type) && LastParent != this.transform && ChildOrder == null
              && orderContrl.tag.Contains("seed"))
@@ -168,6 +165,7 @@ public class Container_Soil : Container
                     ps.transform.position = transform.position + Vector3.up;
                     ps.Play();
                     PlantName = orderContrl.name;
+                    Have = true;
                     return;
                 }
             }

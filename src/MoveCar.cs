@@ -93,7 +93,7 @@ public class MoveCar : MonoBehaviour
             //减速度运行
             if (accSpeed > 0)
             {
-                accSpeed -= Time.deltaTime;
+                accSpeed = Mathf.Max(accSpeed - Time.deltaTime, 0);
             }
 
             //车左转
