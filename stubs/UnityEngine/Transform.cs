@@ -63,6 +63,7 @@ namespace UnityEngine
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             if (newParent == parentTransform) return;
+            if (newParent != null && newParent.IsChildOf(this)) { Debug.LogError("a transform can't be its own parent"); return; }
             var pos = position; var rot = rotation; var scale = lossyScale;
             bool was = gameObject.activeInHierarchy;
             parentTransform?.children.Remove(this);
