@@ -41,10 +41,10 @@ public class PourTheMilk : MonoBehaviour
         SpriteRenderer Spr = order.GetChild(0).GetChild(0).GetComponent<SpriteRenderer>();
         //当牛奶瓶进入一定区域
         if (Vector2.Distance(pos.position, order.position) < 2 && 
-            Spr.color.a == 1 && order.position.y>=pos.position.y)
+            order.position.y>=pos.position.y)
         {
             //没有牛奶时候生成新的牛奶
-            if (milk == null)
+            if (milk == null && Spr.color.a == 1)
             {
                 MyFlurry.LogEvent("马厩生成牛奶");
                 source.Play();

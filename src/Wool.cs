@@ -69,6 +69,7 @@ public class Wool : MonoBehaviour
                     wools[i].gameObject.SetActive(false);
                     // Removes the Wool component; the object stays as clothing.
                     Destroy(this);
+                    break;
                 }
             }
         }

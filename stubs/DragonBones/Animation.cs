@@ -1,16 +1,29 @@
-// Stand-in for DragonBones' Animation and AnimationState: no skeleton data, every run of an animation lasts 1 second.
+// Stand-in for DragonBones' Animation, AnimationState and AnimationData: no skeleton data but play times, every run lasts 1 second.
+using System.Collections.Generic;
+
 namespace DragonBones
 {
     public class Animation
     {
         AnimationState last;
 
-        // A null name plays the last animation again. playTimes 0 or -1 loops forever.
+        // The armature data's animations, as the scene's asset holds them (only their play times here).
+        public Dictionary<string, AnimationData> animations { get; } = new Dictionary<string, AnimationData>();
+
+        // A null name plays the last animation again. playTimes -1 takes the animation data's play
+        // times (looping when it has none), 0 loops forever.
         public AnimationState Play(string animationName = null, int playTimes = -1)
-            => last = new AnimationState(animationName ?? last?.name ?? "", playTimes);
+        {
+            string name = animationName ?? last?.name ?? "";
+            if (playTimes < 0 && animations.TryGetValue(name, out AnimationData data)) playTimes = (int)data.playTimes;
+            return last = new AnimationState(name, playTimes);
+        }
 
         public AnimationState FadeIn(string animationName, float fadeInTime = -1f, int playTimes = -1)
             => Play(animationName, playTimes);
+
+        // The name of the animation played last, as DragonBones reports it; tests read what is shown.
+        public string lastAnimationName => last != null ? last.name : "";
 
         public void Stop(string animationName = null)
         {
@@ -46,5 +59,10 @@ namespace DragonBones
             if (!isCompleted) time += deltaTime;
             return reported = isCompleted;
         }
+    }
+
+    public class AnimationData
+    {
+        public uint playTimes;
     }
 }
