@@ -119,9 +119,13 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string name, LoadSceneMode mode)
         {
             if (mode == LoadSceneMode.Single) { LoadScene(name); return; }
-            additiveDepth++;
-            try { Host.LoadAdditive(name); }
-            finally { additiveDepth--; }
+            // As in Unity, the scene loads on the next frame.
+            Host.Post(() =>
+            {
+                additiveDepth++;
+                try { Host.LoadAdditive(name); }
+                finally { additiveDepth--; }
+            });
         }
         public static AsyncOperation UnloadSceneAsync(string name)
         {
