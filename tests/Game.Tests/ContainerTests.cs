@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using DragonBones;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.Rendering;
 using Xunit;
 using static World;
@@ -16,7 +14,7 @@ public class ContainerTests
     static void Room(Action build) => World.Room(r => { room = r; build(); });
 
     static OrderContrl Thing(string name, float x, ObjType type = ObjType.other, float w = 1, Transform parent = null)
-        => World.Thing(name, parent ?? room, x, type, w);
+        => World.Thing(name, parent ?? room, new Vector3(x, -3.5f), type, w);
 
     // A container whose area spans 2 units at y -2.
     static T Box<T>(string name, float x, float w = 2, float h = 1) where T : Container
@@ -24,20 +22,8 @@ public class ContainerTests
         var go = World.Make(name, room, typeof(BoxCollider2D), typeof(OrderContrl), typeof(T));
         go.transform.position = new Vector3(x, -2);
         go.GetComponent<BoxCollider2D>().size = new Vector2(w, h);
-        var o = go.GetComponent<OrderContrl>();
-        o._type = ObjType.container;
-        o.StartData = new List<StartParentData>();
-        var c = go.GetComponent<T>();
-        c.ComeInEvents = new UnityEvent(); c.ComeOutEvents = new UnityEvent();
-        return c;
-    }
-
-    // Sets a private Inspector field.
-    static void Set(object o, string field, object value)
-    {
-        var t = o.GetType();
-        while (t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic) == null) t = t.BaseType;
-        t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
+        go.GetComponent<OrderContrl>()._type = ObjType.container;
+        return go.GetComponent<T>();
     }
 
     [Fact]
@@ -84,7 +70,7 @@ public class ContainerTests
         });
         var stain = pig.transform.Find("wuzi").GetComponent<SpriteRenderer>();
         Drop(pig, -2);
-        Assert.True(stain.color == Color.white && World.Printed("sound clip5"));
+        Assert.True(stain.color == Color.white && World.Printed("sound s5"));
         Drop(pig, 2);
         Assert.Equal(Color.clear, stain.color);
     }
@@ -178,7 +164,7 @@ public class ContainerTests
         Drop(hen, 2);
         Assert.Equal(house.transform.position, hen.position);
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<egg>().Single().name, new[] { "Egg", "GoldEgg" });
-        Assert.True(house.haveEgg && World.Printed("sound clip8"));
+        Assert.True(house.haveEgg && World.Printed("sound s8"));
         Drop(cock, 2);
         Assert.Equal("Ground", hen.transform.parent.name);
         Drop(hen, 2);

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Newtonsoft.Json;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.Rendering;
 using UnityEngine.UI;
 using Util;
@@ -14,48 +12,11 @@ public class DragDropTests
     static readonly (string name, float x, float y)[] Limbs = { ("box", 0, 0), ("zuotui", -.25f, -.6f), ("youtui", .25f, -.6f),
         ("zuoshou", -.5f, 0), ("youshou", .5f, 0), ("shenti", 0, 0), ("tou", 0, .8f) };
 
-    // Inspector fields that are not public.
-    static FieldInfo F(object o, string name) => o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-
-    // The room "Windmill" with its ground line at y -3, the cameras, the shared objects and 30 sounds "s0".."s29".
-    static Transform Farm()
-    {
-        World.Fresh();
-        Transform room = null;
-        Host.Load(() =>
-        {
-            room = World.Make("Windmill").transform;
-            var cam = World.Camera();
-            var limits = cam.gameObject.AddComponent<MoveCamera>();
-            limits.Left = -20; limits.Right = 20;
-            World.Make<Camera>("UICamera").transform.position = new Vector3(0, 0, -10);
-            var sc = World.Make<SceneContrl>("SceneContrl");
-            sc.MainCamera = cam.gameObject; sc.LoadedScene = new UnityEvent();
-            sc.enabled = false; // room switching is not part of these jobs; its sound pool is filled here
-            for (int i = 0; i < 30; i++) AudionManager.GetInstance().AddSound(new AudioClip { name = "s" + i });
-            World.Make<Cloth>("Cloth");
-            Host.AddPrefab("eat", World.Make<ParticleSystem>("eat").gameObject);
-            var ground = World.Make<LinearEquation>("Ground", room).transform;
-            ground.tag = "Ground";
-            foreach (var x in new[] { -20, 20 }) World.Make("point", ground).transform.position = new Vector3(x, -3);
-        });
-        return room;
-    }
-
-    static OrderContrl Init(OrderContrl o, ObjType type)
-    {
-        o._type = type; o.StartData = new List<StartParentData>(); o.sprites = new Sprite[0];
-        return o;
-    }
+    // The room "Windmill" with its ground line at y -3.
+    static Transform Farm() => World.Room(name: "Windmill", ground: -3);
 
     static OrderContrl Thing(string name, ObjType type, Vector3 at, Transform parent, float w = 1, float h = 1)
-    {
-        var go = World.Make(name, parent, typeof(SpriteRenderer), typeof(BoxCollider), typeof(ModelDrag), typeof(OrderContrl), typeof(SortingGroup));
-        go.transform.position = at;
-        go.GetComponent<SpriteRenderer>().sprite = World.Sprite(w, h);
-        go.GetComponent<BoxCollider>().size = new Vector3(w, h, 1);
-        return Init(go.GetComponent<OrderContrl>(), type);
-    }
+        => World.Thing(name, parent, at, type, w, h, typeof(SortingGroup));
 
     static OrderContrl Bin(string name, Vector3 at, Transform room)
     {
@@ -83,19 +44,13 @@ public class DragDropTests
         var box = go.AddComponent<BoxCollider>();
         box.size = new Vector3(1, 2.4f, 1); box.center = new Vector3(0, .1f);
         go.AddComponent<ModelDrag>();
-        var o = Init(go.AddComponent<OrderContrl>(), ObjType.food);
+        var o = go.AddComponent<OrderContrl>();
+        o._type = ObjType.food;
         o.linearEquation = Object.FindObjectOfType<LinearEquation>();
         var ch = go.AddComponent<character>();
-        foreach (var face in new[] { "smile", "eat", "blink" }) F(ch, face).SetValue(ch, World.Sprite());
+        foreach (var face in new[] { "smile", "eat", "blink" }) World.Set(ch, face, World.Sprite());
         go.AddComponent<SortingGroup>();
         return o;
-    }
-
-    static void Drag(Component c, Vector3 to)
-    {
-        Host.PressWorld(c.transform.position);
-        Host.MoveWorld(to);
-        Host.ReleaseWorld(to);
     }
 
     [Fact]
@@ -110,7 +65,7 @@ public class DragDropTests
             var cliff = World.Make("cliff", room, typeof(BoxCollider2D), typeof(OrderContrl));
             cliff.transform.position = new Vector3(5, 0);
             cliff.GetComponent<BoxCollider2D>().size = new Vector2(2, 2);
-            Init(cliff.GetComponent<OrderContrl>(), ObjType.cliff);
+            cliff.GetComponent<OrderContrl>()._type = ObjType.cliff;
             World.Make("edge", cliff.transform).transform.localPosition = new Vector3(-1.5f, 0);
             World.Make("edge", cliff.transform).transform.localPosition = new Vector3(1.5f, 0);
             crate = Thing("crate", ObjType.other, new Vector3(-1, 3.5f), room);
@@ -123,9 +78,8 @@ public class DragDropTests
         Host.MoveWorld(new Vector3(1, 1));
         Assert.Equal(new Vector3(1, 1), crate.position);
         Host.ReleaseWorld(new Vector3(1, 1));
-        Drag(box, new Vector3(-3, 1));
-        Drag(ball, new Vector3(4.6f, .9f));
-        Host.Run(1.6f);
+        World.Drop(box, -3, 1, 0);
+        World.Drop(ball, 4.6f, .9f, 1.6f);
         Assert.Equal(("Ground", 0), (crate.transform.parent.name, crate.sorting.sortingOrder));
         Assert.Equal(new Vector3(1, -2.5f, crate.SortingOrder(Vector2.up * -3)), crate.position);
         Assert.Same(basket.transform, box.transform.parent);
@@ -148,17 +102,16 @@ public class DragDropTests
         var head = dog.transform.Find("tou").GetComponent<SpriteRenderer>();
         var arm = dog.transform.Find("zuoshou");
         var general = head.sprite;
-        Sprite Face(string name) => (Sprite)F(dog.Character, name).GetValue(dog.Character);
+        Sprite Face(string name) => (Sprite)World.Get(dog.Character, name);
         bool blinked = false;
         for (int i = 0; i < 660 && !blinked; i++) { Host.Frame(); blinked = head.sprite == Face("blink"); }
         Assert.True(blinked);
-        Drag(apple, new Vector3(.1f, .8f)); // at the mouth
+        World.Drop(apple, .1f, .8f, 0); // at the mouth
         Assert.True(apple == null);
         Assert.Same(Face("eat"), head.sprite);
         Assert.True(World.Printed("effect eat") && World.Printed("sound s28"));
-        Drag(cup, new Vector3(-.9f, -.5f));
-        Drag(ball, new Vector3(0, 1.3f));
-        Host.Run(1.3f);
+        World.Drop(cup, -.9f, -.5f, 0);
+        World.Drop(ball, 0, 1.3f, 1.3f);
         Assert.Equal((cup, "zuoshou"), (dog.OrderLeft, cup.transform.parent.name));
         Assert.Equal((new Vector3(-.2f, -.3f), Vector3.one * .5f), (cup.localPosition, cup.localScale));
         Assert.Equal((ball, "tou"), (dog.OrderCenter, ball.transform.parent.name));
@@ -184,9 +137,8 @@ public class DragDropTests
             dog.name = names[k % 13];
             OrderContrl hat = null;
             Host.Load(() => { hat = Thing("mz", ObjType.clothes, new Vector3(3, 3), room, .6f, .4f); hat.cap_ID = k; });
-            Drag(hat, new Vector3(0, 1));
-            Host.Run(.35f);
-            var want = ((Dictionary<string, capData>)F(CapData.GetInstance(), "TransData" + (k + 1)).GetValue(CapData.GetInstance()))[dog.name];
+            World.Drop(hat, 0, 1, .35f);
+            var want = ((Dictionary<string, capData>)World.Get(CapData.GetInstance(), "TransData" + (k + 1)))[dog.name];
             Assert.Same(dog.transform.Find("tou"), hat.transform.parent);
             Assert.Equal((want.pos, want.Scale), (hat.localPosition, hat.localScale));
             Assert.Equal(Quaternion.Euler(want.Rotation), hat.transform.localRotation);
@@ -199,7 +151,7 @@ public class DragDropTests
         var room = Farm();
         OrderContrl dog = null, yi = null;
         Host.Load(() => { dog = Critter("gou", Vector3.zero, room); yi = Thing("yi1", ObjType.clothes, new Vector3(4, 2), room); });
-        Drag(yi, new Vector3(.2f, .1f));
+        World.Drop(yi, .2f, .1f, 0);
         var table = Object.FindObjectOfType<Cloth>().Cloths_Dic["yi1"].clothDataDic;
         foreach (var limb in new[] { "zuotui", "youtui", "zuoshou", "youshou", "shenti" })
         {
@@ -229,14 +181,13 @@ public class DragDropTests
             spawner = World.Make<ObjController>("Seed", room);
             spawner.transform.position = new Vector3(-2, 2);
             spawner.type = ObjType.seed;
-            F(spawner, "Prefabs").SetValue(spawner, Thing("thing", ObjType.other, Vector3.zero, shelf.transform).gameObject);
-            F(spawner, "LargePattern").SetValue(spawner, true);
+            World.Set(spawner, "Prefabs", Thing("thing", ObjType.other, Vector3.zero, shelf.transform).gameObject);
+            World.Set(spawner, "LargePattern", true);
         });
         Host.Frame();
         var first = spawner.clone.GetComponent<OrderContrl>();
         Assert.Equal(ObjType.seed, first.Gettype());
-        Drag(first, new Vector3(1, 1));
-        Host.Run(1.1f);
+        World.Drop(first, 1, 1, 1.1f);
         Assert.NotSame(first.gameObject, spawner.clone);
         Assert.True(spawner.clone.transform.parent == spawner.transform && World.Printed("effect eat"));
     }
@@ -254,7 +205,7 @@ public class DragDropTests
         int down = 0, up = 0;
         button.MouseDown.AddListener(() => down++);
         button.MouseUp.AddListener(() => up++);
-        Drag(sprite, new Vector3(2, 1));
+        World.Drop(sprite, 2, 1, 0);
         Host.Frame();
         Assert.Equal(new Vector3(2, 1), sprite.transform.position);
         Host.Tap(new Vector3(4, 0));
@@ -283,9 +234,7 @@ public class DragDropTests
                 c.GetComponent<ModelDrag>().Canmove = false;
                 c.gameObject.AddComponent<AudioSource>();
                 World.Make("yizi", c.transform);
-                var item = c.gameObject.AddComponent<ScrollItem>();
-                item.OutEvent = new UnityEvent();
-                return item;
+                return c.gameObject.AddComponent<ScrollItem>();
             }).ToArray();
         });
         Host.PressWorld(new Vector3(0, -3.5f));
@@ -304,7 +253,7 @@ public class DragDropTests
         Assert.Equal("Grid", t[1].transform.parent.name);
         t[1].ToScene("Windmill");
         Assert.Equal(("Ground", spot), (t[1].transform.parent.name, t[1].transform.position));
-        Drag(t[1], new Vector3(.5f, -3.5f));
+        World.Drop(t[1], .5f, -3.5f, 0);
         Assert.Equal((1, true), (t[1].transform.GetSiblingIndex(), t[1].transform.Find("yizi").gameObject.activeSelf));
         Assert.Equal((-2f, 0f, 2f), (t[0].endPos.x, t[1].endPos.x, t[2].endPos.x));
     }
@@ -320,7 +269,7 @@ public class DragDropTests
             tray = new GameObject("Scroll View", typeof(RectTransform), typeof(ScrollAnimation)).GetComponent<ScrollAnimation>();
             World.Make("Grid", tray.transform);
             open = World.Make<Button>("Open").gameObject;
-            F(tray, "OpenBtn").SetValue(tray, open);
+            World.Set(tray, "OpenBtn", open);
             open.GetComponent<Button>().onClick.AddListener(tray.OpenScroll);
         });
         Host.Frame();

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DragonBones;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.Rendering;
 using UnityEngine.UI;
 using Xunit;
@@ -21,16 +19,15 @@ public class FarmTests
         Farm(r =>
         {
             (hand, early, sown) = (Plot(r, -3), Plot(r, 0, true), Plot(r, 3));
-            seed = Item("Seed_0", r, new Vector3(-3, 1.2f), ObjType.seed);
+            seed = World.Thing("Seed_0", r, new Vector3(-3, 1.2f), ObjType.seed);
             seed.tag = "seed";
-            bag = Item("Seed_ym", r, new Vector3(0, 3));
+            bag = World.Thing("Seed_ym", r, new Vector3(0, 3));
             bag.gameObject.AddComponent<SowSeed>();
             World.Make<ParticleSystem>("Sprinkle", bag.transform);
         });
         Assert.True(early.Have && early.PlantName.StartsWith("Seed_") && Shown(early, 0));
-        Drag(seed.position, seed.position); // too high: it falls to the ground
-        Host.Run(1.5f);
-        Drag(seed.position, new Vector3(-3, 0));
+        World.Drop(seed, seed.position.x, seed.position.y); // too high: it falls to the ground
+        World.Drop(seed, -3, 0, 0);
         Assert.Equal("Seed_0", hand.PlantName);
         Assert.True(!seed.gameObject.activeSelf && Shown(hand, 0) && hand.TipsSr.sprite == hand.js && World.Printed("effect eat"));
 
@@ -49,7 +46,7 @@ public class FarmTests
         Container_Soil soil = null;
         OrderContrl seed = null;
         Kettle can = null, npk = null;
-        Farm(r => (soil, seed, can, npk) = (Plot(r, 0), Item("Seed_ym", r, new Vector3(-4, 3)), Tool(r, -2, false), Tool(r, 2, true)));
+        Farm(r => (soil, seed, can, npk) = (Plot(r, 0), World.Thing("Seed_ym", r, new Vector3(-4, 3)), Tool(r, -2, false), Tool(r, 2, true)));
         soil.Sow(seed);
         Host.Run(1.1f);
         Pour(npk); // this seed wants water first
@@ -77,9 +74,9 @@ public class FarmTests
         {
             soil = Plot(r, -3, true);
             tree = World.Make<Tree>("Tree", r);
-            tree.Prefab = Item("Apple", Shelf(r), Vector3.zero).gameObject;
-            Set(tree, "FruitSprites", new List<Sprite> { World.Sprite(), World.Sprite() });
-            Set(tree, "FruitSprite", World.Sprite());
+            tree.Prefab = World.Thing("Apple", Shelf(r), Vector3.zero).gameObject;
+            World.Set(tree, "FruitSprites", new List<Sprite> { World.Sprite(), World.Sprite() });
+            World.Set(tree, "FruitSprite", World.Sprite());
             for (int i = 0; i < 2; i++) World.Make("Spot", tree.transform).transform.position = new Vector3(2 + i * 1.5f, 1);
             tree.Leaf = World.Make<UnityArmatureComponent>("Leaf", tree.transform);
             tree.Leaf.AddDBEventListener(EventObject.COMPLETE, (t, e) => shakes++);
@@ -88,18 +85,16 @@ public class FarmTests
         var grown = soil.seeds[0].Value[2].gameObject;
         flower.SetModel(grown);
         Host.Run(1);
-        Drag(flower.pos[0].GetChild(0).position, new Vector3(0, 3));
+        World.Drop(flower.pos[0].GetChild(0), 0, 3, 0);
         Assert.True(flower.gameObject.activeSelf);
-        Drag(flower.pos[1].GetChild(0).position, new Vector3(0, 3));
+        World.Drop(flower.pos[1].GetChild(0), 0, 3, 0);
         Assert.False(flower.gameObject.activeSelf || grown.activeSelf || soil.Have);
 
         var spots = new[] { tree.transform.GetChild(0), tree.transform.GetChild(1) };
         Assert.All(spots, s => Assert.True(s.GetChild(0).localScale == Vector3.one));
-        Drag(spots[0].GetChild(0).position, new Vector3(2, 3));
-        Host.Run(1.1f);
+        World.Drop(spots[0].GetChild(0), 2, 3, 1.1f);
         Assert.Equal(1, shakes);
-        Drag(spots[1].GetChild(0).position, new Vector3(2, 3));
-        Host.Run(1.6f);
+        World.Drop(spots[1].GetChild(0), 2, 3, 1.6f);
         Assert.True(shakes == 2 && spots.All(s => s.childCount == 1));
     }
 
@@ -112,8 +107,10 @@ public class FarmTests
         {
             machine = World.Make("Machine", r, typeof(BoxCollider), typeof(MakeForage)).GetComponent<MakeForage>();
             (machine.transform.position, machine.sprite) = (new Vector3(-3, 0), World.Sprite());
-            machine.Prefab = Item("Forage", Shelf(r), Vector3.zero).gameObject;
-            machine.AnimalsOrders = new[] { Thing("Horse", r, new Vector3(3, 0), ObjType.animals) };
+            machine.Prefab = World.Thing("Forage", Shelf(r), Vector3.zero).gameObject;
+            var horse = World.Make<OrderContrl>("Horse", r);
+            (horse.transform.position, horse._type) = (new Vector3(3, 0), ObjType.animals);
+            machine.AnimalsOrders = new[] { horse };
             mouth = World.Make("mouth", machine.AnimalsOrders[0].transform).transform;
         });
         Host.PressWorld(new Vector3(-3, 0.2f));
@@ -136,11 +133,11 @@ public class FarmTests
             car.localPosition = new Vector3(25.10699f, 0);
             for (int i = 0; i < 7; i++) World.Make<SpriteRenderer>("c" + i, car).sprite = World.Sprite();
             car.GetChild(6).position = Vector3.zero; // the last of six wagons
-            wagon = Item("wagon", r, new Vector3(-3, 2));
+            wagon = World.Thing("wagon", r, new Vector3(-3, 2));
             wagon.gameObject.AddComponent<SortingGroup>();
             wagon.gameObject.AddComponent<FarmlabdCar>();
         });
-        Drag(wagon.position, new Vector3(-1.2f, 0));
+        World.Drop(wagon, -1.2f, 0, 0);
         Assert.True(World.Printed("sound s3") && wagon.transform.parent == car);
         Host.Run(0.8f);
         Assert.Equal(new Vector3(-9.058f, 0.2982359f, 0), wagon.localPosition);
@@ -164,7 +161,7 @@ public class FarmTests
             driver.button.enabled = false;
         });
         var parts = car.transform;
-        Drag(driver.transform.position, parts.position + Vector3.up);
+        World.Drop(driver, parts.position.x, parts.position.y + 1, 0);
         Assert.False(driver.gameObject.activeSelf || driver.shouzhi.activeSelf);
         Assert.True(car.enabled && driver.button.enabled && parts.GetChild(2).gameObject.activeSelf && World.Printed("sound s21"));
 
@@ -193,19 +190,18 @@ public class FarmTests
         {
             car = Car(r, new Vector3(-20, 0));
             events = Road<Trigger>(r, "Events", 10);
-            events.TriggerEnterEvent = new UnityEvent();
             events.TriggerEnterEvent.AddListener(() => fired++);
             foreach (var run in new[] { "Fructify", "Whack_a_mole", "Daocao", "BackToStartingPoint" })
             {
                 var e = World.Make<RadomEvents>(run, events.transform);
-                (e.RadomEvent, e.ToPoint) = (new UnityEvent(), new Vector3(-20, 0));
+                e.ToPoint = new Vector3(-20, 0);
                 e.RadomEvent.AddListener(() => typeof(RadomEvents).GetMethod(run).Invoke(e, null));
                 World.Make<SpriteRenderer>("Fruit", World.Make<SpriteRenderer>("Look", e.transform).transform).color = Color.clear;
                 var mole = World.Make("Mole", e.transform, typeof(ModelButton), typeof(AudioSource));
                 mole.GetComponent<ModelButton>().MyOnClick.AddListener(mole.GetComponent<AudioSource>().Play);
             }
             var lap = Road<Trigger>(r, "Lap", 20);
-            (lap.isPoint, lap.TriggerEnterEvent) = (true, new UnityEvent());
+            lap.isPoint = true;
             lift = Crossing(r, "Lift", 30, Bridge.bridge.bridge_t, car);
             var turn = lift.GetChild(0).gameObject.AddComponent<DOTweenAnimation>();
             (turn.animationType, turn.endValueV3, turn.autoPlay) = (DOTweenAnimationType.LocalRotate, new Vector3(0, 0, 60), false);
@@ -243,33 +239,8 @@ public class FarmTests
         Assert.True(car.transform.parent == land && land.position == new Vector3(-63.95808f, -4.604985f));
     }
 
-    // The farm room: controller, cameras, ground line, the shared "eat" effect and sounds s0..s21.
-    static Transform Farm(Action<Transform> build)
-    {
-        World.Fresh();
-        ModelDrag.haveClick = false;
-        Transform root = null;
-        Host.Load(() =>
-        {
-            var cam = World.Camera();
-            var pan = cam.gameObject.AddComponent<MoveCamera>();
-            (pan.Left, pan.Right) = (-99, 99);
-            World.Make<Camera>("UICamera").transform.position = cam.transform.position;
-            var scene = World.Make<SceneContrl>("SceneContrl");
-            (scene.enabled, scene.MainCamera, scene.LoadedScene) = (false, cam.gameObject, new UnityEvent());
-            World.Make("Cloth");
-            World.Make<ParticleSystem>("eat");
-            root = World.Make("Farmland").transform;
-            var ground = World.Make<LinearEquation>("Ground", root).transform;
-            ground.tag = "Ground";
-            World.Make("L", ground).transform.position = new Vector3(-99, -3);
-            World.Make("R", ground).transform.position = new Vector3(99, -3);
-            for (int i = 0; i < 22; i++) AudionManager.GetInstance().AddSound(new AudioClip { name = "s" + i });
-            build(root);
-        });
-        Host.Frame();
-        return root;
-    }
+    // The farm room with its ground line at y -3.
+    static Transform Farm(Action<Transform> build) => World.Room(build, "Farmland", -3);
 
     // Prefabs wait here, never woken; their clones are.
     static Transform Shelf(Transform root)
@@ -279,33 +250,19 @@ public class FarmTests
         return shelf.transform;
     }
 
-    static OrderContrl Thing(string name, Transform parent, Vector3 at, ObjType type, params Type[] parts)
-    {
-        var thing = World.Make(name, parent, parts.Append(typeof(OrderContrl)).ToArray()).GetComponent<OrderContrl>();
-        (thing.transform.position, thing._type, thing.StartData) = (at, type, new List<StartParentData>());
-        return thing;
-    }
-
-    static OrderContrl Item(string name, Transform parent, Vector3 at, ObjType type = ObjType.other)
-    {
-        var item = Thing(name, parent, at, type, typeof(SpriteRenderer), typeof(BoxCollider), typeof(ModelDrag));
-        item.GetComponent<SpriteRenderer>().sprite = World.Sprite();
-        return item;
-    }
-
     // Soil at (x, -2) taking seeds Seed_0..6 and Seed_ym, all growing through the same three stages into one flower.
     static Container_Soil Plot(Transform root, float x, bool planted = false)
     {
         var plot = World.Make("Plot", root).transform;
-        var soil = Thing("Soil", plot, new Vector3(x, -2), ObjType.container, typeof(BoxCollider2D), typeof(Container_Soil));
-        soil.OnlySeed = true;
+        var soil = World.Make("Soil", plot, typeof(BoxCollider2D), typeof(Container_Soil), typeof(OrderContrl)).GetComponent<OrderContrl>();
+        (soil.transform.position, soil._type, soil.OnlySeed) = (new Vector3(x, -2), ObjType.container, true);
         soil.GetComponent<BoxCollider2D>().size = new Vector2(2, 1);
         var c = soil.GetComponent<Container_Soil>();
-        Set(c, "ComeIntypes", new List<ObjType> { ObjType.seed });
+        World.Set(c, "ComeIntypes", new List<ObjType> { ObjType.seed });
         (c.StartHave, c.TipsSr, c.js, c.sf) = (planted, World.Make<SpriteRenderer>("Tips", plot), World.Sprite(), World.Sprite());
         var flower = World.Make<Flower>("Flower", World.Make("Flowers", plot).transform);
         flower.gameObject.SetActive(false);
-        (flower.Prefab, flower.sprites) = (Item("Rose", Shelf(plot), Vector3.zero).gameObject, new[] { World.Sprite(), World.Sprite() });
+        (flower.Prefab, flower.sprites) = (World.Thing("Rose", Shelf(plot), Vector3.zero).gameObject, new[] { World.Sprite(), World.Sprite() });
         flower.pos = new[] { -0.6f, 0.6f }.Select(dx => World.Make("Slot", flower.transform).transform).ToArray();
         for (int i = 0; i < 2; i++) flower.pos[i].position = new Vector3(x + i * 1.2f - 0.6f, 0.5f);
         var stages = Enumerable.Range(0, 3).Select(i => World.Make<UnityArmatureComponent>("Stage", plot)).ToList();
@@ -349,8 +306,8 @@ public class FarmTests
             World.Make(part, car.transform, part.StartsWith("Che") ? new[] { typeof(BoxCollider2D) } : new Type[0]).SetActive(part.StartsWith("Che"));
         var move = car.GetComponent<MoveCar>();
         (move.enabled, move.Speed) = (false, 0.2f);
-        Set(move, "LeftWheel", car.transform.GetChild(0));
-        Set(move, "RightWheel", car.transform.GetChild(1));
+        World.Set(move, "LeftWheel", car.transform.GetChild(0));
+        World.Set(move, "RightWheel", car.transform.GetChild(1));
         return move;
     }
 
@@ -371,15 +328,4 @@ public class FarmTests
         World.Make("Deck", bridge.transform);
         return bridge.transform;
     }
-
-    static void Drag(Vector3 from, Vector3 to)
-    {
-        Host.PressWorld(from);
-        Host.MoveWorld(to);
-        Host.ReleaseWorld(to);
-    }
-
-    // Sets a field as the Inspector does, private ones too.
-    static void Set(object target, string field, object value)
-        => target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 }

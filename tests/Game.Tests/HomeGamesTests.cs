@@ -1,82 +1,46 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using DragonBones;
 using Obj;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using Util;
 using Xunit;
 
 public class HomeGamesTests
 {
-    // A private [SerializeField] field, set as the Inspector would.
-    static void Set(object o, string field, object value)
-        => o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
-
     static void Near(Vector2 expected, Vector3 actual) => Assert.True(Vector2.Distance(expected, actual) < 0.01f);
 
     static Sprite Face(Component c) => c.GetComponentInChildren<SpriteRenderer>().sprite;
 
+    // A thing standing at x above the ground (World.Thing), then the given scripts.
     static OrderContrl Thing(string name, Transform parent, float x, ObjType type, params System.Type[] more)
-    {
-        var o = World.Make(name, parent, new[] { typeof(SpriteRenderer), typeof(BoxCollider) }.Concat(more).Append(typeof(OrderContrl)).ToArray()).GetComponent<OrderContrl>();
-        o.position = new Vector3(x, 0);
-        o._type = type;
-        o.StartData = new List<StartParentData>();
-        return o;
-    }
-
-    // Camera, scene controller (off: its Start needs the whole main scene) and a room with a flat ground at y -3.
-    static Transform Room()
-    {
-        var cam = World.Camera();
-        cam.gameObject.AddComponent<MoveCamera>();
-        var contrl = World.Make<SceneContrl>("SceneContrl");
-        contrl.MainCamera = cam.gameObject;
-        contrl.LoadedScene = new UnityEvent();
-        contrl.enabled = false;
-        World.Make("Cloth");
-        World.Make<ParticleSystem>("eat");
-        var room = World.Make("Home").transform;
-        var ground = World.Make<LinearEquation>("Ground", room);
-        ground.tag = "Ground";
-        World.Make("l", ground.transform).transform.position = new Vector3(-10, -3);
-        World.Make("r", ground.transform).transform.position = new Vector3(10, -3);
-        return room;
-    }
+        => World.Thing(name, parent, new Vector3(x, 0), type, 1, 1, more);
 
     [Fact]
     public void ClothesDroppedOnAnAnimalChangeItsSlotAndTheAnimalDropsDung()
     {
-        World.Fresh();
-        for (int i = 0; i < 20; i++) AudionManager.GetInstance().AddSound(new AudioClip());
         AnimalCloth cow = null;
         OrderContrl hatA = null, hatB = null;
-        Host.Load(() =>
+        World.Room(room =>
         {
-            var room = Room();
             var prefabs = World.Make("Prefabs");
             prefabs.SetActive(false);
             var animal = Thing("cow", room, 0, ObjType.animals, typeof(UnityArmatureComponent), typeof(AnimalCloth));
             World.Make("pos", animal.transform).transform.localPosition = new Vector3(0, -0.5f);
             cow = animal.GetComponent<AnimalCloth>();
             cow.MyOrder = animal;
-            cow.Prefab = Thing("dung", prefabs.transform, 0, ObjType.other, typeof(ModelDrag)).gameObject;
+            cow.Prefab = Thing("dung", prefabs.transform, 0, ObjType.other).gameObject;
             cow.sprite = World.Sprite();
-            Set(cow, "skinDics", new List<AnimalCloth.SkinDic> { new AnimalCloth.SkinDic("hatA", 1), new AnimalCloth.SkinDic("hatB", 2) });
-            hatA = Thing("hatA", room, -4, ObjType.other, typeof(ModelDrag), typeof(AnimationSkin));
-            hatB = Thing("hatB", room, 4, ObjType.other, typeof(ModelDrag), typeof(AnimationSkin));
+            World.Set(cow, "skinDics", new List<AnimalCloth.SkinDic> { new AnimalCloth.SkinDic("hatA", 1), new AnimalCloth.SkinDic("hatB", 2) });
+            hatA = Thing("hatA", room, -4, ObjType.other, typeof(AnimationSkin));
+            hatB = Thing("hatB", room, 4, ObjType.other, typeof(AnimationSkin));
             hatA.GetComponent<AnimationSkin>().SlotName = hatB.GetComponent<AnimationSkin>().SlotName = "hat";
-        });
-        Host.Frame();
+        }, "Home", -3);
         var slot = cow.GetComponent<UnityArmatureComponent>().armature.GetSlot("hat");
         foreach (var hat in new[] { hatA, hatB })
         {
-            Host.PressWorld(hat.position);
-            Host.MoveWorld(new Vector3(0.3f, 0.2f));
-            Host.ReleaseWorld(new Vector3(0.3f, 0.2f));
+            World.Drop(hat, 0.3f, 0.2f, 0);
             Assert.False(hat.gameObject.activeSelf);
             Assert.Same(cow.transform, hat.transform.parent);
         }
@@ -148,7 +112,6 @@ public class HomeGamesTests
             World.Camera();
             game = World.Make<CardGameMagr>("cards");
             game.Allsprites = Enumerable.Range(0, 6).Select(i => World.Sprite()).ToArray();
-            game.sprites = new List<Sprite>();
             for (int i = 0; i < 8; i++)
             {
                 var c = cards[i] = World.Make("card" + i, game.transform, typeof(BoxCollider), typeof(Card)).GetComponent<Card>();
@@ -246,7 +209,7 @@ public class HomeGamesTests
         Host.Load(() =>
         {
             pig = World.Make("pig", null, typeof(UnityArmatureComponent), typeof(PlayerDragonRese)).GetComponent<PlayerDragonRese>();
-            Set(pig, "DefaulStateName", "idle");
+            World.Set(pig, "DefaulStateName", "idle");
             button = World.Make<PlayDragon>("button");
             button.UAC = World.Make<UnityArmatureComponent>("duck");
             button.playtimes = 2;

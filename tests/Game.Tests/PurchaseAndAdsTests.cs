@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using JavaSide;
 using Newtonsoft.Json;
 using UnityEngine;
@@ -8,9 +7,6 @@ using Xunit;
 
 public class PurchaseAndAdsTests
 {
-    static void Set(object o, string field, object value)
-        => o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
-
     static Sprite[] Sprites(int n) => Array.ConvertAll(new int[n], i => World.Sprite());
 
     static Image[] Images(Transform parent, int n) => Array.ConvertAll(new int[n], i => World.Make<Image>("image", parent));
@@ -26,7 +22,7 @@ public class PurchaseAndAdsTests
         {
             var cam = World.Camera();
             cam.gameObject.AddComponent<MoveCamera>();
-            Set(cam.gameObject.AddComponent<BGContrl>(), "Light", World.Make<SpriteRenderer>("light", cam.transform));
+            World.Set(cam.gameObject.AddComponent<BGContrl>(), "Light", World.Make<SpriteRenderer>("light", cam.transform));
             foreach (var name in new[] { "BG1", "CardGame" }) World.Make(name, cam.transform);
             var main = World.Make("Main");
             var mill = World.Make("Windmill");
@@ -38,7 +34,7 @@ public class PurchaseAndAdsTests
             World.Make("buyBtn", canvas);
             var shop = World.Make<BuyContrl>("shop", canvas);
             shop.gameObject.SetActive(false);
-            Set(sc, "buyContrl", shop);
+            World.Set(sc, "buyContrl", shop);
             sc.gb = World.Make("gb", canvas);
             sc.LoadingPanel = World.Make("loading", canvas, typeof(LoadingAnimation));
             for (int i = 0; i < 5; i++) World.Make("pet" + i, sc.LoadingPanel.transform);
@@ -59,7 +55,7 @@ public class PurchaseAndAdsTests
             var open = World.Make<Button>("open", canvas);
             open.onClick.AddListener(tray.OpenScroll);
             World.Make<Button>("close", tray.transform).onClick.AddListener(tray.Close);
-            Set(tray, "OpenBtn", open.gameObject);
+            World.Set(tray, "OpenBtn", open.gameObject);
         });
         return sc;
     }
@@ -245,7 +241,7 @@ public class PurchaseAndAdsTests
             World.Make<SpriteRenderer>("name", World.Make("bob", icon.transform).transform);
             icon.sprite1 = Sprites(1)[0];
             icon.sprite2 = Sprites(1)[0];
-            Set(icon, "Android", "market://details?id=com.example.farm");
+            World.Set(icon, "Android", "market://details?id=com.example.farm");
         });
         Host.Run(1.5f);
         var bob = icon.transform.GetChild(0);

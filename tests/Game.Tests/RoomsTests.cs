@@ -4,15 +4,11 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 
 public class RoomsTests
 {
-    const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-    static object Get(object o, string f) => o.GetType().GetField(f, All).GetValue(o);
-    static void Set(object o, string f, object v) => o.GetType().GetField(f, All).SetValue(o, v);
     static Sprite Named(string name) { var s = World.Sprite(); s.name = name; return s; }
     static Transform UI(string name, Transform parent, params Type[] more)
     {
@@ -34,17 +30,17 @@ public class RoomsTests
             cam.transform.SetParent(roots[0].transform);
             var mc = cam.gameObject.AddComponent<MoveCamera>();
             mc.Left = -34; mc.Right = 62; mc.ToleranceValue = 1;
-            Set(mc, "UseSpring", true);
+            World.Set(mc, "UseSpring", true);
             var bg = cam.gameObject.AddComponent<BGContrl>();
             bg.source = cam.gameObject.AddComponent<AudioSource>();
             var bg1 = World.Make("BG1", cam.transform).transform;
             World.Make("CardGame", cam.transform);
-            foreach (var f in typeof(BGContrl).GetFields(All).Where(f => f.FieldType == typeof(SpriteRenderer)))
+            foreach (var f in typeof(BGContrl).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(SpriteRenderer)))
                 f.SetValue(bg, World.Make<SpriteRenderer>(f.Name, bg1));
-            var sun = ((SpriteRenderer)Get(bg, "SunOrMoonSR")).gameObject;
+            var sun = ((SpriteRenderer)World.Get(bg, "SunOrMoonSR")).gameObject;
             sun.AddComponent<BoxCollider>().transform.localPosition = new Vector3(-4.5f, 4);
             sun.AddComponent<ModelButton>().MyOnClick.AddListener(bg.DayFollowsNight);
-            Set(bg, "SunOrMoonSprites", new[] { Named("sun"), Named("moon") });
+            World.Set(bg, "SunOrMoonSprites", new[] { Named("sun"), Named("moon") });
 
             var run = World.Make<Camera>("UICamera", World.Make("Run").transform).transform.parent;
             run.position = Vector3.down * 100;
@@ -64,15 +60,13 @@ public class RoomsTests
             var order = girl.GetComponent<OrderContrl>();
             order._type = ObjType.model;
             order.StartData = new List<StartParentData> { new StartParentData { Sn = "Windmill", StartParent = World.Make("Spot", roots[1].transform).transform } };
-            girl.GetComponent<ScrollItem>().OutEvent = new UnityEvent();
 
             sc = World.Make<SceneContrl>("SceneContrl");
             sc.sceneNames = roots.Select(r => new SceneName { Name = r.name, Scene = r }).ToArray();
             sc.MainCamera = cam.gameObject;
             sc.LoadingPanel = loading; sc.CountPanel = World.Make("Count", canvas);
             sc.TimerPanel = World.Make("Timer", canvas); sc.gb = World.Make("Tip", canvas);
-            Set(sc, "buyContrl", buy);
-            sc.LoadedScene = new UnityEvent(); sc.GetGround = new UnityEvent(); sc._backScene = new UnityEvent();
+            World.Set(sc, "buyContrl", buy);
             sc.clips = Enumerable.Range(0, 21).Select(i => new AudioClip { name = "s" + i }).ToList();
             foreach (var go in roots.Skip(1).Concat(new[] { buy.gameObject, loading, sc.CountPanel, sc.TimerPanel, sc.gb })) go.SetActive(false);
         });
@@ -113,7 +107,6 @@ public class RoomsTests
     public void FingersAndCarriedThingsPanTheCameraWithinTheRoom()
     {
         World.Fresh();
-        ModelDrag.haveClick = false;
         var cam = Farm().MainCamera.transform;
         cam.position = new Vector3(50, 0, -10);
         Host.Press(new Vector2(960, 540));
@@ -176,7 +169,7 @@ public class RoomsTests
         BGContrl.SM_Count = 0;
         var sc = Farm();
         var bg = sc.MainCamera.GetComponent<BGContrl>();
-        SpriteRenderer R(string f) => (SpriteRenderer)Get(bg, f);
+        SpriteRenderer R(string f) => (SpriteRenderer)World.Get(bg, f);
         Host.Tap(R("SunOrMoonSR").transform.position);
         Host.Run(2.5f);
         Assert.Equal(1, R("NightHill2").color.a, 3);
@@ -236,11 +229,11 @@ public class RoomsTests
         cloud.localPosition = new Vector3(-22.9f, 3.8f);
         var lamps = World.Make("Lamps");
         for (int i = 0; i < 3; i++) World.Make<SpriteRenderer>("L" + i, lamps.transform);
-        Set(lamps.AddComponent<Marquees>(), "sprites", new List<Sprite> { Named("a"), Named("b"), Named("c") });
+        World.Set(lamps.AddComponent<Marquees>(), "sprites", new List<Sprite> { Named("a"), Named("b"), Named("c") });
         var tip = World.Make("Tip", null, typeof(SpriteRenderer), typeof(TipsAnimation)).transform;
         var trees = World.Make("Trees").transform;
         World.Make("P0", trees); World.Make("P1", trees);
-        Set(trees.gameObject.AddComponent<StartPointTree>(), "Prefab", World.Make("Tree"));
+        World.Set(trees.gameObject.AddComponent<StartPointTree>(), "Prefab", World.Make("Tree"));
         var board = World.Make("Board").transform;
         World.Make("Line1", board).transform.localPosition = Vector3.up * 3.3f;
         World.Make("Line2", board).transform.localPosition = Vector3.up * 0.381f;

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Reflection;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DragonBones;
@@ -9,49 +7,9 @@ using Xunit;
 
 public class StableBarnWindmillFloristTests
 {
-    // Inside Host.Load: what movable things look up (cameras, SceneContrl, Cloth, "eat", sounds clip0..29),
-    // and the room with its ground line at y -4.
-    static Transform Room(string name)
-    {
-        var cam = World.Camera();
-        var move = cam.gameObject.AddComponent<MoveCamera>();
-        move.enabled = false;
-        move.Left = -30;
-        move.Right = 30;
-        World.Make<Camera>("UICamera");
-        var scene = World.Make<SceneContrl>("SceneContrl");
-        scene.enabled = false;
-        scene.MainCamera = cam.gameObject;
-        scene.LoadedScene = new UnityEvent();
-        World.Make<Cloth>("Cloth").enabled = false;
-        World.Make<ParticleSystem>("eat");
-        for (int i = 0; i < 30; i++) AudionManager.GetInstance().AddSound(new AudioClip { name = "clip" + i });
-        var room = World.Make(name).transform;
-        var ground = World.Make<LinearEquation>("Ground", room);
-        ground.tag = "Ground";
-        World.Make("a", ground.transform).transform.position = V(-30, -4);
-        World.Make("b", ground.transform).transform.position = V(30, -4);
-        return room;
-    }
-
-    // A thing the finger drags: sprite, box, ModelDrag, OrderContrl, then the given scripts.
+    // A thing the finger drags (World.Thing), then the given scripts.
     static GameObject Thing(string name, Transform parent, Vector3 at, ObjType type, params System.Type[] scripts)
-    {
-        var go = World.Make(name, parent, typeof(SpriteRenderer), typeof(BoxCollider), typeof(ModelDrag));
-        Order(go, type);
-        foreach (var t in scripts) go.AddComponent(t);
-        go.transform.position = at;
-        go.GetComponent<SpriteRenderer>().sprite = World.Sprite();
-        return go;
-    }
-
-    static void Order(GameObject go, ObjType type)
-    {
-        var order = go.AddComponent<OrderContrl>();
-        order._type = type;
-        order.StartData = new List<StartParentData>();
-        order.sprites = new Sprite[0];
-    }
+        => World.Thing(name, parent, at, type, 1, 1, scripts).gameObject;
 
     static Transform Cup(string name, Transform parent, Vector3 at, float width)
     {
@@ -69,25 +27,19 @@ public class StableBarnWindmillFloristTests
         return go;
     }
 
-    static void Set(object target, string field, object value)
-        => target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-
     static Vector3 V(float x, float y, float z = 0) => new Vector3(x, y, z);
     static string Playing(Component c) => c.GetComponent<UnityArmatureComponent>().animation.lastAnimationName;
     static float Signed(float angle) => angle > 180 ? angle - 360 : angle;
-    static bool Heard(int sound) => Host.Output.Contains("sound clip" + sound);
-    static void Drag(Vector3 from, Vector3 to) { Host.PressWorld(from); Host.MoveWorld(to); }
+    static bool Heard(int sound) => Host.Output.Contains("sound s" + sound);
 
     [Fact]
     public void BottleOverThePourPointTipsPoursMilkIntoTheCupAndStandsUpWhenDropped()
     {
-        World.Fresh();
         Transform bottle = null, cup = null;
         SpriteRenderer stream = null;
         var milk = World.Sprite();
-        Host.Load(() =>
+        World.Room(room =>
         {
-            var room = Room("Mews");
             var assets = World.Make("assets");
             assets.SetActive(false);
             var pour = World.Make("majiu_wu_16", room, typeof(SpriteRenderer), typeof(AudioSource), typeof(DOTweenAnimation), typeof(PourTheMilk));
@@ -97,14 +49,14 @@ public class StableBarnWindmillFloristTests
             anim.endValueFloat = 1;
             anim.autoPlay = false;
             World.Make("pos", pour.transform).transform.localPosition = V(0, 1);
-            Set(pour.GetComponent<PourTheMilk>(), "Prefab", Thing("milk", assets.transform, V(0, 0), ObjType.other));
-            Set(pour.GetComponent<PourTheMilk>(), "PrefabSpr", milk);
+            World.Set(pour.GetComponent<PourTheMilk>(), "Prefab", Thing("milk", assets.transform, V(0, 0), ObjType.other));
+            World.Set(pour.GetComponent<PourTheMilk>(), "PrefabSpr", milk);
             bottle = Thing("niunai", room, V(3, -2), ObjType.other, typeof(Milk)).transform;
             World.Make<SpriteRenderer>("nai", World.Make("ping", bottle).transform).sprite = World.Sprite();
             cup = Cup("bei", room, V(3.5f, -3), 2);
-        });
-        Host.Frame();
-        Drag(V(3, -2), V(0, 1.5f));
+        }, "Mews");
+        Host.PressWorld(V(3, -2));
+        Host.MoveWorld(V(0, 1.5f));
         Host.Run(0.4f);
         Assert.True(World.Printed("sound majiu_wu_16") && stream.color.a > 0);
         Assert.Equal(125, bottle.GetChild(0).eulerAngles.z, 1);
@@ -137,7 +89,7 @@ public class StableBarnWindmillFloristTests
             mews.dragonBones.Add(World.Make<UnityArmatureComponent>("ma", room));
             mews.dragonBones[0].armature.GetSlot("mojing").displayIndex = 1;
             (mews.BGContrl = World.Make<BGContrl>("BG")).enabled = false;
-            Set(mews.BGContrl, "Light", dark = World.Make<SpriteRenderer>("dark"));
+            World.Set(mews.BGContrl, "Light", dark = World.Make<SpriteRenderer>("dark"));
             mews.BGM1 = World.Make<AudioSource>("bgm1");
             mews.BGM2 = World.Make<AudioSource>("bgm2");
             Button("men", room, V(-3, 0), mews.OpenTheDoor);
@@ -167,30 +119,29 @@ public class StableBarnWindmillFloristTests
     [Fact]
     public void SheepIsTappedShornThriceToBaldAndTwoWoolsDroppedTogetherMakeClothing()
     {
-        World.Fresh();
         Sheep sheep = null;
         Sprite[] clothes = { World.Sprite(), World.Sprite() };
-        Host.Load(() =>
+        World.Room(room =>
         {
-            var room = Room("Barton");
             var assets = World.Make("assets");
             assets.SetActive(false);
             var wool = Thing("yangmao", assets.transform, V(0, 0), ObjType.other, typeof(Wool));
             wool.GetComponent<Wool>().sprites = clothes;
             var go = World.Make("yang", room, typeof(SpriteRenderer), typeof(BoxCollider), typeof(UnityArmatureComponent));
             go.GetComponent<UnityArmatureComponent>().animation.animations["dj"] = new AnimationData { playTimes = 1 };
-            Order(go, ObjType.animals);
+            go.AddComponent<OrderContrl>()._type = ObjType.animals;
             (sheep = go.AddComponent<Sheep>()).Prefab = wool;
             go.AddComponent<ModelButton>().MyOnClick.AddListener(sheep.OnClick);
             go.transform.position = V(0, -2.5f);
             Thing("tuimaoji", room, V(-4, 0), ObjType.other, typeof(tuimaoji)).GetComponent<tuimaoji>().Sheeps = new[] { sheep };
-        });
+        }, "Barton");
         Host.Tap(V(0, -2.5f));
         Assert.Equal("dj", Playing(sheep));
         Host.Run(1.1f);
         Assert.Equal("hd", Playing(sheep));
 
-        Drag(V(-4, 0), V(0, -2.5f));
+        Host.PressWorld(V(-4, 0));
+        Host.MoveWorld(V(0, -2.5f));
         Host.Run(2.5f);
         Assert.True(Heard(11) && sheep.IsBald);
         Assert.Equal(3, Object.FindObjectsOfType<Wool>().Length);
@@ -213,16 +164,14 @@ public class StableBarnWindmillFloristTests
     [Fact]
     public void EggLeavesTheHenhouseHatchesInTheIncubatorUpToTwentyChicksGoldEggAndHouseDoors()
     {
-        World.Fresh();
         Incubator.Count = 19;
         Henhouse hens = null;
         GameObject egg = null, door = null, gold = null, hen = null, mill = null;
         Transform slotA = null, slotB = null;
         SpriteRenderer flash = null;
         Sprite[] prizes = { World.Sprite(), World.Sprite() };
-        Host.Load(() =>
+        World.Room(room =>
         {
-            var room = Room("Barton");
             (hens = World.Make<Henhouse>("jiwo", room)).haveEgg = true;
             egg = Thing("Egg", room, V(-4, -2), ObjType.other, typeof(egg));
             egg.GetComponent<egg>().henhouse = hens;
@@ -250,8 +199,7 @@ public class StableBarnWindmillFloristTests
                 house.AddComponent<HouseClickEvents>();
                 for (int i = 0; i < 3; i++) World.Make("part" + i, house.transform).SetActive(house == hen || i != 1);
             }
-        });
-        Host.Frame();
+        }, "Barton");
         Host.PressWorld(V(-4, -2));
         Assert.False(hens.haveEgg);
         Host.MoveWorld(V(2.2f, 1));
@@ -285,13 +233,12 @@ public class StableBarnWindmillFloristTests
     [Fact]
     public void BarnComputerKeyFreesTheDinosaursFeetMoveTapFillsTheBucketMusicStops()
     {
-        World.Fresh();
         BartonOtherEvents barn = null;
         Transform key = null, feet = null;
+        GameObject bucket = null;
         Sprite[] screens = { World.Sprite(), World.Sprite() };
-        Host.Load(() =>
+        World.Room(room =>
         {
-            var room = Room("Barton");
             barn = room.gameObject.AddComponent<BartonOtherEvents>();
             barn.Computer = Button("diannao", room, V(-7, 3), barn.ComputeClick).AddComponent<SpriteRenderer>();
             barn.ComputerSprs = screens;
@@ -309,17 +256,16 @@ public class StableBarnWindmillFloristTests
             (barn.Water = World.Make("shui", room).transform).localScale = V(1, 0, 1);
             Button("longtou", room, V(7, 0), barn.Running_water);
             (barn.WaterPoint = World.Make("jieshui", room).transform).position = V(2, -1);
-            var bucket = Thing("tong", room, V(-3, -3), ObjType.other);
+            bucket = Thing("tong", room, V(-3, -3), ObjType.other);
             bucket.GetComponent<ModelDrag>().DragEvent.AddListener(barn.BucketDrag);
             (barn.WaterInBucket = World.Make<SpriteRenderer>("tongshui", bucket.transform)).color = new Color(1, 1, 1, 0);
             Button("yinyue", room, V(7, -3), barn.StopMic);
-        });
+        }, "Barton");
         AudionManager.GetInstance().PlaySound(24);
         Host.Tap(V(-7, 3));
         Assert.Same(screens[1], barn.Computer.sprite);
 
-        Drag(V(-3, 0), V(2, 2));
-        Host.ReleaseWorld(V(2, 2));
+        World.Drop(key, 2, 2, 0);
         Assert.True(key == null && Heard(12) && World.Printed("effect eat"));
         Assert.Equal("开锁", Playing(barn.UAC_kl_lock));
         Host.Run(1.1f);
@@ -329,9 +275,7 @@ public class StableBarnWindmillFloristTests
         Assert.True(feet.GetChild(4).localPosition.z == 0 && feet.GetChild(3).GetComponent<BoxCollider2D>().enabled);
 
         Host.Tap(V(7, 0));
-        Drag(V(-3, -3), V(2, -1));
-        Host.ReleaseWorld(V(2, -1));
-        Host.Run(0.7f);
+        World.Drop(bucket.transform, 2, -1, 0.7f);
         Assert.Equal(1.2f, barn.Water.localScale.y, 3);
         Assert.Equal(1, barn.WaterInBucket.color.a, 3);
 
@@ -342,14 +286,13 @@ public class StableBarnWindmillFloristTests
     [Fact]
     public void WindmillSecretBoxTiltLightsFaucetAndTheTissueWipesThePuddle()
     {
-        World.Fresh();
         WindmillOtherEvents mill = null;
         Transform box = null, tilt = null, faucet = null;
         DOTweenAnimation lamp = null;
         SpriteRenderer puddle = null;
-        Host.Load(() =>
+        GameObject tissue = null;
+        World.Room(room =>
         {
-            var room = Room("Windmill");
             (mill = room.gameObject.AddComponent<WindmillOtherEvents>()).particlesystem = World.Make<ParticleSystem>("lizi", room);
             box = Button("mimi_xiang", room, V(0.6167244f, 3), () => mill.SecretBoxClick(box)).transform;
             tilt = Button("qingxie", room, V(-6, 0), () => mill.Rotation(tilt)).transform;
@@ -372,8 +315,8 @@ public class StableBarnWindmillFloristTests
             }
             puddle.transform.localPosition = V(0, -3);
             other.transform.position = V(-6, -3);
-            Thing("zhijin", room, V(-3, -1), ObjType.other, typeof(Tissue));
-        });
+            tissue = Thing("zhijin", room, V(-3, -1), ObjType.other, typeof(Tissue));
+        }, "Windmill");
         Host.Tap(V(0.6167244f, 3));
         Host.Tap(V(-6, 0));
         Host.Tap(V(-6, 3));
@@ -387,22 +330,18 @@ public class StableBarnWindmillFloristTests
         Assert.True(World.Printed("sound water_faucet"));
         Assert.True(faucet.GetChild(0).localScale == Vector3.one && faucet.GetChild(2).localScale == Vector3.one);
         Assert.Equal(1, puddle.color.a, 3);
-        Drag(V(-3, -1), V(3, -2));
-        Host.ReleaseWorld(V(3, -2));
-        Host.Run(1.1f);
+        World.Drop(tissue.transform, 3, -2, 1.1f);
         Assert.Equal(0, puddle.color.a, 3);
     }
 
     [Fact]
     public void FlowerDroppedOnAnotherKindMakesItsBouquetAndPropsToggle()
     {
-        World.Fresh();
         CompoundContrl rose = null;
         GameObject lily = null, prop = null;
         Sprite[] bouquets = { World.Sprite(), World.Sprite(), World.Sprite() };
-        Host.Load(() =>
+        World.Room(room =>
         {
-            var room = Room("Florist");
             var florist = room.gameObject.AddComponent<FloristOtherEvents>();
             florist.sprites = bouquets;
             rose = Thing("hua1", room, V(-3, -3.5f), ObjType.other, typeof(CompoundContrl)).GetComponent<CompoundContrl>();
@@ -410,10 +349,8 @@ public class StableBarnWindmillFloristTests
             lily.GetComponent<CompoundContrl>()._CompoundType = CompoundType.flower_2;
             prop = World.Make("baishe", room);
             Button("kaiguan", room, V(0, 3), () => florist.GameObjectSetActive(prop));
-        });
-        Host.Frame();
-        Drag(V(-3, -3.5f), V(2, -3.4f));
-        Host.ReleaseWorld(V(2, -3.4f));
+        }, "Florist");
+        World.Drop(rose, 2, -3.4f, 0);
         Assert.Equal(CompoundType.bouquet_1, rose._CompoundType);
         Assert.Same(bouquets[0], rose.GetComponent<SpriteRenderer>().sprite);
         Assert.True(!lily.activeSelf && lily.transform.parent == rose.transform);

@@ -2,13 +2,11 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using DragonBones;
 using JavaSide;
 using Newtonsoft.Json;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -29,7 +27,6 @@ public class StartTests
             anim.UAC_qiu = World.Make<UnityArmatureComponent>("qiu", anim.transform);
             anim.UAC_paopaotu = World.Make<UnityArmatureComponent>("paopaotu", anim.transform);
             anim.UAC_papoword = World.Make<UnityArmatureComponent>("papoword", anim.transform);
-            anim.animFinished = new UnityEvent();
         });
         anim.animFinished.AddListener(() => finished++);
         Host.Frame();
@@ -199,7 +196,6 @@ public class StartTests
         {
             contrl = World.Make<SceneContrl>("SceneContrl");
             contrl.enabled = false; // only its event is used here
-            contrl.LoadedScene = new UnityEvent();
             panel = World.Make("LoadingPanel", null, typeof(LoadingAnimation));
             for (int i = 0; i < 5; i++) World.Make<UnityArmatureComponent>("character " + i, panel.transform);
             panel.SetActive(false);
@@ -228,10 +224,10 @@ public class StartTests
         Host.Load(() =>
         {
             game = World.Make<StartGame>("Canvas");
-            Set(game, "StartGame_UAC", World.Make<UnityArmatureComponent>("StartGame", game.transform));
+            World.Set(game, "StartGame_UAC", World.Make<UnityArmatureComponent>("StartGame", game.transform));
             var button = World.Make("StartBtn", game.transform);
             button.SetActive(false);
-            Set(game, "StartBtn", button);
+            World.Set(game, "StartBtn", button);
             game.Apps = Slots(game.transform, 4);
             game.App_pad = Slots(game.transform, 5);
             game.yszc = World.Make<Image>("yszc", game.transform);
@@ -240,12 +236,12 @@ public class StartTests
             game.view_prefab.GetComponent<UniWebView>().urlOnStart = "privacy";
             game.view_prefab.SetActive(false);
             var local = game.gameObject.AddComponent<Util.LocalLanguage>();
-            Set(local, "EnglishGb", World.Make("English", game.transform));
-            Set(local, "ChineseGb", World.Make("Chinese", game.transform));
+            World.Set(local, "EnglishGb", World.Make("English", game.transform));
+            World.Set(local, "ChineseGb", World.Make("Chinese", game.transform));
             World.Make("buyBtn", game.transform);
             var popup = World.Make<BuyContrl>("BuyContrl", game.transform);
             popup.gameObject.SetActive(false);
-            Set(game, "buyContrl", popup);
+            World.Set(game, "buyContrl", popup);
         });
         return game;
     }
@@ -253,13 +249,9 @@ public class StartTests
     static recommendApp[] Slots(Transform parent, int n) => Enumerable.Range(0, n).Select(i =>
     {
         var slot = World.Make("app " + i, parent, typeof(Image), typeof(recommendApp)).GetComponent<recommendApp>();
-        slot.Link = "";
         World.Make<Image>("more", slot.transform).gameObject.SetActive(false);
         return slot;
     }).ToArray();
-
-    static void Set(object target, string field, object value)
-        => target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 
     // The promotion server on a free port, apart from a running example.
     static void Promo()

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -19,6 +20,7 @@ static class World
         Host.Reset();
         PlayerPrefs.DeleteAll();
         TouchFrame.CantClick = false;
+        ModelDrag.haveClick = false;
     }
 
     /// <summary>A new object, under a parent if given, with components added in order.</summary>
@@ -50,11 +52,23 @@ static class World
     /// <summary>Whether the game or the host printed a line containing the text.</summary>
     public static bool Printed(string text) => Host.Output.Any(l => l != null && l.Contains(text));
 
+    /// <summary>An Inspector field of the object or a base class, private ones too.</summary>
+    static FieldInfo Field(object o, string name)
+    {
+        for (var t = o.GetType(); ; t = t.BaseType)
+            if (t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) is FieldInfo f) return f;
+    }
+
+    public static void Set(object o, string field, object value) => Field(o, field).SetValue(o, value);
+
+    public static object Get(object o, string field) => Field(o, field).GetValue(o);
+
     /// <summary>
-    /// What a dragged thing (OrderContrl) looks up in the scene, and a room root with a flat ground at y -4 holding
-    /// what build makes. Returns the room after one frame.
+    /// What a dragged thing (OrderContrl) looks up in the scene (cameras, a SceneContrl, the clothes table, the "eat"
+    /// effect, also as a prefab, and 30 sounds "s0".."s29"), and a room root with a flat ground at y holding what
+    /// build makes. Returns the room after one frame.
     /// </summary>
-    public static Transform Room(Action<Transform> build)
+    public static Transform Room(Action<Transform> build = null, string name = "Room", float ground = -4)
     {
         Fresh();
         ColliderController.AreaList.Clear();
@@ -67,30 +81,29 @@ static class World
             move.enabled = false; move.Left = -30; move.Right = 30; // limits only
             Make<UnityEngine.Camera>("UICamera");
             var sc = Make<SceneContrl>("SceneContrl");
-            sc.enabled = false; sc.MainCamera = cam.gameObject; sc.LoadedScene = new UnityEngine.Events.UnityEvent();
-            Make<Cloth>("Cloth").enabled = false;
-            Make<ParticleSystem>("eat");
-            for (int i = 0; i < 20; i++) AudionManager.GetInstance().AddSound(new AudioClip { name = "clip" + i });
-            room = Make("Room").transform;
-            var ground = Make<LinearEquation>("Ground", room);
-            ground.tag = "Ground";
-            foreach (var x in new[] { -20, 20 }) Make("p", ground.transform).transform.position = new Vector3(x, -4);
-            build(room);
+            sc.enabled = false; sc.MainCamera = cam.gameObject;
+            Make<Cloth>("Cloth");
+            Host.AddPrefab("eat", Make<ParticleSystem>("eat").gameObject);
+            for (int i = 0; i < 30; i++) AudionManager.GetInstance().AddSound(new AudioClip { name = "s" + i });
+            room = Make(name).transform;
+            var line = Make<LinearEquation>("Ground", room);
+            line.tag = "Ground";
+            foreach (var x in new[] { -99, 99 }) Make("p", line.transform).transform.position = new Vector3(x, ground);
+            build?.Invoke(room);
         });
         Host.Frame();
         return room;
     }
 
-    /// <summary>A draggable thing of the kind, w wide and 1 high, resting on the ground at x.</summary>
-    public static OrderContrl Thing(string name, Transform parent, float x, ObjType type = ObjType.other, float w = 1)
+    /// <summary>A draggable thing of the kind, w by h, at the point, with more scripts after its OrderContrl.</summary>
+    public static OrderContrl Thing(string name, Transform parent, Vector3 at, ObjType type = ObjType.other, float w = 1, float h = 1, params Type[] more)
     {
-        var go = Make(name, parent, typeof(SpriteRenderer), typeof(BoxCollider), typeof(ModelDrag), typeof(OrderContrl));
-        go.transform.position = new Vector3(x, -3.5f);
-        go.GetComponent<SpriteRenderer>().sprite = Sprite(w);
-        go.GetComponent<BoxCollider>().size = new Vector3(w, 1, 0.2f);
+        var go = Make(name, parent, new[] { typeof(SpriteRenderer), typeof(BoxCollider), typeof(ModelDrag), typeof(OrderContrl) }.Concat(more).ToArray());
+        go.transform.position = at;
+        go.GetComponent<SpriteRenderer>().sprite = Sprite(w, h);
+        go.GetComponent<BoxCollider>().size = new Vector3(w, h, 1);
         var o = go.GetComponent<OrderContrl>();
         o._type = type;
-        o.StartData = new System.Collections.Generic.List<StartParentData>();
         return o;
     }
 
