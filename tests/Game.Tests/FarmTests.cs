@@ -60,7 +60,7 @@ public class FarmTests
         Assert.True(Shown(soil, 2));
         Host.Run(1.1f);
         var flower = soil.seeds[0].Flower.GetComponent<Flower>();
-        Assert.True(flower.gameObject.activeSelf && flower.pos.All(p => p.childCount == 1) && World.Printed("sound s2"));
+        Assert.True(flower.gameObject.activeSelf && flower.pos.All(p => p.childCount == 1) && Host.Output.Contains("sound s2"));
         Assert.True(soil.TipsSr.sprite == null && seed != null);
     }
 
