@@ -9,7 +9,7 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static int frameCount { get; internal set; }
+        internal static int frameCount;
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -94,7 +94,7 @@ namespace UnityEngine
         public float orthographicSize = 5;
 
         public static Camera main
-            => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
+            => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera");
 
         float aspect => (float)Screen.width / Screen.height;
 

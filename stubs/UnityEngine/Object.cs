@@ -224,8 +224,6 @@ namespace UnityEngine
                 if (t.gameObject.activeInHierarchy && t.GetComponent<T>() is T found && found != null) return found;
             return default;
         }
-        public bool CompareTag(string t) => tag == t;
-
         public static GameObject Find(string path)
         {
             var parts = path.TrimStart('/').Split('/');
@@ -255,7 +253,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-        public bool CompareTag(string t) => gameObject.tag == t;
     }
 
     public class Behaviour : Component
@@ -272,7 +269,7 @@ namespace UnityEngine
                 else if (live) { live = false; Host.Send(this, "OnDisable"); }
             }
         }
-        public bool isActiveAndEnabled => on && gameObject.activeInHierarchy;
+        internal bool isActiveAndEnabled => on && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -285,14 +282,9 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) => Host.routines.RemoveAll(r => r.owner == this && r.root == routine);
         public void StopCoroutine(Coroutine routine) => Host.routines.Remove(routine);
         public void StopCoroutine(string methodName) => Host.routines.RemoveAll(r => r.owner == this && r.methodName == methodName);
-        public void StopAllCoroutines() => Host.routines.RemoveAll(r => r.owner == this);
 
-        public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1);
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-            => Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, at = Time.time + time, every = repeatRate });
-        public void CancelInvoke() => Host.invokes.RemoveAll(i => i.owner == this);
-        public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-        public bool IsInvoking(string methodName) => Host.invokes.Any(i => i.owner == this && i.method == methodName);
+        public void Invoke(string methodName, float time)
+            => Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, at = Time.time + time });
     }
 
     public sealed class Coroutine
@@ -312,7 +304,6 @@ namespace UnityEngine
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
     public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }

@@ -86,7 +86,6 @@ namespace UnityEngine
     {
         static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new FieldsOnly() };
         public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json, settings);
-        public static string ToJson(object obj) => JsonConvert.SerializeObject(obj, settings);
 
         class FieldsOnly : DefaultContractResolver
         {

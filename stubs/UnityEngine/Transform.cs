@@ -35,7 +35,7 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
+        internal Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
         public Vector3 forward => rotation * Vector3.forward;
@@ -54,9 +54,6 @@ namespace UnityEngine
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
 
         public void Translate(Vector3 translation) => position += rotation * translation;
-        public void Translate(Vector3 translation, Space relativeTo)
-            => position += relativeTo == Space.World ? translation : rotation * translation;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
         public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
 
         public void SetParent(Transform newParent) => SetParent(newParent, true);
@@ -97,7 +94,7 @@ namespace UnityEngine
             parentTransform.children.Insert(Mathf.Clamp(index, 0, parentTransform.children.Count), this);
         }
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public bool IsChildOf(Transform other) => this == other || parentTransform != null && parentTransform.IsChildOf(other);
+        internal bool IsChildOf(Transform other) => this == other || parentTransform != null && parentTransform.IsChildOf(other);
 
         internal IEnumerable<Transform> Tree()
         {
@@ -112,8 +109,6 @@ namespace UnityEngine
             if (this is RectTransform r && from is RectTransform f) r.sizeDelta = f.sizeDelta;
         }
     }
-
-    public enum Space { World, Self }
 
     public sealed class RectTransform : Transform
     {
