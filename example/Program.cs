@@ -51,7 +51,7 @@ static class Program
         anim.UAC_paopaoqiu = Armature("paopaoqiu", anim.transform);
         anim.UAC_qiu = Armature("qiu", anim.transform);
         anim.UAC_paopaotu = Armature("paopaotu", anim.transform);
-        anim.UAC_papoword = Armature("papoword", anim.transform);
+        anim.UAC_papoword = Armature("word", anim.transform);
         var canvas = Make("Canvas", null, typeof(RectTransform), typeof(StartGame));
         canvas.SetActive(false);
         anim.animFinished = new UnityEvent();

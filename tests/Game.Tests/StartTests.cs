@@ -26,7 +26,7 @@ public class StartTests
             anim.UAC_paopaoqiu = World.Make<UnityArmatureComponent>("paopaoqiu", anim.transform);
             anim.UAC_qiu = World.Make<UnityArmatureComponent>("qiu", anim.transform);
             anim.UAC_paopaotu = World.Make<UnityArmatureComponent>("paopaotu", anim.transform);
-            anim.UAC_papoword = World.Make<UnityArmatureComponent>("papoword", anim.transform);
+            anim.UAC_papoword = World.Make<UnityArmatureComponent>("word", anim.transform);
         });
         anim.animFinished.AddListener(() => finished++);
         Host.Frame();
