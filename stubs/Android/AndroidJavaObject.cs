@@ -27,7 +27,7 @@ namespace UnityEngine
 
         public T CallStatic<T>(string methodName, params object[] args)
         {
-            return FromJava<T>(java.Call(methodName, ToJava(args)));
+            return Call<T>(methodName, args);
         }
 
         public T GetStatic<T>(string fieldName)

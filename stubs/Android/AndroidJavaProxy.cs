@@ -11,7 +11,7 @@ namespace UnityEngine
         // Called by the Java side on the host's frame loop.
         internal void Invoke(string methodName, params object[] args)
         {
-            MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            MethodInfo method = Host.Method(GetType(), methodName);
             if (method == null) throw new MissingMethodException(GetType().Name, methodName);
             method.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
         }

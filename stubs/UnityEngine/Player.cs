@@ -51,7 +51,7 @@ namespace UnityEngine
         }
         public static void Save() => File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values));
 
-        public static int GetInt(string key, int fallback = 0) => Values.TryGetValue(key, out var v) && v is long l ? (int)l : v is int i ? i : fallback;
+        public static int GetInt(string key, int fallback = 0) => Values.TryGetValue(key, out var v) && v is long l ? (int)l : fallback;
         public static string GetString(string key, string fallback = "") => Values.TryGetValue(key, out var v) && v is string s ? s : fallback;
         public static void SetInt(string key, int value) => Put(key, (long)value);
         public static void SetString(string key, string value) => Put(key, value);
