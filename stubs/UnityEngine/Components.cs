@@ -10,6 +10,15 @@ namespace UnityEngine
         public int width { get; }
         public int height { get; }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
+
+        // Size from the PNG header; like Unity, anything else gives an 8x8 texture.
+        internal static Texture2D FromPng(byte[] bytes)
+        {
+            bool png = bytes.Length >= 24 && bytes[1] == 'P' && bytes[2] == 'N' && bytes[3] == 'G';
+            return png ? new Texture2D(BigEndian(bytes, 16), BigEndian(bytes, 20)) : new Texture2D(8, 8);
+        }
+
+        static int BigEndian(byte[] bytes, int at) => bytes[at] << 24 | bytes[at + 1] << 16 | bytes[at + 2] << 8 | bytes[at + 3];
     }
 
     public class Sprite : Object
@@ -65,22 +74,30 @@ namespace UnityEngine
         public void Stop() => isPlaying = false;
     }
 
-    public class AudioClip : Object { }
+    /// <summary>A clip lasts one second unless given another length.</summary>
+    public class AudioClip : Object
+    {
+        public float length { get; set; } = 1;
+    }
 
+    /// <summary>A source plays until stopped, or, unless it loops, until its clip has played its length.</summary>
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool mute;
         public bool loop;
         public bool playOnAwake = true;
-        public bool isPlaying { get; private set; }
+        bool playing;
+        float endsAt;
+        public bool isPlaying => playing && (loop || Time.time < endsAt);
         public void Play()
         {
-            isPlaying = true;
+            playing = true;
+            endsAt = Time.time + (clip != null ? clip.length : 1);
             Host.Log("sound " + (clip != null ? clip.name : name) + (mute ? " (muted)" : ""));
         }
-        public void Pause() => isPlaying = false;
-        public void Stop() => isPlaying = false;
+        public void Pause() => playing = false;
+        public void Stop() => playing = false;
     }
 }
 

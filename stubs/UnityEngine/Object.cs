@@ -198,6 +198,13 @@ namespace UnityEngine
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (GetComponent(r.m_Type) == null) AddComponent(r.m_Type);
             var c = AddComponentRaw(type);
+            // As in Unity, a new box fits the sprite's local bounds.
+            if (c is BoxCollider box && GetComponent<SpriteRenderer>() is SpriteRenderer sr && sr.sprite != null)
+            {
+                var b = sr.sprite.bounds;
+                box.center = b.center;
+                box.size = new Vector3(b.size.x, b.size.y, box.size.z);
+            }
             if (activeInHierarchy) Host.Wake(this);
             return c;
         }

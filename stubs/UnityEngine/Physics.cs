@@ -6,30 +6,33 @@ using System.Linq;
 
 namespace UnityEngine
 {
+    /// <summary>As in Unity, a collider that is disabled or on an inactive object has empty bounds.</summary>
     public class Collider : Behaviour
     {
         public bool isTrigger;
-        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+        public Bounds bounds => isActiveAndEnabled ? Box : new Bounds(Vector3.zero, Vector3.zero);
+        internal virtual Bounds Box => new Bounds(transform.position, Vector3.zero);
     }
 
     public sealed class BoxCollider : Collider
     {
         public Vector3 center;
         public Vector3 size = Vector3.one;
-        public override Bounds bounds => Corners.Aabb(transform, center, size);
+        internal override Bounds Box => Corners.Aabb(transform, center, size);
     }
 
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
         public Vector2 offset;
-        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+        public Bounds bounds => isActiveAndEnabled ? Box : new Bounds(Vector3.zero, Vector3.zero);
+        internal virtual Bounds Box => new Bounds(transform.position, Vector3.zero);
     }
 
     public sealed class BoxCollider2D : Collider2D
     {
         public Vector2 size = Vector2.one;
-        public override Bounds bounds => Corners.Aabb(transform, offset, new Vector3(size.x, size.y, 0));
+        internal override Bounds Box => Corners.Aabb(transform, offset, new Vector3(size.x, size.y, 0));
     }
 
     static class Corners

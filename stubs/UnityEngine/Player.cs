@@ -77,7 +77,18 @@ namespace UnityEngine
             }
             return null;
         }
-        public static T[] LoadAll<T>(string path) where T : Object => new T[0];
+        /// <summary>A sprite for each PNG in the Resources folder at the path, named by its file.</summary>
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            var folder = Path.Combine(Folder, path);
+            if (typeof(T) != typeof(Sprite) || !Directory.Exists(folder)) return new T[0];
+            return Directory.GetFiles(folder, "*.png").OrderBy(f => f, StringComparer.Ordinal).Select(f =>
+            {
+                var tex = Texture2D.FromPng(File.ReadAllBytes(f));
+                tex.name = Path.GetFileNameWithoutExtension(f);
+                return (T)(Object)Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
+            }).ToArray();
+        }
         static string Folder => Path.Combine(AppContext.BaseDirectory, "Resources");
     }
 

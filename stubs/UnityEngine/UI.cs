@@ -19,7 +19,8 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
+        /// <summary>As in Unity, a listener whose target object has been destroyed is skipped.</summary>
+        public void Invoke() { foreach (var l in listeners.ToArray()) if (!(l.Target is Object o) || o) l(); }
 
         internal override UnityEventBase CloneFor(Dictionary<Object, Object> map)
         {

@@ -41,23 +41,16 @@ namespace UnityEngine
 
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
-        // Size from the PNG header; like Unity, anything else gives an 8x8 texture.
         public Texture2D texture
         {
             get
             {
                 if (tex == null)
                 {
-                    bool png = bytes.Length >= 24 && bytes[1] == 'P' && bytes[2] == 'N' && bytes[3] == 'G';
-                    tex = png ? new Texture2D(BigEndian(16), BigEndian(20)) : new Texture2D(8, 8);
+                    tex = Texture2D.FromPng(bytes);
                 }
                 return tex;
             }
-        }
-
-        int BigEndian(int at)
-        {
-            return bytes[at] << 24 | bytes[at + 1] << 16 | bytes[at + 2] << 8 | bytes[at + 3];
         }
     }
 }

@@ -202,7 +202,7 @@ public class ContainerTests
     public void MachineCarriesAnIngredientThroughAndGivesOutItsProduct()
     {
         Processmachine mill = null; OrderContrl wheat = null;
-        var flour = World.Sprite();
+        var flour = World.Sprite(1.4f, 0.6f);
         Room(() =>
         {
             mill = Box<Processmachine>("mill", 2);
@@ -223,7 +223,8 @@ public class ContainerTests
         Host.Run(2);
         Assert.Equal(flour, wheat.Sr.sprite);
         Host.Run(3);
-        Assert.Equal(new Vector2(-1, -3.5f), (Vector2)wheat.position);
+        Assert.Equal(new Vector2(-1, -3.7f), (Vector2)wheat.position);
+        Assert.Equal(new Vector2(1.4f, 0.6f), (Vector2)wheat.box.size);
         Assert.Equal(11, slot.displayIndex);
     }
 

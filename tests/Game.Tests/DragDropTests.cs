@@ -157,7 +157,11 @@ public class DragDropTests
         {
             var piece = dog.transform.Find(limb).GetChild(0);
             Assert.Equal(table.ContainsKey(limb) ? Color.white : Color.clear, piece.GetComponent<SpriteRenderer>().color);
-            if (table.TryGetValue(limb, out var d)) { Assert.Equal(d.Pos, piece.localPosition); piece.name = d.name; }
+            if (table.TryGetValue(limb, out var d))
+            {
+                Assert.Equal((d.Pos, d.name), (piece.localPosition, piece.GetComponent<SpriteRenderer>().sprite?.name));
+                piece.name = d.name;
+            }
         }
         Assert.Equal((dog.transform, false), (yi.transform.parent, yi.gameObject.activeSelf));
         Assert.True(World.Printed("effect eat"));
@@ -256,6 +260,12 @@ public class DragDropTests
         World.Drop(t[1], .5f, -3.5f, 0);
         Assert.Equal((1, true), (t[1].transform.GetSiblingIndex(), t[1].transform.Find("yizi").gameObject.activeSelf));
         Assert.Equal((-2f, 0f, 2f), (t[0].endPos.x, t[1].endPos.x, t[2].endPos.x));
+        Host.Run(1);
+        Host.PressWorld(t[1].transform.position);
+        Host.MoveWorld(t[1].transform.position + new Vector3(.1f, 1));
+        Host.MoveWorld(t[1].transform.position + new Vector3(.1f, 1));
+        Assert.Null(t[1].transform.parent);
+        Assert.Equal(2, Host.Output.Count(l => l == "sound gou")); // it calls out again
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Linq;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DragonBones;
@@ -157,8 +158,11 @@ public class StableBarnWindmillFloristTests
         Assert.Contains(first.name, new[] { "peishi_3", "yi2" });
         Assert.Same(clothes[first.name == "yi2" ? 1 : 0], first.GetComponent<SpriteRenderer>().sprite);
         Assert.Equal(ObjType.clothes, first.GetComponent<OrderContrl>()._type);
-        Assert.Single(Object.FindObjectsOfType<Wool>());
+        var other = Object.FindObjectsOfType<Wool>().Single();
         Assert.True(Heard(13) && World.Printed("effect eat"));
+        other.transform.position = V(3, first.transform.position.y);
+        World.Drop(first.transform, 3, first.transform.position.y, 1);
+        Assert.True(other.gameObject.activeSelf && Host.Output.Count(l => l == "sound s13") == 1); // clothing no longer merges
     }
 
     [Fact]
@@ -166,7 +170,7 @@ public class StableBarnWindmillFloristTests
     {
         Incubator.Count = 19;
         Henhouse hens = null;
-        GameObject egg = null, door = null, gold = null, hen = null, mill = null;
+        GameObject egg = null, late = null, door = null, gold = null, hen = null, mill = null;
         Transform slotA = null, slotB = null;
         SpriteRenderer flash = null;
         Sprite[] prizes = { World.Sprite(), World.Sprite() };
@@ -174,6 +178,7 @@ public class StableBarnWindmillFloristTests
         {
             (hens = World.Make<Henhouse>("jiwo", room)).haveEgg = true;
             egg = Thing("Egg", room, V(-4, -2), ObjType.other, typeof(egg));
+            late = Thing("Egg", room, V(-2, -2), ObjType.other, typeof(egg));
             egg.GetComponent<egg>().henhouse = hens;
             World.Make("ke", egg.transform);
             World.Make("xiaoji", egg.transform).SetActive(false);
@@ -217,10 +222,15 @@ public class StableBarnWindmillFloristTests
         Assert.True(flash.color.a > 0);
         Host.Run(0.6f);
         Assert.True(flash.color == Color.clear && Heard(10));
+        World.Drop(late.transform, 2.2f, 1);
+        Assert.Equal("Ground", late.transform.parent.name); // the shut incubator takes no egg
 
         Host.Tap(V(0, 2));
         Assert.Contains(gold.GetComponent<SpriteRenderer>().sprite, prizes);
         Assert.Null(gold.GetComponent<egg>());
+        var box = gold.GetComponent<BoxCollider>();
+        Host.Tap(V(0, 2));
+        Assert.Same(box, gold.GetComponent<BoxCollider>()); // smashed once only
 
         Host.Tap(V(-4, 3));
         Host.Tap(V(-1, 3));
