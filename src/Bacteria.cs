@@ -50,12 +50,6 @@ public class Bacteria : MonoBehaviour
         this.button = base.GetComponent<ModelButton>();
         switch (this._bacteria)
         {
-            case bacteria.red:
-                this.blink = base.StartCoroutine(this.RedBacteria());
-                break;
-            case bacteria.blue:
-                this.blink = base.StartCoroutine(this.blue());
-                break;
             case bacteria.yellow:
                 this.YellowBacteria();
                 break;
@@ -70,7 +64,8 @@ public class Bacteria : MonoBehaviour
 
     /// <summary>
     /// Each enable hides both canvases and stops camera movement. It also resets the shared count
-    /// to zero and restores white, which makes the germ tappable again.
+    /// to zero, restores white, which makes the germ tappable again, and starts the red and blue
+    /// germs' coroutines.
     /// </summary>
     private void OnEnable()
     {
@@ -82,6 +77,15 @@ public class Bacteria : MonoBehaviour
         base.transform.root.Find("Canvas").gameObject.SetActive(false);
         this.sr.color = Color.white;
         count = 0;
+        switch (this._bacteria)
+        {
+            case bacteria.red:
+                this.blink = base.StartCoroutine(this.RedBacteria());
+                break;
+            case bacteria.blue:
+                this.blink = base.StartCoroutine(this.blue());
+                break;
+        }
     }
 
     private void OnDisable()
@@ -99,7 +103,7 @@ public class Bacteria : MonoBehaviour
             count++;
             this.sr.DOFade(0f, 0.3f);
             this.system.Play();
-            base.transform.parent.GetComponent<AudioSource>();
+            base.transform.parent.GetComponent<AudioSource>().Play();
             this.system.transform.position = base.transform.position;
             if (count == 6)
             {

@@ -89,8 +89,8 @@ public class BuyContrl : MonoBehaviour
                 {
                     ShopBtn = Canvas.Find("Button").gameObject;
                 }
-                closebutton = transform.GetChild(0).GetComponent<Button>();
             }
+            closebutton = transform.GetChild(0).GetComponent<Button>();
         }
 
         // Once bought, the shop button is hidden and the popup closes through its close button's

@@ -27,10 +27,10 @@ public class ChairMove : TouchFrame
                     {
                         ModelDrag.haveClick = true;
                         this.fingerId = touch.fingerId;
-                    }
-                    if (this.Source != null)
-                    {
-                        this.Source.Play();
+                        if (this.Source != null)
+                        {
+                            this.Source.Play();
+                        }
                     }
                 }
                 if (touch.phase == TouchPhase.Moved && touch.fingerId == this.fingerId)

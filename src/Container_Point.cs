@@ -29,8 +29,7 @@ public class Container_Point : Container
        
         for (int i = 0; i < transform.childCount; i++)
         {
-            // Always reads child 0, so each pass of the loop checks the same first child.
-            OrderContrl O= transform.GetChild(0).GetComponent<OrderContrl>();
+            OrderContrl O= transform.GetChild(i).GetComponent<OrderContrl>();
             if (O!=null)
             {
                 ComeIn(O.LastParent,O);

@@ -165,8 +165,8 @@ public class SceneContrl : MonoBehaviour
     public void BackScene(string NowScene)
     {
 
-        // Order matters: listeners run, touch is unlocked, then camera limits switch to Main
-        // before the room's data is saved.
+        // Order matters: listeners run, touch is unlocked, the room's data is saved, then camera
+        // limits switch to Main.
         _backScene.Invoke();
 
 
@@ -198,6 +198,10 @@ public class SceneContrl : MonoBehaviour
             items = FindObjectsOfType<ScrollItem>();
 
         LoadingPanel.SetActive(true);
+        SceneData d;
+        // Saved before the camera and NowLuminance switch to Main's, so the room resumes as left.
+        d = SceneDataDic[NowScene];
+        SceneDataDic[NowScene] = new SceneData(d.MaxLeft, d.MaxRight, d.ToleranceValue, MainCamera.transform.position, NowLuminance);//保存数据
         SceneData data = SceneDataDic["Main"];
         moveCamera.enabled = true;
         moveCamera.Left = data.MaxLeft;
@@ -225,12 +229,6 @@ public class SceneContrl : MonoBehaviour
         
         MainCamera.transform.SetParent(SceneDic["Main"].transform);
         BG_Main.SetActive(true);
-        SceneData d;
-        // Save happens after the camera moved to Main's position, so the stored CameraPos is
-        // Main's camera position, and NowLuminance is already Main's value at this point.
-        d = SceneDataDic[NowScene];
-        SceneDataDic[NowScene] = new SceneData(d.MaxLeft, d.MaxRight, d.ToleranceValue, MainCamera.transform.position, NowLuminance);//保存数据
-
 
         NowLuminance = RunLuminance;
 

@@ -47,10 +47,10 @@ public class ScrollItem : MonoBehaviour
         GridRect = Grid.GetComponent<RectTransform>();
         fitScroll = Grid.GetComponent<FitScroll>();
         yz = transform.Find("yizi").gameObject;
+        Drag.BeginEvent.AddListener(() => startTouchPos = Drag.TouchPOS);
         Drag.BeginEvent.AddListener(OnTouchDrag);
         Drag.DragEvent.AddListener(() => OnTouchDrag());
         Drag.OverEvent.AddListener(MouseUp);
-        Drag.BeginEvent.AddListener(() => startTouchPos = Drag.TouchPOS);
         endPos = GetComponent<RectTransform>().anchoredPosition;
         _Collider = ScrollSR.GetComponent<Collider>();
         source = GetComponent<AudioSource>();

@@ -78,9 +78,14 @@ public class ContainerTests
     [Fact]
     public void SeatTakesItsCharacterTurnsItAndPutsItToSleepUntilTakenOut()
     {
-        Container_Point seat = null; OrderContrl boy = null;
+        Container_Point seat = null, bench = null; OrderContrl boy = null;
         Room(() =>
         {
+            bench = Box<Container_Point>("bench", -6); // two things placed on it in the scene
+            bench.UseCenterPoint = true;
+            Set(bench, "IsInfinite", true);
+            Thing("cup", -7, parent: bench.transform);
+            Thing("jug", -5, parent: bench.transform);
             seat = Box<Container_Point>("seat", 2, 1.5f);
             seat.Name = "boy"; seat.UseRotation = true;
             seat.transform.eulerAngles = new Vector3(0, 0, 10);
@@ -94,6 +99,8 @@ public class ContainerTests
             World.Make<SpriteRenderer>("zuotui", boy.transform).transform.localPosition = new Vector3(0, -0.3f);
             foreach (var n in new[] { "zuoshou", "youshou", "youtui" }) World.Make(n, boy.transform);
         });
+        Host.Run(0.5f);
+        Assert.All(new[] { 0, 1 }, i => Assert.Equal((Vector2)bench.transform.position, (Vector2)bench.transform.GetChild(i).position));
         Drop(boy, 2);
         Assert.Equal(seat.transform, boy.transform.parent);
         Assert.Equal(seat.GetComponent<Collider2D>().bounds.min.y + 0.5f, boy.position.y, 3);

@@ -241,6 +241,13 @@ public class DragDropTests
                 return c.gameObject.AddComponent<ScrollItem>();
             }).ToArray();
         });
+        foreach (var start in new[] { new Vector3(0, -3.5f), new Vector3(.2f, -3.1f) }) // sideways swipes scroll
+        {
+            Host.PressWorld(start);
+            Host.MoveWorld(start + Vector3.right);
+            Assert.Equal("Grid", t[1].transform.parent?.name);
+            Host.ReleaseWorld(start + Vector3.right);
+        }
         Host.PressWorld(new Vector3(0, -3.5f));
         Host.MoveWorld(new Vector3(.1f, -2.5f)); // steep and upward
         Host.MoveWorld(new Vector3(.2f, -1.5f)); // lifted out

@@ -87,9 +87,11 @@ public class HomeGamesTests
             World.Camera();
             chair = World.Make("chair", null, typeof(BoxCollider), typeof(ChairMove)).transform;
             chair.position = new Vector3(5, 1);
+            chair.GetComponent<ChairMove>().Source = World.Make<AudioSource>("creak");
+            World.Make<BoxCollider>("table").transform.position = new Vector3(-5, 0);
         });
         Host.Frame();
-        Host.PressWorld(new Vector3(-5, 0));
+        Host.PressWorld(new Vector3(-5, 0)); // on another thing: the chair stays and is silent
         Host.MoveWorld(new Vector3(-3, 0));
         Host.ReleaseWorld(new Vector3(-3, 0));
         Near(new Vector2(5, 1), chair.position);
@@ -98,6 +100,7 @@ public class HomeGamesTests
         Near(new Vector2(6.5f, 1), chair.position);
         Host.MoveWorld(new Vector3(20, 3));
         Near(new Vector2(8, 1), chair.position);
+        Assert.Single(Host.Output, "sound creak"); // it creaks when it takes the finger
     }
 
     [Fact]
@@ -157,7 +160,7 @@ public class HomeGamesTests
             World.Make<ParticleSystem>("eat");
             var room = World.Make("Home").transform;
             World.Make("Canvas", room);
-            var group = World.Make("group", World.Make("Germs", room).transform).transform;
+            var group = World.Make("group", World.Make("Germs", room).transform, typeof(AudioSource)).transform;
             var finish = World.Make<ParticleSystem>("finish", room);
             for (int i = 0; i < count; i++)
             {
@@ -181,12 +184,16 @@ public class HomeGamesTests
         Host.Frame();
         Assert.False(cam.Find("Canvas").gameObject.activeSelf || cam.GetComponent<MoveCamera>().enabled);
         foreach (var g in germs) Host.Tap(g.transform.position);
-        Assert.True(World.Printed("effect eat") && World.Printed("effect finish"));
+        Assert.True(World.Printed("effect eat") && World.Printed("effect finish") && World.Printed("sound group"));
         Near(new Vector2(0, 5.4f), germs[0].Finish.transform.position);
         Host.Run(5);
         Assert.All(germs, g => Assert.Equal(0f, g.GetComponent<SpriteRenderer>().color.a));
         Assert.True(cam.Find("Canvas").gameObject.activeSelf && room.Find("Canvas").gameObject.activeSelf && cam.GetComponent<MoveCamera>().enabled);
         Assert.False(room.Find("Germs").gameObject.activeSelf);
+        germs[0].GetComponent<SpriteRenderer>().sprite = null;
+        room.Find("Germs").gameObject.SetActive(true); // played again: the red germ blinks again
+        Host.Run(1.6f);
+        Assert.NotNull(germs[0].GetComponent<SpriteRenderer>().sprite);
     }
 
     [Fact]

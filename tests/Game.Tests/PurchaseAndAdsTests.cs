@@ -33,6 +33,7 @@ public class PurchaseAndAdsTests
             var canvas = World.Make("Canvas").transform;
             World.Make("buyBtn", canvas);
             var shop = World.Make<BuyContrl>("shop", canvas);
+            World.Make<Button>("close", shop.transform).onClick.AddListener(shop.Close);
             shop.gameObject.SetActive(false);
             World.Set(sc, "buyContrl", shop);
             sc.gb = World.Make("gb", canvas);
@@ -147,9 +148,11 @@ public class PurchaseAndAdsTests
     public void PayingPlayerIsNeverLimitedNorShownAds()
     {
         World.Fresh();
+        Buy.GetInstance();
+        ReportPurchase(); // bought before the map starts: its never opened shop closes without error
         var sc = Map();
         Host.Frame();
-        ReportPurchase();
+        Assert.False(World.Printed("at BuyContrl.payed") || GameObject.Find("buyBtn"));
         sc.ToScene("Windmill");
         Assert.False(TouchFrame.CantClick);
         Assert.False(sc.TimerPanel.activeSelf);

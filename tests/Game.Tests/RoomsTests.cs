@@ -101,6 +101,16 @@ public class RoomsTests
             Assert.Equal("Grid", girl.parent.name);
         }
         Assert.True(World.Printed("sound s20")); // the tray closes with sound id 20
+
+        sc.ToScene("Windmill");
+        Host.Run(3.5f);
+        cam.position += Vector3.right * 3;
+        SceneContrl.NowLuminance = 0.5f;
+        var left = (cam.position, SceneContrl.NowLuminance);
+        sc.BackScene("Windmill");
+        Host.Run(3.5f);
+        sc.ToScene("Windmill"); // it resumes where it was left
+        Assert.Equal(left, (cam.position, SceneContrl.NowLuminance));
     }
 
     [Fact]
