@@ -1,10 +1,12 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 /// <summary>
 /// Carousel of UI_Control_ScrollFlow_Item children. An item's place v along the carousel sets its
-/// x, alpha and scale through the curves; set the curves to loop for an endless carousel.
+/// x, alpha and scale through the curves; set the curves to loop for an endless carousel. A finger
+/// dragged across it moves the items.
 /// </summary>
-public class UI_Control_ScrollFlow : MonoBehaviour
+public class UI_Control_ScrollFlow : MonoBehaviour, IDragHandler
 {
     public AnimationCurve PositionCurve;
     public AnimationCurve ApaCurve;
@@ -30,6 +32,14 @@ public class UI_Control_ScrollFlow : MonoBehaviour
         {
             items[i].Drag(value);
         }
+    }
+
+    /// <summary>
+    /// Moves the items by the drag's horizontal distance as a share of the carousel's width.
+    /// </summary>
+    public void OnDrag(PointerEventData eventData)
+    {
+        Drag(eventData.delta.x / ((RectTransform)transform).sizeDelta.x);
     }
 
     public float GetPosition(float v)

@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEvent and UI: Image, Text, Button (onClick), ScrollRect and the pointer
-// handler interfaces. The host clicks a Button through Host.Click.
+// and drag handler interfaces. The host clicks a Button through Host.Click.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -74,10 +74,13 @@ namespace UnityEngine.EventSystems
     public interface IEventSystemHandler { }
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
 
     public class PointerEventData
     {
         public Vector2 position;
+        /// <summary>How far the pointer moved since the last event, in screen pixels.</summary>
+        public Vector2 delta;
     }
 
     public class EventTrigger : MonoBehaviour { }

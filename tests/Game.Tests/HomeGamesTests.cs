@@ -3,6 +3,7 @@ using System.Linq;
 using DragonBones;
 using Obj;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Util;
 using Xunit;
@@ -260,7 +261,8 @@ public class HomeGamesTests
         UI_Control_ScrollFlow_Item item = null;
         Host.Load(() =>
         {
-            flow = World.Make<UI_Control_ScrollFlow>("carousel");
+            flow = new GameObject("carousel", typeof(RectTransform), typeof(UI_Control_ScrollFlow)).GetComponent<UI_Control_ScrollFlow>();
+            ((RectTransform)flow.transform).sizeDelta = new Vector2(1200, 400);
             flow.PositionCurve = AnimationCurve.Linear(0, -600, 1, 600);
             flow.ApaCurve = flow.ScaleCurve = new AnimationCurve(new Keyframe(0, 0.5f), new Keyframe(0.5f, 1), new Keyframe(1, 0.5f));
             var go = new GameObject("item", typeof(RectTransform), typeof(Image), typeof(UI_Control_ScrollFlow_Item));
@@ -270,7 +272,7 @@ public class HomeGamesTests
         });
         Host.Frame();
         Assert.Equal((-300f, 0.75f, 0.75f), (item.rect.localPosition.x, item.img.color.a, item.rect.localScale.x));
-        flow.Drag(0.25f);
+        ((IDragHandler)flow).OnDrag(new PointerEventData { delta = new Vector2(300, 0) }); // a quarter of its width
         Assert.Equal((0f, 1f, 1f), (item.rect.localPosition.x, item.img.color.a, item.rect.localScale.x));
     }
 }
