@@ -131,6 +131,8 @@ static class Program
     {
         Make("buyBtn", canvas, typeof(RectTransform), typeof(Image), typeof(Button));
         var popup = Make("BuyContrl", canvas, typeof(RectTransform), typeof(BuyContrl));
+        // Its first child is its close button.
+        Make("Close", popup.transform, typeof(RectTransform), typeof(Button)).GetComponent<Button>().onClick.AddListener(popup.GetComponent<BuyContrl>().Close);
         popup.SetActive(false);
         return popup.GetComponent<BuyContrl>();
     }
