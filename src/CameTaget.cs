@@ -15,8 +15,9 @@ public class CameTaget : MonoBehaviour
     {
         
 
-        // Follows the target on x only, keeping the current y with z 0, then adds offset.
-        Vector3 currentPos = new Vector3(Target.position.x, transform.position.y,0 );
+        // Follows the target on x only, at y 0 and z 0, then adds offset, so the height stays
+        // offset.y.
+        Vector3 currentPos = new Vector3(Target.position.x, 0,0 );
         transform.position = currentPos + offset;
         // Clamps x to between -0.3 and 89.35. Clamping also resets y to 0 and z to -10, overriding
         // offset.

@@ -249,7 +249,7 @@ public class CapData : MonoBehaviour
         Add(TransData12, "zhu", new Vector3(-0.1699896f, 0.63f), Vector3.one * 1f);
         #endregion
         #region h2
-        Add(TransData13, "houzi", new Vector3(0.42f, 0.67f), Vector3.one * 1f);
+        Add(TransData13, "houzi", new Vector3(-0.42f, 0.67f), Vector3.one * 1f);
         Add(TransData13, "gou", new Vector3(-0.39f, 0.82f), Vector3.one * 1f);
         Add(TransData13, "cjl", new Vector3(-0.25f, 0.40f), Vector3.one * 1f);
         Add(TransData13, "dx", new Vector3(-0.52f, 0.75f), Vector3.one * 1f);

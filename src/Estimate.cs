@@ -70,6 +70,7 @@ public class Estimate : MonoBehaviour {
         {
 
             var url = "itms-apps://itunes.apple.com/us/app/id" + appID + "?mt=8&action=write-review";
+            Application.OpenURL(url);
         }
         if (index == -2)
         {

@@ -40,7 +40,7 @@ public class HangerOrModel : MonoBehaviour
                         // touch finds the next matching child.
                         transform.SetParent(base.transform.root);
                         OrderContrl component2 = transform.GetComponent<OrderContrl>();
-                        if (component2 != null && component2.sprites.Length != 0)
+                        if (component2 != null && component2.sprites.Length > 1)
                         {
                             component2.Sr.sprite = component2.sprites[1];
                         }

@@ -40,7 +40,7 @@ public class Hidden_Level : MonoBehaviour
         // delay.
         if (count % 2 == 1)
         {
-            moveCamera.Right = 39.6f;
+            moveCamera.Right = 41;
             moveCamera._Init();
         }
     }

@@ -63,9 +63,15 @@ public class Kettle : MonoBehaviour
                 {
                     tweener?.Kill();
                     tweener = null;
-                    // Turns back upright when not over soil; tweener_1 keeps this from restarting
-                    // each frame.
+                    // Turns back upright and stops pouring when not over soil; tweener_1 keeps
+                    // this from restarting each frame.
                     tweener_1 = transform.DORotate(Vector3.zero, 0.3f);
+                    if (Play)
+                    {
+                        Water.SetActive(false);
+                    }
+                    if (tf != null)
+                        tf.gameObject.SetActive(false);
                 }
                    
             }

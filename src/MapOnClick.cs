@@ -56,13 +56,12 @@ public class MapOnClick : MonoBehaviour
     void OnClick()
     {
         OnRateToHuawei();
+        string eventName = AppName;
         if (transform.root.name == "map")
         {
-            // The suffix is added on every click, so repeated taps keep lengthening the logged
-            // name.
-            AppName += "地图";
+            eventName += "地图";
         }
-        MyFlurry.LogEvent(AppName);
+        MyFlurry.LogEvent(eventName);
     }
 
     public void OnRateToHuawei()

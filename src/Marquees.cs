@@ -42,9 +42,9 @@ public class Marquees : MonoBehaviour
 
             for(int i = 0; i < Srs.Count; i++)
             {
-                // Uses Srs.Count, not sprites.Count, so sprites needs at least as many entries as
-                // there are renderers. With 3 renderers at index 1, they show sprites 1, 2 and 0.
-                Srs[i].sprite = sprites[(i + index) % Srs.Count];
+                // Wraps by the sprite count, so any number of sprites cycles through the renderers.
+                // With 3 sprites at index 1, 3 renderers show sprites 1, 2 and 0.
+                Srs[i].sprite = sprites[(i + index) % sprites.Count];
             }
         }
     }

@@ -203,14 +203,13 @@ public class OrderContrl : ObjProperty
         EatFx = GameObject.Find("eat");
 
         // A single shared "eat" particle object is used. It is created from Resources only when
-        // none is in the scene yet, so system stays null on every instance that found an existing
-        // one.
+        // none is in the scene yet; every instance plays that one.
         if (!EatFx)
         {
             EatFx = Instantiate(Resources.Load<GameObject>("eat"));
             EatFx.name = "eat";
-            system = EatFx.GetComponent<ParticleSystem>();
         }
+        system = EatFx.GetComponent<ParticleSystem>();
 
         item = GetComponent<ScrollItem>();
 
@@ -256,9 +255,8 @@ public class OrderContrl : ObjProperty
                 SetVesselsCount = 0;
                 AudionManager.GetInstance().PlaySound(Random.Range(15, 19));
                 // For clothes, sprites[1] is the sprite shown while dragging and sprites[0] the
-                // one shown at rest (see OverEvent). Both indices are needed whenever sprites is
-                // non-empty.
-                if (_type == ObjType.clothes && sprites.Length != 0)
+                // one shown at rest (see OverEvent). With a single sprite it is kept while dragging.
+                if (_type == ObjType.clothes && sprites.Length > 1)
                 {
                     Sr.sprite = sprites[1];
                 }
@@ -883,6 +881,11 @@ public class OrderContrl : ObjProperty
                         {
                             Cliff = transform.DOMove(tmpV, Vector2.Distance(tmpV, transform.position));
                             Cliff.OnComplete((() => { InCliff = false; }));
+                        }
+
+                        if (Collider2d)
+                        {
+                            Collider2d.enabled = true;
                         }
 
                         return true;
@@ -1586,7 +1589,7 @@ public class OrderContrl : ObjProperty
                         y = p;
                     else
                     {
-                        if (y > p)
+                        if (y > p && p > 0)
                         {
                             y = p;
                         }

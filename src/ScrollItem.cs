@@ -231,9 +231,9 @@ public class ScrollItem : MonoBehaviour
         if (transform.parent != Grid)
         {
             transform.gameObject.layer = 9;
-            // This list is still empty here, so only the item itself gets layer 9; it is filled
-            // later by FindChild.
+            // The item and all its children go onto the tray layer 9.
             List<GameObject> gameObjects = new List<GameObject>();
+            CommonUtil.FindChild(transform, gameObjects);
             for (int i = 0; i < gameObjects.Count; i++)
             {
                 gameObjects[i].layer = 9;
@@ -273,7 +273,6 @@ public class ScrollItem : MonoBehaviour
                 }
             }
             this_Coll.size = new Vector3(this_Coll.size.x, this_Coll.size.y, 1);
-            CommonUtil.FindChild(transform, gameObjects); 
             tweener?.Kill();//关闭物体活动
             fitScroll.AddCharacter(transform);
         }

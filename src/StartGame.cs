@@ -144,6 +144,7 @@ public class StartGame : MonoBehaviour
         print(Json);
         data = JsonUtility.FromJson<SeverData>(Json);
         isShowApps = true;
+        www.Dispose();
     }
 
     IEnumerator moreapp()
@@ -154,6 +155,7 @@ public class StartGame : MonoBehaviour
         Sprite sprite = Sprite.Create(www.texture,
                                         new Rect(0, 0, www.texture.width, www.texture.height),
                                         Vector2.zero);
+        www.Dispose();
         if (IsPad)
         {
             // Fills all 5 or 4 slots regardless of app count, so App_pad and Apps need at least
@@ -191,6 +193,7 @@ public class StartGame : MonoBehaviour
                                                new Rect(0, 0, www.texture.width, www.texture.height),
                                                Vector2.zero);
         }
+        www.Dispose();
     }
 
     public void MoreAppsBtn()

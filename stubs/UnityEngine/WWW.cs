@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
@@ -51,6 +51,13 @@ namespace UnityEngine
                 }
                 return tex;
             }
+        }
+
+        // Lets go of the downloaded bytes; a texture already made stays with its sprite.
+        public void Dispose()
+        {
+            bytes = new byte[0];
+            tex = null;
         }
     }
 }

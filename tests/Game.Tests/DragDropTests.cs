@@ -62,12 +62,7 @@ public class DragDropTests
         {
             Bin("bowl", new Vector3(-3, -1), room).OnlySeed = true;
             basket = Bin("basket", new Vector3(-3, -2.2f), room);
-            var cliff = World.Make("cliff", room, typeof(BoxCollider2D), typeof(OrderContrl));
-            cliff.transform.position = new Vector3(5, 0);
-            cliff.GetComponent<BoxCollider2D>().size = new Vector2(2, 2);
-            cliff.GetComponent<OrderContrl>()._type = ObjType.cliff;
-            World.Make("edge", cliff.transform).transform.localPosition = new Vector3(-1.5f, 0);
-            World.Make("edge", cliff.transform).transform.localPosition = new Vector3(1.5f, 0);
+            Cliff(room);
             crate = Thing("crate", ObjType.other, new Vector3(-1, 3.5f), room);
             box = Thing("box", ObjType.other, new Vector3(0, 2), room);
             ball = Thing("ball", ObjType.other, new Vector3(2, 2), room);
@@ -85,6 +80,28 @@ public class DragDropTests
         Assert.Same(basket.transform, box.transform.parent);
         Assert.Equal(new Vector2(-3, -2), (Vector2)box.position);
         Assert.Equal(new Vector2(3.5f, -2.5f), (Vector2)ball.position);
+    }
+
+    // A 2 by 2 cliff at (5, 0) with its edges 1.5 to either side.
+    static void Cliff(Transform room)
+    {
+        var cliff = World.Make("cliff", room, typeof(BoxCollider2D), typeof(OrderContrl));
+        cliff.transform.position = new Vector3(5, 0);
+        cliff.GetComponent<BoxCollider2D>().size = new Vector2(2, 2);
+        cliff.GetComponent<OrderContrl>()._type = ObjType.cliff;
+        World.Make("edge", cliff.transform).transform.localPosition = new Vector3(-1.5f, 0);
+        World.Make("edge", cliff.transform).transform.localPosition = new Vector3(1.5f, 0);
+    }
+
+    [Fact]
+    public void OnNeptuneAThingDroppedOnACliffGoesToItsEdgeAndCanBeFoundAgain()
+    {
+        OrderContrl ball = null;
+        World.Room(r => { Cliff(r); ball = Thing("ball", ObjType.other, new Vector3(2, 2), r); ball.gameObject.AddComponent<BoxCollider2D>(); },
+            "Neptune", -3, "Neptune");
+        World.Drop(ball, 4.6f, .9f, 2);
+        Assert.Equal(new Vector2(3.5f, 0), (Vector2)ball.position);
+        Assert.True(ball.GetComponent<BoxCollider2D>().enabled);
     }
 
     [Fact]
@@ -260,6 +277,7 @@ public class DragDropTests
         Assert.Equal(("Ground", -1f), (t[1].transform.parent.name, ((RectTransform)t[0].transform).anchoredPosition.x));
         var spot = t[1].transform.position;
         t[1].ToGrid(); // leaving the room and coming back, as SceneContrl does
+        Assert.Equal(9, t[1].transform.Find("tou").gameObject.layer); // the tray layer, children too
         t[1].ToScene("Main");
         Assert.Equal("Grid", t[1].transform.parent.name);
         t[1].ToScene("Windmill");

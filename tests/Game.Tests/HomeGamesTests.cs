@@ -60,18 +60,15 @@ public class HomeGamesTests
     [Fact]
     public void TouchingTheHangerPullsAGarmentIntoADrag()
     {
-        World.Fresh();
-        Transform room = null;
         GameObject coat = null;
-        Host.Load(() =>
+        var room = World.Room(r =>
         {
-            World.Camera();
-            room = World.Make("Home").transform;
-            var hanger = World.Make("hanger", room, typeof(SpriteRenderer), typeof(BoxCollider), typeof(HangerOrModel));
-            coat = World.Make("yifu", hanger.transform, typeof(SpriteRenderer), typeof(BoxCollider), typeof(ModelDrag));
+            var hanger = World.Make("hanger", r, typeof(SpriteRenderer), typeof(BoxCollider), typeof(HangerOrModel));
+            var cloth = World.Thing("yifu", hanger.transform, Vector3.zero);
+            cloth.sprites = new[] { World.Sprite() }; // a single sprite: it keeps it
+            coat = cloth.gameObject;
             coat.SetActive(false);
-        });
-        Host.Frame();
+        }, "Home");
         Host.PressWorld(Vector3.zero);
         Assert.Same(room, coat.transform.parent);
         Host.MoveWorld(new Vector3(3, 1));

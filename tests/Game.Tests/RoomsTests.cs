@@ -147,10 +147,10 @@ public class RoomsTests
         var car = World.Make("Car").transform;
         car.position = new Vector3(50, 3);
         var follow = World.Make<CamTarget>("Follow"); follow.Target = car; follow.offset = Vector3.up;
-        var chase = World.Make<CameTaget>("Chase"); chase.Target = car; chase.offset = Vector3.back * 10;
-        Host.Frame();
+        var chase = World.Make<CameTaget>("Chase"); chase.Target = car; chase.offset = new Vector3(0, 1, -10);
+        Host.Frame(2);
         Assert.Equal(new Vector3(50, 4, 0), follow.transform.position);
-        Assert.Equal(new Vector3(50, 0, -10), chase.transform.position);
+        Assert.Equal(new Vector3(50, 1, -10), chase.transform.position); // holds its height
         car.position = Vector3.right * 100;
         Host.Frame();
         Assert.Equal(new Vector3(89.35f, 0, -10), chase.transform.position);

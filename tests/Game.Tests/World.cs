@@ -66,15 +66,15 @@ static class World
     /// <summary>
     /// What a dragged thing (OrderContrl) looks up in the scene (cameras, a SceneContrl, the clothes table, the "eat"
     /// effect, also as a prefab, and 30 sounds "s0".."s29"), and a room root with a flat ground at y holding what
-    /// build makes. Returns the room after one frame.
+    /// build makes, loaded as the named scene if one is given. Returns the room after one frame.
     /// </summary>
-    public static Transform Room(Action<Transform> build = null, string name = "Room", float ground = -4)
+    public static Transform Room(Action<Transform> build = null, string name = "Room", float ground = -4, string scene = null)
     {
         Fresh();
         ColliderController.AreaList.Clear();
         ColliderController.cliffArea.Clear();
         Transform room = null;
-        Host.Load(() =>
+        Action load = () =>
         {
             var cam = Camera();
             var move = cam.gameObject.AddComponent<MoveCamera>();
@@ -90,7 +90,9 @@ static class World
             line.tag = "Ground";
             foreach (var x in new[] { -99, 99 }) Make("p", line.transform).transform.position = new Vector3(x, ground);
             build?.Invoke(room);
-        });
+        };
+        if (scene == null) Host.Load(load);
+        else { Host.AddScene(scene, load); UnityEngine.SceneManagement.SceneManager.LoadScene(scene); Host.Frame(); }
         Host.Frame();
         return room;
     }
