@@ -98,7 +98,7 @@ public class DragDropTests
     {
         OrderContrl ball = null;
         World.Room(r => { Cliff(r); ball = Thing("ball", ObjType.other, new Vector3(2, 2), r); ball.gameObject.AddComponent<BoxCollider2D>(); },
-            "Neptune", -3, "Neptune");
+            "Neptune", -3, asScene: true);
         World.Drop(ball, 4.6f, .9f, 2);
         Assert.Equal(new Vector2(3.5f, 0), (Vector2)ball.position);
         Assert.True(ball.GetComponent<BoxCollider2D>().enabled);

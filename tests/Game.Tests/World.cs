@@ -66,9 +66,9 @@ static class World
     /// <summary>
     /// What a dragged thing (OrderContrl) looks up in the scene (cameras, a SceneContrl, the clothes table, the "eat"
     /// effect, also as a prefab, and 30 sounds "s0".."s29"), and a room root with a flat ground at y holding what
-    /// build makes, loaded as the named scene if one is given. Returns the room after one frame.
+    /// build makes, loaded as a scene of the room's name if asked. Returns the room after one frame.
     /// </summary>
-    public static Transform Room(Action<Transform> build = null, string name = "Room", float ground = -4, string scene = null)
+    public static Transform Room(Action<Transform> build = null, string name = "Room", float ground = -4, bool asScene = false)
     {
         Fresh();
         ColliderController.AreaList.Clear();
@@ -91,8 +91,8 @@ static class World
             foreach (var x in new[] { -99, 99 }) Make("p", line.transform).transform.position = new Vector3(x, ground);
             build?.Invoke(room);
         };
-        if (scene == null) Host.Load(load);
-        else { Host.AddScene(scene, load); UnityEngine.SceneManagement.SceneManager.LoadScene(scene); Host.Frame(); }
+        if (!asScene) Host.Load(load);
+        else { Host.AddScene(name, load); UnityEngine.SceneManagement.SceneManager.LoadScene(name); Host.Frame(); }
         Host.Frame();
         return room;
     }
