@@ -31,24 +31,24 @@ public class CapData : MonoBehaviour
     /// therefore always adds into existing, empty tables. They are public and mutable, so code that
     /// reads them can also change them after startup.
     /// </summary>
-    public Dictionary<string, capData> TransData1 = new Dictionary<string, capData>();
-    public Dictionary<string, capData> TransData2 = new Dictionary<string, capData>();
-    public Dictionary<string, capData> TransData3 = new Dictionary<string, capData>();
-    public Dictionary<string, capData> TransData4 = new Dictionary<string, capData>();
-    public Dictionary<string, capData> TransData5 = new Dictionary<string, capData>();
-    public Dictionary<string, capData> TransData6 = new Dictionary<string, capData>();
-    public Dictionary<string, capData> TransData7 = new Dictionary<string, capData>();
-    public Dictionary<string, capData> TransData8 = new Dictionary<string, capData>();
-    public Dictionary<string, capData> TransData9 = new Dictionary<string, capData>();
-    public Dictionary<string, capData> TransData10 = new Dictionary<string, capData>();
-    public Dictionary<string, capData> TransData11 = new Dictionary<string, capData>();
-    public Dictionary<string, capData> TransData12 = new Dictionary<string, capData>();
-    public Dictionary<string, capData> TransData13 = new Dictionary<string, capData>();
-    public Dictionary<string, capData> TransData14 = new Dictionary<string, capData>();
-    public Dictionary<string, capData> TransData15 = new Dictionary<string, capData>();
-    public Dictionary<string, capData> TransData16 = new Dictionary<string, capData>();
-    public Dictionary<string, capData> TransData17 = new Dictionary<string, capData>();
-    public Dictionary<string, capData> TransData18 = new Dictionary<string, capData>();
+    public Dictionary<string, CapPlacement> TransData1 = new Dictionary<string, CapPlacement>();
+    public Dictionary<string, CapPlacement> TransData2 = new Dictionary<string, CapPlacement>();
+    public Dictionary<string, CapPlacement> TransData3 = new Dictionary<string, CapPlacement>();
+    public Dictionary<string, CapPlacement> TransData4 = new Dictionary<string, CapPlacement>();
+    public Dictionary<string, CapPlacement> TransData5 = new Dictionary<string, CapPlacement>();
+    public Dictionary<string, CapPlacement> TransData6 = new Dictionary<string, CapPlacement>();
+    public Dictionary<string, CapPlacement> TransData7 = new Dictionary<string, CapPlacement>();
+    public Dictionary<string, CapPlacement> TransData8 = new Dictionary<string, CapPlacement>();
+    public Dictionary<string, CapPlacement> TransData9 = new Dictionary<string, CapPlacement>();
+    public Dictionary<string, CapPlacement> TransData10 = new Dictionary<string, CapPlacement>();
+    public Dictionary<string, CapPlacement> TransData11 = new Dictionary<string, CapPlacement>();
+    public Dictionary<string, CapPlacement> TransData12 = new Dictionary<string, CapPlacement>();
+    public Dictionary<string, CapPlacement> TransData13 = new Dictionary<string, CapPlacement>();
+    public Dictionary<string, CapPlacement> TransData14 = new Dictionary<string, CapPlacement>();
+    public Dictionary<string, CapPlacement> TransData15 = new Dictionary<string, CapPlacement>();
+    public Dictionary<string, CapPlacement> TransData16 = new Dictionary<string, CapPlacement>();
+    public Dictionary<string, CapPlacement> TransData17 = new Dictionary<string, CapPlacement>();
+    public Dictionary<string, CapPlacement> TransData18 = new Dictionary<string, CapPlacement>();
     /// <summary>
     /// Fills all eighteen tables, thirteen entries each. The region labels do not match the table
     /// numbers. To change a layout, go by the TransData field named in each call, not by the label
@@ -349,9 +349,9 @@ public class CapData : MonoBehaviour
     /// partly or wholly empty. Rotation defaults to 0, so entries without a tilt store a zero
     /// rotation vector.
     /// </summary>
-    void Add(Dictionary<string, capData> dic, string Key, Vector3 pos, Vector3 Scale, float Rotation=0)
+    void Add(Dictionary<string, CapPlacement> dic, string Key, Vector3 pos, Vector3 Scale, float Rotation=0)
     {
-        capData _Data = new capData();
+        CapPlacement _Data = new CapPlacement();
         // Every stored position gets z pushed by one millionth along Vector3.back. The tables pass
         // only x and y, and the two-argument Vector3 constructor sets z to 0. So new
         // Vector3(-0.02f, 0.55f) is stored as (-0.02, 0.55, -0.000001), and Vector3.zero becomes

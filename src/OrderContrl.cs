@@ -1251,7 +1251,7 @@ public class OrderContrl : ObjProperty
             if (LastParent != humanList[i].transform)
             {
                 var hand = humanList[i].transform.Find("tou");
-                capData capData = null;
+                CapPlacement capData = null;
                 print("换帽子"+humanList[i]+"i"+i+humanList[i].name+name+Vector2.Distance(hand.position, transform.position));
                 if (Vector2.Distance(hand.position,transform.position)<1.3f)
                 {

@@ -155,7 +155,7 @@ public class DragDropTests
             OrderContrl hat = null;
             Host.Load(() => { hat = Thing("mz", ObjType.clothes, new Vector3(3, 3), room, .6f, .4f); hat.cap_ID = k; });
             World.Drop(hat, 0, 1, .35f);
-            var want = ((Dictionary<string, capData>)World.Get(CapData.GetInstance(), "TransData" + (k + 1)))[dog.name];
+            var want = ((Dictionary<string, CapPlacement>)World.Get(CapData.GetInstance(), "TransData" + (k + 1)))[dog.name];
             Assert.Same(dog.transform.Find("tou"), hat.transform.parent);
             Assert.Equal((want.pos, want.Scale), (hat.localPosition, hat.localScale));
             Assert.Equal(Quaternion.Euler(want.Rotation), hat.transform.localRotation);
