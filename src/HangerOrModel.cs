@@ -15,7 +15,7 @@ public class HangerOrModel : MonoBehaviour
 
     private void Start()
     {
-        this.box = base.GetComponent<BoxCollider>();
+        box = GetComponent<BoxCollider>();
     }
 
     private void Update()
@@ -24,34 +24,34 @@ public class HangerOrModel : MonoBehaviour
         {
             if (Input.GetTouch(i).phase == TouchPhase.Began)
             {
-                Transform transform = this.Cloth();
-                if (transform != null)
+                Transform cloth = Cloth();
+                if (cloth != null)
                 {
                     // The layer changes as soon as such a child exists, even when the touch misses
                     // the hanger.
-                    transform.gameObject.layer = 9;
-                    ModelDrag component = transform.GetComponent<ModelDrag>();
+                    cloth.gameObject.layer = 9;
+                    ModelDrag drag = cloth.GetComponent<ModelDrag>();
                     Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(i).position);
-                    RaycastHit raycastHit = default(RaycastHit);
-                    if (Physics.Raycast(ray, out raycastHit) && raycastHit.collider.gameObject == base.gameObject)
+                    RaycastHit raycastHit;
+                    if (Physics.Raycast(ray, out raycastHit) && raycastHit.collider.gameObject == gameObject)
                     {
-                        transform.gameObject.SetActive(true);
+                        cloth.gameObject.SetActive(true);
                         // Reparenting to the root removes the cloth from this hanger, so the next
                         // touch finds the next matching child.
-                        transform.SetParent(base.transform.root);
-                        OrderContrl component2 = transform.GetComponent<OrderContrl>();
-                        if (component2 != null && component2.sprites.Length > 1)
+                        cloth.SetParent(transform.root);
+                        OrderContrl order = cloth.GetComponent<OrderContrl>();
+                        if (order != null && order.sprites.Length > 1)
                         {
-                            component2.Sr.sprite = component2.sprites[1];
+                            order.Sr.sprite = order.sprites[1];
                         }
                         // Runs after the reparent, so the taken cloth keeps its colour while every
                         // sprite still under the hanger turns transparent.
-                        this.Clear();
-                        if (component.SetTouchID(Input.GetTouch(i).fingerId))
+                        Clear();
+                        if (drag.SetTouchID(Input.GetTouch(i).fingerId))
                         {
-                            component.isClick = true;
-                            component.BeginEvent.Invoke();
-                            component.FingerID = Input.GetTouch(i).fingerId;
+                            drag.isClick = true;
+                            drag.BeginEvent.Invoke();
+                            drag.FingerID = Input.GetTouch(i).fingerId;
                         }
                     }
                 }
@@ -61,7 +61,7 @@ public class HangerOrModel : MonoBehaviour
 
     private void Clear()
     {
-        SpriteRenderer[] componentsInChildren = base.transform.GetComponentsInChildren<SpriteRenderer>();
+        SpriteRenderer[] componentsInChildren = transform.GetComponentsInChildren<SpriteRenderer>();
         foreach (SpriteRenderer spriteRenderer in componentsInChildren)
         {
             spriteRenderer.color = Color.clear;
@@ -70,9 +70,9 @@ public class HangerOrModel : MonoBehaviour
 
     private Transform Cloth()
     {
-        for (int i = 0; i < base.transform.childCount; i++)
+        for (int i = 0; i < transform.childCount; i++)
         {
-            Transform child = base.transform.GetChild(i);
+            Transform child = transform.GetChild(i);
             if (child.name.Contains("yi"))
             {
                 return child;
