@@ -18,34 +18,34 @@ public class ChairMove : TouchFrame
             {
                 Touch touch = Input.GetTouch(i);
                 Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(i).position);
-                RaycastHit raycastHit = default(RaycastHit);
+                RaycastHit raycastHit;
                 if (Physics.Raycast(ray, out raycastHit))
                 {
                     // Claims the finger only on a Began touch that hits this chair, and only if
                     // SetTouchID returns true.
-                    if (raycastHit.collider.gameObject == base.gameObject && touch.phase == TouchPhase.Began && SetTouchID(touch.fingerId))
+                    if (raycastHit.collider.gameObject == gameObject && touch.phase == TouchPhase.Began && SetTouchID(touch.fingerId))
                     {
                         ModelDrag.haveClick = true;
-                        this.fingerId = touch.fingerId;
-                        if (this.Source != null)
+                        fingerId = touch.fingerId;
+                        if (Source != null)
                         {
-                            this.Source.Play();
+                            Source.Play();
                         }
                     }
                 }
-                if (touch.phase == TouchPhase.Moved && touch.fingerId == this.fingerId)
+                if (touch.phase == TouchPhase.Moved && touch.fingerId == fingerId)
                 {
                     // Follows only the touch's world x, clamped to MinValue..MaxValue (2 to 8 by
                     // default), and keeps y and z.
                     float x = Camera.main.ScreenToWorldPoint(touch.position).x;
-                    base.transform.position = new Vector3(Mathf.Clamp(x, this.MinValue, this.MaxValue), base.transform.position.y, base.transform.position.z);
+                    transform.position = new Vector3(Mathf.Clamp(x, MinValue, MaxValue), transform.position.y, transform.position.z);
                 }
-                if (touch.phase == TouchPhase.Ended && touch.fingerId == this.fingerId)
+                if (touch.phase == TouchPhase.Ended && touch.fingerId == fingerId)
                 {
                     // int.MinValue marks no owning finger. Clearing TouchID as well lets the chair
                     // be claimed again.
-                    this.fingerId = int.MinValue;
-                    this.TouchID = int.MinValue;
+                    fingerId = int.MinValue;
+                    TouchID = int.MinValue;
                     ModelDrag.haveClick = false;
                 }
             }
