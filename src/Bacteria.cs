@@ -42,24 +42,24 @@ public class Bacteria : MonoBehaviour
 
     private void Awake()
     {
-        this.moveCamera = Camera.main.GetComponent<MoveCamera>();
-        this.Canvas = Camera.main.transform.Find("Canvas").gameObject;
-        this.StartPos = base.transform.localPosition;
-        this.TweenAnimation = base.GetComponent<DOTweenAnimation>();
-        this.sr = base.GetComponent<SpriteRenderer>();
-        this.button = base.GetComponent<ModelButton>();
-        switch (this._bacteria)
+        moveCamera = Camera.main.GetComponent<MoveCamera>();
+        Canvas = Camera.main.transform.Find("Canvas").gameObject;
+        StartPos = transform.localPosition;
+        TweenAnimation = GetComponent<DOTweenAnimation>();
+        sr = GetComponent<SpriteRenderer>();
+        button = GetComponent<ModelButton>();
+        switch (_bacteria)
         {
             case bacteria.yellow:
-                this.YellowBacteria();
+                YellowBacteria();
                 break;
         }
     }
 
     private void Start()
     {
-        this.system = GameObject.Find("eat").GetComponent<ParticleSystem>();
-        this.button.MyOnClick.AddListener(new UnityAction(this.OnClick));
+        system = GameObject.Find("eat").GetComponent<ParticleSystem>();
+        button.MyOnClick.AddListener(new UnityAction(OnClick));
     }
 
     /// <summary>
@@ -69,61 +69,61 @@ public class Bacteria : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        if (this.moveCamera.enabled)
+        if (moveCamera.enabled)
         {
-            this.moveCamera.enabled = false;
+            moveCamera.enabled = false;
         }
-        this.Canvas.SetActive(false);
-        base.transform.root.Find("Canvas").gameObject.SetActive(false);
-        this.sr.color = Color.white;
+        Canvas.SetActive(false);
+        transform.root.Find("Canvas").gameObject.SetActive(false);
+        sr.color = Color.white;
         count = 0;
-        switch (this._bacteria)
+        switch (_bacteria)
         {
             case bacteria.red:
-                this.blink = base.StartCoroutine(this.RedBacteria());
+                blink = StartCoroutine(RedBacteria());
                 break;
             case bacteria.blue:
-                this.blink = base.StartCoroutine(this.blue());
+                blink = StartCoroutine(BlueBacteria());
                 break;
         }
     }
 
     private void OnDisable()
     {
-        if (this.blink != null)
-            base.StopCoroutine(this.blink);
+        if (blink != null)
+            StopCoroutine(blink);
     }
 
     private void OnClick()
     {
         // Only a fully white germ counts. The fade makes the colour non-white, so further taps on
         // the same germ are ignored.
-        if (this.sr.color == Color.white)
+        if (sr.color == Color.white)
         {
             count++;
-            this.sr.DOFade(0f, 0.3f);
-            this.system.Play();
-            base.transform.parent.GetComponent<AudioSource>().Play();
-            this.system.transform.position = base.transform.position;
+            sr.DOFade(0f, 0.3f);
+            system.Play();
+            transform.parent.GetComponent<AudioSource>().Play();
+            system.transform.position = transform.position;
             if (count == 6)
             {
-                Vector2 vector = Camera.main.transform.position;
+                Vector2 cameraPos = Camera.main.transform.position;
                 // Places the finish effect 5.4 units above the camera centre.
-                this.Finish.transform.position = vector + Vector2.up * 5.4f;
-                this.Finish.Play();
+                Finish.transform.position = cameraPos + Vector2.up * 5.4f;
+                Finish.Play();
                 // close runs 5 seconds later, after the finish effect has had time to play, and
                 // then hides the germs' grandparent object.
-                base.Invoke("close", 5f);
-                this.moveCamera.enabled = true;
+                Invoke("close", 5f);
+                moveCamera.enabled = true;
             }
         }
     }
 
     private void close()
     {
-        this.Canvas.SetActive(true);
-        base.transform.root.Find("Canvas").gameObject.SetActive(true);
-        base.transform.parent.parent.gameObject.SetActive(false);
+        Canvas.SetActive(true);
+        transform.root.Find("Canvas").gameObject.SetActive(true);
+        transform.parent.parent.gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -132,11 +132,11 @@ public class Bacteria : MonoBehaviour
     /// </summary>
     private void YellowBacteria()
     {
-        base.transform.DOLocalMoveY(this.StartPos.y + 2f, UnityEngine.Random.Range(0.4f, 0.5f), false).SetEase(Ease.OutQuad).OnComplete(delegate
+        transform.DOLocalMoveY(StartPos.y + 2f, UnityEngine.Random.Range(0.4f, 0.5f), false).SetEase(Ease.OutQuad).OnComplete(delegate
         {
-            base.transform.DOLocalMoveY(this.StartPos.y, UnityEngine.Random.Range(0.4f, 0.5f), false).SetEase(Ease.OutQuad).OnComplete(delegate
+            transform.DOLocalMoveY(StartPos.y, UnityEngine.Random.Range(0.4f, 0.5f), false).SetEase(Ease.OutQuad).OnComplete(delegate
             {
-                base.Invoke("YellowBacteria", 1.5f);
+                Invoke("YellowBacteria", 1.5f);
             });
         });
     }
@@ -145,17 +145,17 @@ public class Bacteria : MonoBehaviour
     {
         while (true) {
             yield return new WaitForSeconds(UnityEngine.Random.Range(1.4f, 1.5f));
-            this.sr.sprite = this.sprites[0];
+            sr.sprite = sprites[0];
             yield return new WaitForSeconds(0.1f);
-            this.sr.sprite = this.sprites[1];
+            sr.sprite = sprites[1];
         }
     }
 
-    private IEnumerator blue()
+    private IEnumerator BlueBacteria()
     {
         while (TweenAnimation)
         {
-            this.TweenAnimation.DORestart();
+            TweenAnimation.DORestart();
             print(1111111);
             yield return new WaitForSeconds(2.5f);
         }
