@@ -8,8 +8,8 @@ public class UI_Control_ScrollFlow_Item : MonoBehaviour
     public RectTransform rect;
     public Image img;
     public float v;
-    private Vector3 p;
-    private Vector3 s;
+    private Vector3 position;
+    private Vector3 scale;
     public float sv;
     private Color color;
 
@@ -19,10 +19,10 @@ public class UI_Control_ScrollFlow_Item : MonoBehaviour
     /// </summary>
     public void Init(UI_Control_ScrollFlow _parent)
     {
-        this.rect = base.GetComponent<RectTransform>();
-        this.img = base.GetComponent<Image>();
-        this.parent = _parent;
-        this.color = this.img.color;
+        rect = GetComponent<RectTransform>();
+        img = GetComponent<Image>();
+        parent = _parent;
+        color = img.color;
     }
 
     /// <summary>
@@ -31,16 +31,16 @@ public class UI_Control_ScrollFlow_Item : MonoBehaviour
     /// </summary>
     public void Drag(float value)
     {
-        this.v += value;
-        this.p = this.rect.localPosition;
-        this.p.x = this.parent.GetPosition(this.v);
-        this.rect.localPosition = this.p;
-        this.color.a = this.parent.GetApa(this.v);
-        this.img.color = this.color;
-        this.sv = this.parent.GetScale(this.v);
-        this.s.x = this.sv;
-        this.s.y = this.sv;
-        this.s.z = 1f;
-        this.rect.localScale = this.s;
+        v += value;
+        position = rect.localPosition;
+        position.x = parent.GetPosition(v);
+        rect.localPosition = position;
+        color.a = parent.GetApa(v);
+        img.color = color;
+        sv = parent.GetScale(v);
+        scale.x = sv;
+        scale.y = sv;
+        scale.z = 1f;
+        rect.localScale = scale;
     }
 }
