@@ -21,65 +21,65 @@ public class Cabinet : MonoBehaviour
 
     private void Start()
     {
-        this.Left = base.transform.GetChild(0).GetComponent<SpriteRenderer>();
-        this.Right = base.transform.GetChild(1).GetComponent<SpriteRenderer>();
-        this.button = base.GetComponent<ModelButton>();
-        if (this.button)
+        Left = transform.GetChild(0).GetComponent<SpriteRenderer>();
+        Right = transform.GetChild(1).GetComponent<SpriteRenderer>();
+        button = GetComponent<ModelButton>();
+        if (button)
         {
-            this.button.MyOnClick.AddListener(new UnityAction(this.OnClick));
+            button.MyOnClick.AddListener(new UnityAction(OnClick));
         }
-        this.box2des = base.transform.GetComponentsInChildren<BoxCollider2D>();
+        box2des = transform.GetComponentsInChildren<BoxCollider2D>();
     }
 
     private void OnClick()
     {
         // Odd counts open and even counts close, so the first click always opens.
-        this.ClickCount++;
-        if (this.ClickCount % 2 == 1)
+        ClickCount++;
+        if (ClickCount % 2 == 1)
         {
-            this.Open();
+            Open();
         }
         else
         {
-            this.Close();
+            Close();
         }
     }
 
     private void Open()
     {
-        BoxCollider[] componentsInChildren = base.transform.GetComponentsInChildren<BoxCollider>();
+        BoxCollider[] componentsInChildren = transform.GetComponentsInChildren<BoxCollider>();
         for (int i = 0; i < componentsInChildren.Length; i++)
         {
             // The cabinet's own 3D collider is skipped so it keeps receiving clicks. Only child
             // colliders follow the doors.
-            if (componentsInChildren[i].transform != base.transform)
+            if (componentsInChildren[i].transform != transform)
             {
                 componentsInChildren[i].enabled = true;
             }
         }
-        for (int i = 0; i < this.box2des.Length; i++)
+        for (int i = 0; i < box2des.Length; i++)
         {
-            this.box2des[i].enabled = true;
+            box2des[i].enabled = true;
         }
-        this.Left.sprite = this.Doors[0];
-        this.Right.sprite = this.Doors[1];
+        Left.sprite = Doors[0];
+        Right.sprite = Doors[1];
     }
 
     private void Close()
     {
-        BoxCollider[] componentsInChildren = base.transform.GetComponentsInChildren<BoxCollider>();
+        BoxCollider[] componentsInChildren = transform.GetComponentsInChildren<BoxCollider>();
         for (int i = 0; i < componentsInChildren.Length; i++)
         {
-            if (componentsInChildren[i].transform != base.transform)
+            if (componentsInChildren[i].transform != transform)
             {
                 componentsInChildren[i].enabled = false;
             }
         }
-        for (int i = 0; i < this.box2des.Length; i++)
+        for (int i = 0; i < box2des.Length; i++)
         {
-            this.box2des[i].enabled = false;
+            box2des[i].enabled = false;
         }
-        this.Left.sprite = this.Doors[2];
-        this.Right.sprite = this.Doors[3];
+        Left.sprite = Doors[2];
+        Right.sprite = Doors[3];
     }
 }

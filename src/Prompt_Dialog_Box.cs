@@ -16,10 +16,10 @@ public class Prompt_Dialog_Box : MonoBehaviour
 
     private void Start()
     {
-        this.box = base.GetComponent<BoxCollider>();
-        this.child_1 = base.transform.GetChild(0);
-        this.child_2 = base.transform.GetChild(1);
-        base.StartCoroutine(this.Move());
+        box = GetComponent<BoxCollider>();
+        child_1 = transform.GetChild(0);
+        child_2 = transform.GetChild(1);
+        StartCoroutine(Move());
     }
 
     /// <summary>
@@ -28,13 +28,13 @@ public class Prompt_Dialog_Box : MonoBehaviour
     /// </summary>
     protected void Update()
     {
-        if (this.child_1.localPosition.y > 6f || this.child_1.localPosition.y < -6f)
+        if (child_1.localPosition.y > 6f || child_1.localPosition.y < -6f)
         {
-            this.child_1.localPosition = new Vector3(this.child_1.localPosition.x, 2f * this.child_2.localPosition.y - this.child_1.localPosition.y, this.child_1.localPosition.z);
+            child_1.localPosition = new Vector3(child_1.localPosition.x, 2f * child_2.localPosition.y - child_1.localPosition.y, child_1.localPosition.z);
         }
-        if (this.child_2.localPosition.y > 6f || this.child_2.localPosition.y < -6f)
+        if (child_2.localPosition.y > 6f || child_2.localPosition.y < -6f)
         {
-            this.child_2.localPosition = new Vector3(this.child_2.localPosition.x, 2f * this.child_1.localPosition.y - this.child_2.localPosition.y, this.child_2.localPosition.z);
+            child_2.localPosition = new Vector3(child_2.localPosition.x, 2f * child_1.localPosition.y - child_2.localPosition.y, child_2.localPosition.z);
         }
     }
 
@@ -43,8 +43,8 @@ public class Prompt_Dialog_Box : MonoBehaviour
         while (true) {
             // Every 10 s both panels move up 2.919 over 0.5 s.
             yield return new WaitForSeconds(10f);
-            this.child_1.DOLocalMoveY(this.child_1.localPosition.y + 2.919f, 0.5f, false);
-            this.child_2.DOLocalMoveY(this.child_2.localPosition.y + 2.919f, 0.5f, false);
+            child_1.DOLocalMoveY(child_1.localPosition.y + 2.919f, 0.5f, false);
+            child_2.DOLocalMoveY(child_2.localPosition.y + 2.919f, 0.5f, false);
         }
     }
 }

@@ -19,16 +19,16 @@ public class Tissue : MonoBehaviour
 
     private void Start()
     {
-        this.MyOrder = base.GetComponent<OrderContrl>();
-        this.waterlogging2 = base.transform.root.Find("water_faucet2/feng_wu_40 (1)");
-        this.waterlogging1 = base.transform.root.Find("water_faucet/feng_wu_40");
-        this.Sr1 = this.waterlogging1.GetComponent<SpriteRenderer>();
-        this.Sr2 = this.waterlogging2.GetComponent<SpriteRenderer>();
+        MyOrder = GetComponent<OrderContrl>();
+        waterlogging2 = transform.root.Find("water_faucet2/feng_wu_40 (1)");
+        waterlogging1 = transform.root.Find("water_faucet/feng_wu_40");
+        Sr1 = waterlogging1.GetComponent<SpriteRenderer>();
+        Sr2 = waterlogging2.GetComponent<SpriteRenderer>();
         // Puddle bounds are cached once here, so later moves of the puddles don't change the
         // overlap test.
-        this.bounds1 = this.Sr1.bounds;
-        this.bounds2 = this.Sr2.bounds;
-        base.GetComponent<ModelDrag>().DragEvent.AddListener(new UnityEngine.Events.UnityAction(this.Drying));
+        bounds1 = Sr1.bounds;
+        bounds2 = Sr2.bounds;
+        GetComponent<ModelDrag>().DragEvent.AddListener(new UnityEngine.Events.UnityAction(Drying));
     }
 
     private void Update()
@@ -42,14 +42,14 @@ public class Tissue : MonoBehaviour
     private void Drying()
     {
         Debug.Log("该方法已经执行！");
-        if (this.MyOrder.Intersects(this.MyOrder.box.bounds, this.bounds1, base.transform, this.waterlogging1))
+        if (MyOrder.Intersects(MyOrder.box.bounds, bounds1, transform, waterlogging1))
         {
             Debug.Log("已经触发");
-            this.Sr1.DOFade(0f, 1f);
+            Sr1.DOFade(0f, 1f);
         }
-        if (this.MyOrder.Intersects(this.MyOrder.box.bounds, this.bounds2, base.transform, this.waterlogging2))
+        if (MyOrder.Intersects(MyOrder.box.bounds, bounds2, transform, waterlogging2))
         {
-            this.Sr2.DOFade(0f, 1f);
+            Sr2.DOFade(0f, 1f);
         }
     }
 }

@@ -9,7 +9,7 @@ public class UIChange : MonoBehaviour, IPointerEnterHandler, IEventSystemHandler
 
     private void Awake()
     {
-        this.StartScale = base.transform.localScale;
+        StartScale = transform.localScale;
     }
 
     private void Update()
@@ -18,7 +18,7 @@ public class UIChange : MonoBehaviour, IPointerEnterHandler, IEventSystemHandler
 
     public void OnPointerExit(PointerEventData data)
     {
-        base.transform.localScale = this.StartScale;
+        transform.localScale = StartScale;
     }
 
     /// <summary>
@@ -27,6 +27,6 @@ public class UIChange : MonoBehaviour, IPointerEnterHandler, IEventSystemHandler
     /// </summary>
     public void OnPointerEnter(PointerEventData data)
     {
-        base.transform.localScale = this.StartScale * 1.2f;
+        transform.localScale = StartScale * 1.2f;
     }
 }
