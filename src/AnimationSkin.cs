@@ -30,7 +30,7 @@ public class AnimationSkin : MonoBehaviour
             if (UseMouthPos)
             {
                 print(animals[i].name+animals[i].transform.Find("mouth"));
-                if (Vector2.Distance((Vector2)animals[i].transform.Find("mouth").position, transform.position) < 1.5f)
+                if (Vector2.Distance(animals[i].transform.Find("mouth").position, transform.position) < 1.5f)
                 {
                     var Succeed = animals[i].ChangeSkin(name, SlotName, Myself);
                     Debug.Log("Succeed" + Succeed);
@@ -41,7 +41,7 @@ public class AnimationSkin : MonoBehaviour
             }
             else
             {
-                if (Vector2.Distance((Vector2)animals[i].MyOrder.box.bounds.center, transform.position) < 1)
+                if (Vector2.Distance(animals[i].MyOrder.box.bounds.center, transform.position) < 1)
                 {
                     var Succeed = animals[i].ChangeSkin(name, SlotName, Myself);
                     Debug.Log("Succeed" + Succeed);
