@@ -37,13 +37,13 @@ public class Flower : MonoBehaviour
         // Runs on each enable, so every regrowth fills all slots again.
         for (int i = 0; i < pos.Length; i++)
         {
-            GameObject bo = Instantiate(Prefab, pos[i]);
-            bo.transform.localPosition = Vector3.zero;
-            bo.transform.localEulerAngles = Vector3.zero;
-            bo.transform.localScale = transform.parent.localScale;
-            bo.GetComponent<SpriteRenderer>().sprite = sprites[i];
-            bo.GetComponent<OrderContrl>().FitBox();
-            bo.name = name;
+            GameObject item = Instantiate(Prefab, pos[i]);
+            item.transform.localPosition = Vector3.zero;
+            item.transform.localEulerAngles = Vector3.zero;
+            item.transform.localScale = transform.parent.localScale;
+            item.GetComponent<SpriteRenderer>().sprite = sprites[i];
+            item.GetComponent<OrderContrl>().FitBox();
+            item.name = name;
         }
         withered = false;
     }
