@@ -28,7 +28,7 @@ public class AnimalCloth : MonoBehaviour
 
     private Dictionary<string, int> SkinKey = new Dictionary<string, int>();
 
-    private Dictionary<string,OrderContrl> IsChange = new Dictionary<string,OrderContrl>();
+    private Dictionary<string,OrderContrl> WornItems = new Dictionary<string,OrderContrl>();
 
     private UnityArmatureComponent UAC;
 
@@ -59,15 +59,15 @@ public class AnimalCloth : MonoBehaviour
             UAC.armature.GetSlot(SlotName).displayIndex = index;
             // One worn item is kept per slot; putting on a new one returns the old item to the
             // scene as draggable before it is replaced.
-            if (!IsChange.ContainsKey(SlotName))
+            if (!WornItems.ContainsKey(SlotName))
             {
-                IsChange.Add(SlotName, order);
+                WornItems.Add(SlotName, order);
             }
             else
             {
-                IsChange[SlotName].SetActive(true);
-                IsChange[SlotName].SetVessels(true);
-                IsChange[SlotName] = order;
+                WornItems[SlotName].SetActive(true);
+                WornItems[SlotName].SetVessels(true);
+                WornItems[SlotName] = order;
             }
             // The worn item is parked hidden at the pos child so it can be shown again when
             // swapped out.
