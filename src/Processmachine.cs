@@ -43,7 +43,7 @@ public class Processmachine : Container
         Source = GetComponent<AudioSource>();
     }
 
-    private int Process(SpriteRenderer Sr)
+    private int StartSpriteIndex(SpriteRenderer Sr)
     {
         for (int i = 0; i < StartSprites.Count; i++)
         {
@@ -129,7 +129,7 @@ public class Processmachine : Container
             {
                 // Sprites missing from StartSprites take the else branch. There tf flattens to
                 // zero height after 1.5 s and the item stops at x = -3 instead of -1.
-                int index = Process(ChildOrder.Sr);
+                int index = StartSpriteIndex(ChildOrder.Sr);
                 if (index >= 0)
                 {
                     ChildOrder.Sr.sprite = OverSprites[index];
