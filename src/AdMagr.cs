@@ -45,7 +45,7 @@ public class AdMagr : MonoBehaviour
     }
     void Awake()
     {
-        DontDestroyOnLoad(this.gameObject);
+        DontDestroyOnLoad(gameObject);
         // Handlers are attached before Init, so callbacks raised from Init already have listeners.
         GarteviaAds.Instance.onSplashCompleteCallback +=
             delegate ()

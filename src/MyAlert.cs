@@ -4,18 +4,18 @@ using UnityEngine;
 /// </summary>
 public class MyAlert : MonoBehaviour {
 	public static System.Action<int> CallBack;
-	private static MyAlert _Instamce;
+	private static MyAlert _instance;
     /// <summary>
     /// Lazy singleton on a fresh unnamed GameObject, not protected from scene unloads.
     /// </summary>
     public static MyAlert GetInstance()
     {
-        if (_Instamce == null)
+        if (_instance == null)
         {
             GameObject go = new GameObject();
-            _Instamce = go.AddComponent<MyAlert>();
+            _instance = go.AddComponent<MyAlert>();
         }
-        return _Instamce;
+        return _instance;
     }
 
     private const string pluginName = "com.cwgtech.unity.MyPlugin";
