@@ -59,12 +59,12 @@ public class Estimate : MonoBehaviour {
         MyFlurry.LogEvent("去评价");
         // CallBack is a single static slot, so this replaces whatever handler another screen set
         // last.
-        MyAlert.CallBack = test;
+        MyAlert.CallBack = OnRateAnswer;
         MyAlert.GetInstance().ShowAlertDialog(str_arr);
 
     }
 
-    static  void test(int index)
+    static  void OnRateAnswer(int index)
     { 
         if (index == 1)
         {
