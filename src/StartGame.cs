@@ -81,7 +81,7 @@ public class StartGame : MonoBehaviour
         // the request URL.
         CACHE = utcTime.Hour.ToString() + utcTime.Minute.ToString() + utcTime.Second.ToString();
         PLATFORM = "android";
-        StartCoroutine(enumeratorWWW());
+        StartCoroutine(LoadCatalogue());
         buyContrl.payed();
     }
 
@@ -99,7 +99,7 @@ public class StartGame : MonoBehaviour
         // Runs once after the response is parsed; isShowApps is reset below.
         if (isShowApps && data != null)
         {            
-            StartCoroutine(moreapp());
+            StartCoroutine(LoadMoreAppImage());
             int appCount = data.apps != null ? data.apps.Length : 0;
             print(appCount);
             if (IsPad)
@@ -109,8 +109,8 @@ public class StartGame : MonoBehaviour
                 int padCount = Mathf.Min(5, appCount);
                 for (int i = 0; i < padCount; i++)
                 {
-                    StartCoroutine(enumeratorSprte(data.baseUrl + data.apps[i].icon, i));     
-                    // Link is set now; the icon arrives later via enumeratorSprte, and
+                    StartCoroutine(LoadIcon(data.baseUrl + data.apps[i].icon, i));     
+                    // Link is set now; the icon arrives later via LoadIcon, and
                     // recommendApp waits for both.
                     App_pad[i].Link = data.apps[i].link;
                 }
@@ -120,7 +120,7 @@ public class StartGame : MonoBehaviour
                 int phoneCount = Mathf.Min(4, appCount);
                 for (int i = 0; i < phoneCount; i++)
                 {
-                    StartCoroutine(enumeratorSprte(data.baseUrl + data.apps[i].icon, i));        
+                    StartCoroutine(LoadIcon(data.baseUrl + data.apps[i].icon, i));        
                     Apps[i].Link = data.apps[i].link;
                 }
             }
@@ -135,7 +135,7 @@ public class StartGame : MonoBehaviour
         webView.Show(false, UniWebViewTransitionEdge.None, 0.4f, null);
     }
 
-    IEnumerator enumeratorWWW()
+    IEnumerator LoadCatalogue()
     {
         string URL = "http://cn.games.example/cp/getUnityInfo?app_id=com.papoworld.apps.papotownfarm.huawei&platform=huawei&_cache=" + CACHE;
         WWW www = new WWW(URL);
@@ -147,7 +147,7 @@ public class StartGame : MonoBehaviour
         www.Dispose();
     }
 
-    IEnumerator moreapp()
+    IEnumerator LoadMoreAppImage()
     {
         WWW www = new WWW(data.baseUrl + data.more);
         yield return www;
@@ -177,7 +177,7 @@ public class StartGame : MonoBehaviour
     /// <summary>
     /// index must be the slot whose Link was set in Update.
     /// </summary>
-    IEnumerator enumeratorSprte(string url,int index)
+    IEnumerator LoadIcon(string url,int index)
     {
         WWW www = new WWW(url);
         yield return www;
