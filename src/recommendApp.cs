@@ -13,16 +13,16 @@ public class recommendApp : MonoBehaviour
     public string Link;
     private int count;
     private Image image;
-    private Image image2;
+    private Image moreAppImage;
     public Sprite moreApp;
     #endregion
     // Start is called before the first frame update
     void Start()
     {
         image=GetComponent<Image>();
-        image2 = transform.GetChild(0).GetComponent<Image>();
-        Button _Button = gameObject.AddComponent<Button>();
-        _Button.onClick.AddListener(Btn);
+        moreAppImage = transform.GetChild(0).GetComponent<Image>();
+        Button button = gameObject.AddComponent<Button>();
+        button.onClick.AddListener(Btn);
     }
 
     // Update is called once per frame
@@ -33,9 +33,9 @@ public class recommendApp : MonoBehaviour
             image.sprite = sprite;
             image.color = new Color(1, 1, 1, 1);
             transform.GetChild(0).gameObject.SetActive(true);
-            image2.sprite = moreApp;
-            image2.SetNativeSize();
-            image2.transform.localPosition = Vector3.zero;
+            moreAppImage.sprite = moreApp;
+            moreAppImage.SetNativeSize();
+            moreAppImage.transform.localPosition = Vector3.zero;
             count+= 1;
         }
     }
