@@ -77,7 +77,7 @@ public class GameStartAnim : MonoBehaviour
         UAC_paopaoqiu.animation.Play("hd_1").playTimes = 1;
     }
 
-    IEnumerator PlayPaopaotu()
+    IEnumerator PlayQiu()
     {
         yield return new WaitForSeconds(1.17f);
         UAC_qiu.gameObject.SetActive(true);
