@@ -29,10 +29,10 @@ public class LoadingAnimation : MonoBehaviour
     void OnEnable()
     {
         AdMagr.GetInstance().Show_Banner();
-        StartCoroutine(enumerator());
+        StartCoroutine(ShowThenHide());
     }
 
-    void PlayAniamation()
+    void ShowRandomCharacter()
     {
         // The upper bound of Range is exclusive, so this picks 0 to 4. The object needs at least
         // five children.
@@ -51,9 +51,9 @@ public class LoadingAnimation : MonoBehaviour
         }
     }
 
-    IEnumerator enumerator()
+    IEnumerator ShowThenHide()
     {
-        PlayAniamation();
+        ShowRandomCharacter();
         yield return new WaitForSeconds(3);
         AdMagr.GetInstance().Hide_Banner();
         // After SetActive(false) the remaining lines still run within this step, so the event
