@@ -198,10 +198,10 @@ public class SceneContrl : MonoBehaviour
             items = FindObjectsOfType<ScrollItem>();
 
         LoadingPanel.SetActive(true);
-        SceneData d;
+        SceneData roomData;
         // Saved before the camera and NowLuminance switch to Main's, so the room resumes as left.
-        d = SceneDataDic[NowScene];
-        SceneDataDic[NowScene] = new SceneData(d.MaxLeft, d.MaxRight, d.ToleranceValue, MainCamera.transform.position, NowLuminance);//保存数据
+        roomData = SceneDataDic[NowScene];
+        SceneDataDic[NowScene] = new SceneData(roomData.MaxLeft, roomData.MaxRight, roomData.ToleranceValue, MainCamera.transform.position, NowLuminance);//保存数据
         SceneData data = SceneDataDic["Main"];
         moveCamera.enabled = true;
         moveCamera.Left = data.MaxLeft;
