@@ -36,15 +36,15 @@ public class AudionManager : MonoBehaviour
     public void AddSound(AudioClip clip)
     {
         //作为组件添加在音效池对象上面
-        AudioSource Clip = gameObject.AddComponent<AudioSource>();
+        AudioSource source = gameObject.AddComponent<AudioSource>();
         //关闭自动播放功能
-        Clip.playOnAwake = false;
+        source.playOnAwake = false;
         //关闭单个音效播放时的循环功能
-        Clip.loop = false;
+        source.loop = false;
         //向对象传送音效文件
-        Clip.clip = clip;
+        source.clip = clip;
         //保存音效文件到音效池
-        SoundPoolList.Add(Clip);
+        SoundPoolList.Add(source);
     }
 
     /// <summary>
@@ -108,19 +108,19 @@ public class AudionManager : MonoBehaviour
     /// <summary>
     /// 移除音效
     /// </summary>
-    /// <param name="As">移除的音效</param>
-    public void RemoveScound(AudioSource As)
+    /// <param name="source">移除的音效</param>
+    public void RemoveScound(AudioSource source)
     {
         // Removal shifts later sounds down one index and changes their ids. The component stays on
         // the object.
-        SoundPoolList.Remove(As);
+        SoundPoolList.Remove(source);
     }
     /// <summary>
     /// 更改音效
     /// </summary>
-    public void ChangeClip(AudioSource As,AudioClip Ac)
+    public void ChangeClip(AudioSource source,AudioClip clip)
     {
-        As.clip=Ac;
+        source.clip=clip;
     }
     /// <summary>
     /// 是否正在播放音效
