@@ -11,17 +11,17 @@ public class Estimate : MonoBehaviour {
     {
         if (Util.CommonUtil.IsChinese())
         {
-            str_arr[0] = "请给个好评吧";
-            str_arr[1] = "有了大家的支持我们会更加努力的做出更多的精品游戏，动动小手给个好评吧，谢谢!";
-            str_arr[2] = "稍后提醒";
-            str_arr[3] = "给好评";
+            alertTexts[0] = "请给个好评吧";
+            alertTexts[1] = "有了大家的支持我们会更加努力的做出更多的精品游戏，动动小手给个好评吧，谢谢!";
+            alertTexts[2] = "稍后提醒";
+            alertTexts[3] = "给好评";
         }
         else
         {
-            str_arr[0] = "Rate this game";
-            str_arr[1] = "Rate this game please! We appreciate your comments as they means a lot to us!";
-            str_arr[2] = "Remind Me Later";
-            str_arr[3] = "Rate it Now";
+            alertTexts[0] = "Rate this game";
+            alertTexts[1] = "Rate this game please! We appreciate your comments as they means a lot to us!";
+            alertTexts[2] = "Remind Me Later";
+            alertTexts[3] = "Rate it Now";
         }
         // If the purchase already happened, hide the button now; otherwise wait for the purchase
         // event so it hides later in the session.
@@ -52,7 +52,7 @@ public class Estimate : MonoBehaviour {
     /// Order matters to the alert: title, message, then the two button labels. ShowAlertDialog
     /// rejects fewer than three entries.
     /// </summary>
-    string[] str_arr = new string[4];
+    string[] alertTexts = new string[4];
 
     public void OnClick()
     {
@@ -60,7 +60,7 @@ public class Estimate : MonoBehaviour {
         // CallBack is a single static slot, so this replaces whatever handler another screen set
         // last.
         MyAlert.CallBack = OnRateAnswer;
-        MyAlert.GetInstance().ShowAlertDialog(str_arr);
+        MyAlert.GetInstance().ShowAlertDialog(alertTexts);
 
     }
 

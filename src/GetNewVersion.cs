@@ -17,13 +17,13 @@ public class GetNewVersion: MonoBehaviour
     /// </summary>
     void RemindUpdate()
     {
-        string[] str_arr;
+        string[] alertTexts;
         if (Util.CommonUtil.IsChinese()) {
-            str_arr = new string[] { "新版本发布啦", "新功能，快去体验吧!", "稍后", "去更新" };
+            alertTexts = new string[] { "新版本发布啦", "新功能，快去体验吧!", "稍后", "去更新" };
         }
         else
         {
-            str_arr = new string[] { "New Version Available", "A new version is available.Please update now.", "Later", "Update" };
+            alertTexts = new string[] { "New Version Available", "A new version is available.Please update now.", "Later", "Update" };
         }
         
         // Overwrites the shared static alert callback, so the last screen to show an alert
@@ -34,6 +34,6 @@ public class GetNewVersion: MonoBehaviour
                 Application.OpenURL(("itms-apps://itunes.apple.com/us/app/id" + platformID));
             }
          };
-        MyAlert.GetInstance().ShowAlertDialog(str_arr);
+        MyAlert.GetInstance().ShowAlertDialog(alertTexts);
     }
 }
