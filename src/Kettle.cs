@@ -10,11 +10,11 @@ public class Kettle : MonoBehaviour
 {
     Container_Soil[] _Soils;
     ModelDrag drag;
-    Transform Pos;
+    Transform spout;
     SceneContrl contrl;
-    Transform tf;
-    Tweener tweener;
-    Tweener tweener_1;
+    Transform pouring;
+    Tweener tiltTween;
+    Tweener uprightTween;
    public bool IsNPK;
 
     /// <summary>
@@ -59,29 +59,29 @@ public class Kettle : MonoBehaviour
         drag.DragEvent.AddListener(() => {
             if (!Watering())
             {
-                if(tweener_1==null)
+                if(uprightTween==null)
                 {
-                    tweener?.Kill();
-                    tweener = null;
-                    // Turns back upright and stops pouring when not over soil; tweener_1 keeps
+                    tiltTween?.Kill();
+                    tiltTween = null;
+                    // Turns back upright and stops pouring when not over soil; uprightTween keeps
                     // this from restarting each frame.
-                    tweener_1 = transform.DORotate(Vector3.zero, 0.3f);
+                    uprightTween = transform.DORotate(Vector3.zero, 0.3f);
                     if (Play)
                     {
                         Water.SetActive(false);
                     }
-                    if (tf != null)
-                        tf.gameObject.SetActive(false);
+                    if (pouring != null)
+                        pouring.gameObject.SetActive(false);
                 }
                    
             }
         });
 
-        Pos = transform.GetChild(0);
+        spout = transform.GetChild(0);
 
         if (transform.childCount > 1)
         {
-            tf = transform.GetChild(1);
+            pouring = transform.GetChild(1);
         }
 
         drag.OverEvent.AddListener(() =>
@@ -90,14 +90,14 @@ public class Kettle : MonoBehaviour
             {
                 Water.SetActive(false);
             }
-            if (tf != null)
-                tf.gameObject.SetActive(false);
-            if (tweener_1 == null)
+            if (pouring != null)
+                pouring.gameObject.SetActive(false);
+            if (uprightTween == null)
             {
-                tweener?.Kill();
-                tweener = null;
+                tiltTween?.Kill();
+                tiltTween = null;
                 transform.eulerAngles = Vector3.zero;
-                tweener_1 = transform.DORotate(Vector3.zero, 0.3f);
+                uprightTween = transform.DORotate(Vector3.zero, 0.3f);
             }
         });
     }
@@ -111,7 +111,7 @@ public class Kettle : MonoBehaviour
         {
             // Checks 2 units above the soil against the spout point, e.g. soil at (0,0) and spout
             // at (0,3) gives 1 < 1.7.
-            if (Vector2.Distance(_Soils[i].Pos()+Vector2.up*2, Pos.position) < 1.7f)
+            if (Vector2.Distance(_Soils[i].Pos()+Vector2.up*2, spout.position) < 1.7f)
             {
                 if (Play)
                 {
@@ -145,16 +145,16 @@ public class Kettle : MonoBehaviour
                 if(_Soils[i].Count == 1)
                         _Soils[i].TipsSr.sprite = _Soils[i].js;
                 }
-                if (tf != null && !tf.gameObject.activeSelf)
+                if (pouring != null && !pouring.gameObject.activeSelf)
                 {
-                    tf.gameObject.SetActive(true);
+                    pouring.gameObject.SetActive(true);
                 }
                 // Starts the 33° pour tilt only once per stretch over soil.
-                if (tweener == null)
+                if (tiltTween == null)
                 {
-                    tweener_1?.Kill();
-                    tweener_1 = null;
-                    tweener = transform.DORotate(Vector3.forward * 33, 0.3f);
+                    uprightTween?.Kill();
+                    uprightTween = null;
+                    tiltTween = transform.DORotate(Vector3.forward * 33, 0.3f);
                 }
                 // Only the first soil in range is watered each frame.
                 return true;
