@@ -99,7 +99,7 @@ public class Container : MonoBehaviour
             {
                 // Dropping back into the same container skips the fall and falls through to the
                 // reject path below.
-                if (LastParent != this.transform)
+                if (LastParent != transform)
                 {
                     orderContrl.transform.eulerAngles = new Vector3();
                       // When full, the previous child loses its mask and is ejected with

@@ -37,7 +37,7 @@ public class Container_Desk : Container
             {
                 if (Lose_sight_of_Width || orderContrl.With() < MyselfOrder.With())
                 {
-                    if (LastParent != this.transform)
+                    if (LastParent != transform)
                     {
                         if (ChildOrder != null && NowCount + 1 > MaxCount)
                         {

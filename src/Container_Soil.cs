@@ -148,7 +148,7 @@ public class Container_Soil : Container
         {
 
             float ordermin = orderContrl.box.bounds.min.y;
-            if (IsAllowType(orderContrl._type) && LastParent != this.transform && ChildOrder == null
+            if (IsAllowType(orderContrl._type) && LastParent != transform && ChildOrder == null
              && orderContrl.tag.Contains("seed"))
             {
                 // The seed must be dropped with its bottom no more than 2 units above the soil's
