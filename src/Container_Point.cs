@@ -29,10 +29,10 @@ public class Container_Point : Container
        
         for (int i = 0; i < transform.childCount; i++)
         {
-            OrderContrl O= transform.GetChild(i).GetComponent<OrderContrl>();
-            if (O!=null)
+            OrderContrl child= transform.GetChild(i).GetComponent<OrderContrl>();
+            if (child!=null)
             {
-                ComeIn(O.LastParent,O);
+                ComeIn(child.LastParent,child);
             }
         }
 
@@ -43,9 +43,9 @@ public class Container_Point : Container
         //这个容器查看其类型满不满足这个子物体，如果允许 那么丢到容器的地方
 
       StepWithCount();
-        bool IsRight =  string.IsNullOrEmpty(Name)||orderContrl.name.Contains(Name);
+        bool nameFits =  string.IsNullOrEmpty(Name)||orderContrl.name.Contains(Name);
 
-        if (LastParent != transform&& IsRight)
+        if (LastParent != transform&& nameFits)
         {
 
 
@@ -63,16 +63,16 @@ public class Container_Point : Container
                         StepWithCount();
                         orderContrl.SetLastParent(transform);
                         ChildOrder = orderContrl;
-                        Vector3 Min = MyselfOrder.GetBoundsBottomPoint(collider2d.bounds);
+                        Vector3 target = MyselfOrder.GetBoundsBottomPoint(collider2d.bounds);
                         if (!UseCenterPoint)
                         {
-                            Min.y += orderContrl.Higt() / 2;
+                            target.y += orderContrl.Higt() / 2;
                         }
                         else
                        {
                         // With UseCenterPoint the object centers on the transform; otherwise it
                         // sits on the collider's bottom by half its height.
-                        Min=transform.position ;
+                        target=transform.position ;
                        }
 
                         if (UseRotation)
@@ -81,7 +81,7 @@ public class Container_Point : Container
                         }
                         // Stored as FalledTween on the object, presumably so a later grab can stop
                         // it.
-                        orderContrl.FalledTween=orderContrl.transform.DOMove(Min, 0.1f);
+                        orderContrl.FalledTween=orderContrl.transform.DOMove(target, 0.1f);
                         ComeInEvents.Invoke();
                     return;
                 }
