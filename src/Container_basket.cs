@@ -53,11 +53,11 @@ public class Container_basket : Container
                     StepWithCount();
                     orderContrl.SetLastParent(transform);
                     //之后获得这个物体到父亲的底部的距离
-                    Vector2 Min = collider2d.bounds.max;
+                    Vector2 Top = collider2d.bounds.max;
                     // Top edge minus half the height hangs the object from the basket rim, not
                     // resting on the bottom.
                     Vector3 FallPostion = new Vector3(orderContrl.position.x
-                    , Min.y - orderContrl.Higt() / 2+( orderContrl.position.y- orderContrl.box.bounds.center.y),transform.position.z);
+                    , Top.y - orderContrl.Higt() / 2+( orderContrl.position.y- orderContrl.box.bounds.center.y),transform.position.z);
                     orderContrl.Falled(FallPostion, transform,FallEase);
                     ComeInEvents.Invoke();
                     return;
