@@ -193,10 +193,10 @@ public class Container : MonoBehaviour
     public void ClearStain()
     {
         ChildOrder.WashStain_time = -1;
-        Transform t = ChildOrder.transform.Find("wuzi");
-        if (t!=null)
+        Transform stain = ChildOrder.transform.Find("wuzi");
+        if (stain!=null)
         {
-            t.GetComponent<SpriteRenderer>().color = Color.clear;
+            stain.GetComponent<SpriteRenderer>().color = Color.clear;
         }
     }
 
