@@ -18,7 +18,7 @@ public class Container_Soil : Container
     public int Count;
     #endregion
     DragonBones.AnimationState state;
-    UnityArmatureComponent _UAC;
+    UnityArmatureComponent CurrentModel;
 
     /// <summary>
     /// Keyed by seed object name, so the dropped seed's name must exactly match a Seed.Key or
@@ -61,9 +61,9 @@ public class Container_Soil : Container
         // stage the plot resets.
         Util.DragonBonesUtil.DragonPlayFinish(ref state, () =>
         {
-            if (_UAC!=null)
+            if (CurrentModel!=null)
             { 
-            _UAC.animation.Play("hd", -1);
+            CurrentModel.animation.Play("hd", -1);
             Index++;
                 print(Index == DragonModels.Count);
             // The final stage plays the completion sound, loops "dj" and hands the model to the
@@ -72,8 +72,8 @@ public class Container_Soil : Container
             {
                     AudionManager.GetInstance().GetSoundPoolList()[2].Play();
                     TipsSr.sprite = null;
-                    _UAC.animation.Play("dj", -1);
-                    flowerDic[PlantName].GetComponent<Flower>().SetModel(_UAC.gameObject);
+                    CurrentModel.animation.Play("dj", -1);
+                    flowerDic[PlantName].GetComponent<Flower>().SetModel(CurrentModel.gameObject);
                     //留下垃圾  
                     if (ChildOrder!=null)
                     {
@@ -134,10 +134,10 @@ public class Container_Soil : Container
         {
             TipsSr.sprite = js;
             // Picks keys "Seed_0" to "Seed_6" (max is exclusive); all seven must exist in seeds.
-            int Randoms = UnityEngine.Random.Range(0, 7);
-            DragonModels = DragonDic["Seed_"+Randoms];
+            int seedIndex = UnityEngine.Random.Range(0, 7);
+            DragonModels = DragonDic["Seed_"+seedIndex];
             GrowUp();
-            PlantName = "Seed_" + Randoms;
+            PlantName = "Seed_" + seedIndex;
             Have = true;
         }
     }
@@ -147,13 +147,13 @@ public class Container_Soil : Container
         if (!Have)
         {
 
-            float ordermin = orderContrl.box.bounds.min.y;
+            float seedBottom = orderContrl.box.bounds.min.y;
             if (IsAllowType(orderContrl._type) && LastParent != transform && ChildOrder == null
              && orderContrl.tag.Contains("seed"))
             {
                 // The seed must be dropped with its bottom no more than 2 units above the soil's
                 // top edge.
-                if (ordermin <= MaxY + 2)
+                if (seedBottom <= MaxY + 2)
                 {
                     DragonModels = DragonDic[orderContrl.name];
                     ChildOrder = orderContrl;
@@ -201,7 +201,7 @@ public class Container_Soil : Container
         if (state == null 
             && DragonModels!=null)
         {
-            _UAC= PlayAnimation();
+            CurrentModel= PlayAnimation();
             Count++;
         }
     }
