@@ -14,7 +14,7 @@ public class Incubator : MonoBehaviour
 {
 
     private ModelButton button;
-    GameObject Door, Door2;
+    GameObject Door, OpenDoor;
     public SpriteRenderer Light;
     BoxCollider2D[] boxes;
     /// <summary>
@@ -27,11 +27,11 @@ public class Incubator : MonoBehaviour
     {
         button = GetComponent<ModelButton>();
         Door = transform.Find("door").gameObject;
-        Door2 = transform.GetChild(3).gameObject;
+        OpenDoor = transform.GetChild(3).gameObject;
         boxes = GetComponentsInChildren<BoxCollider2D>();
         button.MyOnClick.AddListener(OnClick);
         // The door object and the button on child 3 both toggle the incubator.
-        Door2.GetComponent<ModelButton>().MyOnClick.AddListener(OnClick);
+        OpenDoor.GetComponent<ModelButton>().MyOnClick.AddListener(OnClick);
 
 
     }
@@ -46,7 +46,7 @@ public class Incubator : MonoBehaviour
     {
         AudionManager.GetInstance().GetSoundPoolList()[9].Play();
         Door.SetActive(!Door.activeSelf);
-        Door2.SetActive(!Door2.activeSelf);
+        OpenDoor.SetActive(!OpenDoor.activeSelf);
 
         // The colliders are enabled only while Door is inactive.
         for (int i = 0; i < boxes.Length; i++) boxes[i].enabled = !Door.activeSelf;
