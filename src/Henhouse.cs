@@ -19,11 +19,11 @@ public class Henhouse : Container
 
         StepWithCount();
         orderContrl.SetLastParent(transform);
-        bool isSelect = orderContrl.name.Contains("muji") || orderContrl.name.Contains("gongji");
+        bool isChicken = orderContrl.name.Contains("muji") || orderContrl.name.Contains("gongji");
 
 
 
-        if (LastParent != transform && isSelect && IsAllowType(orderContrl._type))
+        if (LastParent != transform && isChicken && IsAllowType(orderContrl._type))
         {
             orderContrl.SetParent(transform);
             StepWithCount();
