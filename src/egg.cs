@@ -14,19 +14,19 @@ public class egg : MonoBehaviour
     public Henhouse henhouse;
     bool isBreak;
     public DragonBones.UnityArmatureComponent muji;
-    bool Click;
+    bool Dragged;
 
     void Start()
     {
 
         Egg_order = GetComponent<OrderContrl>();
-        // Only the first drag clears the henhouse's haveEgg; Click blocks repeats.
+        // Only the first drag clears the henhouse's haveEgg; Dragged blocks repeats.
         Egg_order.drag.BeginEvent.AddListener(delegate ()
         {
-            if (henhouse != null && !Click)
+            if (henhouse != null && !Dragged)
             {
                 henhouse.haveEgg = false;
-                Click = true;
+                Dragged = true;
             }
 
         });
