@@ -38,7 +38,7 @@ public class MakeForage : TouchFrame
             {
                 case TouchPhase.Began:
                     Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(i).position);
-                    RaycastHit hit = new RaycastHit();
+                    RaycastHit hit;
                     // Uses 3D physics, so the machine needs the 3D BoxCollider fetched in Start.
                     if (Physics.Raycast(ray, out hit))
                     {
@@ -48,8 +48,7 @@ public class MakeForage : TouchFrame
                             if (SetTouchID(Input.GetTouch(i).fingerId))
                             {
                                 FingerID = Input.GetTouch(i).fingerId;
-                                Vector2 dv = new Vector2(hit.point.x, hit.point.y);
-                                GameObject obj = GameObject.Instantiate(Prefab, dv, transform.rotation, transform.root);
+                                GameObject obj = GameObject.Instantiate(Prefab, new Vector2(hit.point.x, hit.point.y), transform.rotation, transform.root);
                                 OrderContrl order = obj.GetComponent<OrderContrl>();
                                 DragMoveCam dragMove = obj.GetComponent<DragMoveCam>();
                                 
