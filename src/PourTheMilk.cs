@@ -38,21 +38,20 @@ public class PourTheMilk : MonoBehaviour
     {
         // The bottle's alpha serves as a flag. After a pour it fades to 0, so the same bottle
         // can't pour again until it is fully opaque.
-        SpriteRenderer Spr = order.GetChild(0).GetChild(0).GetComponent<SpriteRenderer>();
+        SpriteRenderer cupMilk = order.GetChild(0).GetChild(0).GetComponent<SpriteRenderer>();
         //当牛奶瓶进入一定区域
         if (Vector2.Distance(pos.position, order.position) < 2 && 
             order.position.y>=pos.position.y)
         {
             //没有牛奶时候生成新的牛奶
-            if (milk == null && Spr.color.a == 1)
+            if (milk == null && cupMilk.color.a == 1)
             {
                 MyFlurry.LogEvent("马厩生成牛奶");
                 source.Play();
                 //提起牛奶动作
                 order.GetChild(0).DORotate(new Vector3(0, 0, 125), 0.3f);
                 //生成牛奶实体
-                GameObject go = Instantiate(Prefab, transform);
-                milk = go.GetComponent<OrderContrl>();
+                milk = Instantiate(Prefab, transform).GetComponent<OrderContrl>();
                 milk.Sr.sprite = PrefabSpr;//给牛奶设置精灵
                 milk.FitBox();//拟合骨骼插值器
                 milk.localPosition = new Vector3(0, -0.2642815f,0); 
@@ -61,10 +60,10 @@ public class PourTheMilk : MonoBehaviour
                 //关闭牛奶区块检测
                 milk.box.enabled = false;
                 //让牛奶瓶渐变
-                Spr.DOFade(0, 0.6f);
+                cupMilk.DOFade(0, 0.6f);
                 TweenAnimation.DOPlay();//唤起动作
 
-                StartCoroutine(enumerator());
+                StartCoroutine(FinishPour());
             }
         }
         else
@@ -77,7 +76,7 @@ public class PourTheMilk : MonoBehaviour
     /// <summary>
     /// Waits 1.6 s, just past the 1.5 s pour tween, before re-enabling the box and clearing milk.
     /// </summary>
-    IEnumerator enumerator()
+    IEnumerator FinishPour()
     {
         yield return new WaitForSeconds(1.6f);
         //开启区块检测牛奶
