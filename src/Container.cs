@@ -99,7 +99,7 @@ public class Container : MonoBehaviour
             {
                 // Dropping back into the same container skips the fall and falls through to the
                 // reject path below.
-                if (LastParent != this.transform)
+                if (LastParent != transform)
                 {
                     orderContrl.transform.eulerAngles = new Vector3();
                       // When full, the previous child loses its mask and is ejected with
@@ -193,10 +193,10 @@ public class Container : MonoBehaviour
     public void ClearStain()
     {
         ChildOrder.WashStain_time = -1;
-        Transform t = ChildOrder.transform.Find("wuzi");
-        if (t!=null)
+        Transform stain = ChildOrder.transform.Find("wuzi");
+        if (stain!=null)
         {
-            t.GetComponent<SpriteRenderer>().color = Color.clear;
+            stain.GetComponent<SpriteRenderer>().color = Color.clear;
         }
     }
 
