@@ -112,9 +112,9 @@ public class Bridge : MonoBehaviour
         }
         // Delayed so both wheel exits of the same step are counted before finish is reset and the
         // deck is turned back toward the car.
-        Invoke("aaa",0.01f);
+        Invoke("ResetAfterExit",0.01f);
     }
-    private void aaa()
+    private void ResetAfterExit()
     {
         if (!tire_R&&!tire_L)
         {
