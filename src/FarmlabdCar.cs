@@ -10,15 +10,15 @@ using Util;
 public class FarmlabdCar : MonoBehaviour
 {
     Transform Car;
-    Bounds bounds;
+    Bounds lastCarBounds;
     OrderContrl Myself;
     void Start()
     {
         Car = transform.root.Find("car");
-        StartDrag();
+        MeasureLastCar();
         Myself = GetComponent<OrderContrl>();
-        Myself.drag.BeginEvent.AddListener(StartDrag);
-        Myself.drag.OverEvent.AddListener(Test);
+        Myself.drag.BeginEvent.AddListener(MeasureLastCar);
+        Myself.drag.OverEvent.AddListener(TryJoinTrain);
     }
 
  
@@ -29,15 +29,15 @@ public class FarmlabdCar : MonoBehaviour
        
     }
 
-    void StartDrag()
+    void MeasureLastCar()
     {
         // Measured at start and at each drag start because the last child of "car" changes as cars
         // are attached.
-        bounds = Car.GetChild(Car.childCount - 1).GetComponent<SpriteRenderer>().bounds;
+        lastCarBounds = Car.GetChild(Car.childCount - 1).GetComponent<SpriteRenderer>().bounds;
     }
-    void Test()
+    void TryJoinTrain()
     {
-        if (Vector2.Distance(Myself.GetBoundsRightPoint(Myself.Sr.bounds), Myself.GetBoundsLeftPoint(bounds)) < 1.5f)
+        if (Vector2.Distance(Myself.GetBoundsRightPoint(Myself.Sr.bounds), Myself.GetBoundsLeftPoint(lastCarBounds)) < 1.5f)
         {
             AudionManager.GetInstance().GetSoundPoolList()[3] .Play();
             Myself.enabled = false;
@@ -48,23 +48,23 @@ public class FarmlabdCar : MonoBehaviour
             Myself.sorting.sortingOrder = 0;
             // Delayed so the new sibling index is in place when the collider and slot are worked
             // out.
-            Invoke("test2", 0.1f);
-            List<GameObject> vs = new List<GameObject>();
-            CommonUtil.FindChild(transform, vs);
+            Invoke("SeatInTrain", 0.1f);
+            List<GameObject> descendants = new List<GameObject>();
+            CommonUtil.FindChild(transform, descendants);
             gameObject.layer = 0;
-            for (int i = 0; i < vs.Count; i++)
+            for (int i = 0; i < descendants.Count; i++)
             {
-                vs[i].layer = 0;
+                descendants[i].layer = 0;
             }
         }
     }
-    void test2()
+    void SeatInTrain()
     {
         // Index relative to the sixth child; 0, 1 and 2 each widen the train collider to cover one
         // more car.
-        int a = transform.GetSiblingIndex()-5;
+        int slot = transform.GetSiblingIndex()-5;
         BoxCollider 吃朋友用 = transform.parent.GetComponent<BoxCollider>();
-        switch (a)
+        switch (slot)
         {
             case 0:
                 吃朋友用.center = new Vector3(-0.4286919f, 1.021914f, 1);
@@ -81,8 +81,8 @@ public class FarmlabdCar : MonoBehaviour
             default:
                 break;
         }
-      // Each car sits 3.319 units further left, e.g. a = 2 gives x = -2.42 - 6.638 = -9.058.
-      transform.DOLocalMove(new Vector3(-2.42f-a*3.319f, 0.2982359f, 0), 0.6f).OnComplete(()=> {
+      // Each car sits 3.319 units further left, e.g. slot = 2 gives x = -2.42 - 6.638 = -9.058.
+      transform.DOLocalMove(new Vector3(-2.42f-slot*3.319f, 0.2982359f, 0), 0.6f).OnComplete(()=> {
           // Eight children means the train is full; it rocks three times, then settles at its
           // resting x.
           if(Car.childCount==8)
