@@ -20,12 +20,12 @@ public class Driver : MonoBehaviour
         moveCar = Car.GetComponent<MoveCar>();
         // Both listeners run on each drop, so a hit near the car runs the seating steps twice; the
         // second finds the object already inactive.
-        drag.OverEvent.AddListener(dragevent);
+        drag.OverEvent.AddListener(SeatAndEnableButton);
         drag.OverEvent.AddListener(overevent);
         StartPos = transform.position;
     }
 
-    private void dragevent()
+    private void SeatAndEnableButton()
     {
         if (Vector2.Distance(transform.position, Car.position) < 1.5f)
         {
