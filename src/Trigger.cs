@@ -55,10 +55,10 @@ public class Trigger : MonoBehaviour
                 transform.GetChild(i).gameObject.SetActive(i == rand);
                 if (i == rand)
                 {
-                    RadomEvents btn = transform.GetChild(rand).GetComponent<RadomEvents>();
-                    if (btn != null)
+                    RadomEvents events = transform.GetChild(rand).GetComponent<RadomEvents>();
+                    if (events != null)
                     {
-                        btn.RadomEvent.Invoke();
+                        events.RadomEvent.Invoke();
                     }
                 }
             }
