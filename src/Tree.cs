@@ -27,22 +27,22 @@ public class Tree : MonoBehaviour
 
         button = GetComponent<ModelButton>();
         OnClick();
-        count = childcount();
+        count = FruitCount();
         
     }
     private void Update()
     {
-        int _count = childcount();
-        if (count!=_count)
+        int fruitCount = FruitCount();
+        if (count!=fruitCount)
         {
-            print(childcount()+"count"+count);
+            print(FruitCount()+"count"+count);
           // A drop in fruit count means fruit was taken, so the leaves shake once.
-          if(count>_count)
+          if(count>fruitCount)
             {
                 Leaf.animation.Play(null, -1).playTimes = 1;
             }
 
-            count=_count;
+            count=fruitCount;
             if (count==0)
             {
                 // Invoked by name, so renaming OnClick breaks the regrow.
@@ -53,12 +53,12 @@ public class Tree : MonoBehaviour
 
     public void OnClick()
     {
-        if (nothing())
+        if (NoFruitLeft())
         {
             Sprite _sprite = null;
             if (random)
             {
-                _sprite = FruitSprites[_Random()];
+                _sprite = FruitSprites[RandomSpriteIndex()];
             }
             else
             {
@@ -67,7 +67,7 @@ public class Tree : MonoBehaviour
             StartCoroutine(GrowUp(_sprite));
         }
     }
-    bool nothing()
+    bool NoFruitLeft()
     {
         for (int i = 0; i < transform.childCount-1; i++)
         {
@@ -79,15 +79,15 @@ public class Tree : MonoBehaviour
         }
         return true;
     }
-    int childcount()
+    int FruitCount()
     {
-        int _i = 0;
+        int total = 0;
         // The last child is never counted; only the children before it are fruit spots.
         for (int i = 0; i < transform.childCount-1; i++)
         {
-            _i+=transform.GetChild(i).childCount;
+            total+=transform.GetChild(i).childCount;
         }
-        return _i;
+        return total;
     }
 
     IEnumerator GrowUp(Sprite sprite)
@@ -95,22 +95,22 @@ public class Tree : MonoBehaviour
 
         for (int i = 0; i < transform.childCount-1; i++)
         {
-            var a = Instantiate(Prefab, transform.GetChild(i));
-            a.transform.localPosition = Vector3.zero;
-            OrderContrl order = a.GetComponent<OrderContrl>();
+            var fruit = Instantiate(Prefab, transform.GetChild(i));
+            fruit.transform.localPosition = Vector3.zero;
+            OrderContrl order = fruit.GetComponent<OrderContrl>();
             if (order.Sr!=null)
             {
                 order.Sr.sprite = sprite;
             }
             order.FitBox();
             order.transform.localScale = Vector3.zero;
-            a.transform.DOScale(Vector3.one, 0.4f);
+            fruit.transform.DOScale(Vector3.one, 0.4f);
             // Each fruit scales up over 0.4 seconds, and the next starts 0.5 seconds later.
             yield return new WaitForSeconds(0.5F);
         }
 
     }
-    int _Random()
+    int RandomSpriteIndex()
     {
         if (FruitSprites.Count <2)
         {
@@ -121,7 +121,7 @@ public class Tree : MonoBehaviour
         // recursion when only one sprite exists.
         if (i==index && FruitSprites.Count > 1)
         {
-            return _Random();
+            return RandomSpriteIndex();
         }
         index = i;
         return index;
