@@ -13,7 +13,7 @@ public class StartSurePos : MonoBehaviour
     /// <summary>
     /// float.MaxValue marks "no bottom found"; SortingInOrder then returns z 0.
     /// </summary>
-    Vector3 Center = new Vector3(0, float.MaxValue, 0);
+    Vector3 Bottom = new Vector3(0, float.MaxValue, 0);
     List<Renderer> renderers = new List<Renderer>();
     List<Vector3> vectors = new List<Vector3>();
     public enum Gift
@@ -43,23 +43,23 @@ public class StartSurePos : MonoBehaviour
                 }
                 for (int i = 0; i < vectors.Count; i++)
                 {
-                    if (vectors[i].y < Center.y)
+                    if (vectors[i].y < Bottom.y)
                     {
-                        Center = vectors[i];
+                        Bottom = vectors[i];
                     }
                 }
                 break;
             case Gift.Collider:
-                Center = GetBottomPos(GetComponent<Collider>().bounds);
+                Bottom = GetBottomPos(GetComponent<Collider>().bounds);
                 break;
             case Gift.Position:
-                Center = GetBottomPos(transform);
+                Bottom = GetBottomPos(transform);
                 break;
             case Gift.LocalPosition:
-                Center = GetBottomPos(transform, true);
+                Bottom = GetBottomPos(transform, true);
                 break;
             case Gift.Collider2d:
-                Center = GetBottomPos(GetComponent<Collider2D>().bounds);
+                Bottom = GetBottomPos(GetComponent<Collider2D>().bounds);
                 break;
         } 
         transform.position = new Vector3(transform.position.x, transform.position.y, SortingInOrder());
@@ -88,11 +88,11 @@ public class StartSurePos : MonoBehaviour
     }
     float SortingInOrder()
     {  
-        if (Center.y != float.MaxValue)
+        if (Bottom.y != float.MaxValue)
         { 
             // Lower sprites get smaller z: e.g. bottom 3 units below the screen top gives 1 - 3/10
             // = 0.7, so z drops by 0.1 per world unit.
-            return 1 - Mathf.Abs(Center.y - ScreenMaxY())/10;
+            return 1 - Mathf.Abs(Bottom.y - ScreenMaxY())/10;
         }
         else return 0;
       
