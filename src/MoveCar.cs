@@ -18,7 +18,7 @@ public class MoveCar : MonoBehaviour
     private float accSpeed;//加速度
     private bool IsMouseUp;
     private bool Left;
-    private bool Cut;
+    private bool slowing;
     private GameObject Smoke;
     DG.Tweening.DOTweenAnimation tweenAnimation;
     AudioSource source;
@@ -113,9 +113,9 @@ public class MoveCar : MonoBehaviour
 
         }
 
-        // Cut is set on leaving a boost zone. Speed then drains by 1 per second until it is no
+        // slowing is set on leaving a boost zone. Speed then drains by 1 per second until it is no
         // longer above 0.18.
-        if (Cut)
+        if (slowing)
         {
             if (Speed > 0.18f)
             {
@@ -134,7 +134,7 @@ public class MoveCar : MonoBehaviour
             if (Speed < 0.26f)
             {
                 Speed +=Time.deltaTime;
-                Cut = false;
+                slowing = false;
                 if (!source.isPlaying)
                 {
                     source.Play();
@@ -149,7 +149,7 @@ public class MoveCar : MonoBehaviour
     {
         if (collision.name == "jiasu")
         {
-            Cut = true;
+            slowing = true;
             transform.GetChild(4).gameObject.SetActive(false);
         }
     }
