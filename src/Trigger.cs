@@ -41,7 +41,7 @@ public class Trigger : MonoBehaviour
             // through the static LastIndex.
             if (transform.childCount > 3)
             {
-                rand = _Random(0, transform.childCount);
+                rand = RandomIndex(0, transform.childCount);
             }
             else
             {
@@ -69,14 +69,14 @@ public class Trigger : MonoBehaviour
     /// Retries until the value differs from LastIndex; with max - min of 1 and LastIndex equal to
     /// min it would never return.
     /// </summary>
-    private int _Random(int min,int max)
+    private int RandomIndex(int min,int max)
     {
         var value = Random.Range(min, max);
         if (!isPoint)
         {
             if (value == LastIndex)
             {
-                return _Random(min, max);
+                return RandomIndex(min, max);
             }
         }
         return value;
