@@ -12,7 +12,7 @@ public class SowSeed : MonoBehaviour
     ModelDrag drag;
     Container_Soil[] _Soils;
     OrderContrl order;
-    Tweener tweener_1;
+    Tweener tiltTween;
     Tweener tweener_2;
     ParticleSystem Ps;
     public bool isF;
@@ -54,9 +54,9 @@ public class SowSeed : MonoBehaviour
         {
             for (int i = 0; i < _Soils.Length; i++)
             {
-                if (Vector2.Distance(_Soils[i].transform.position, transform.position) < 1 && tweener_1 == null)
+                if (Vector2.Distance(_Soils[i].transform.position, transform.position) < 1 && tiltTween == null)
                 {
-                    tweener_1 = transform.DORotate(Vector3.forward * 53, 0.5f);
+                    tiltTween = transform.DORotate(Vector3.forward * 53, 0.5f);
                 }
             }
             return;
@@ -65,12 +65,12 @@ public class SowSeed : MonoBehaviour
         {
             if (Vector2.Distance(_Soils[i].transform.position, transform.position) < 1)
             {
-                // Sow is called on every nearby soil each drag frame; tweener_1 only stops the
+                // Sow is called on every nearby soil each drag frame; tiltTween only stops the
                 // tilt and particles from restarting.
                 _Soils[i].Sow(order);
-                if (tweener_1 == null)
+                if (tiltTween == null)
                 {
-                    tweener_1 = transform.DORotate(Vector3.forward * 53, 0.5f);
+                    tiltTween = transform.DORotate(Vector3.forward * 53, 0.5f);
                     if (Ps != null)
                     {
                         Ps.Play();
@@ -86,8 +86,8 @@ public class SowSeed : MonoBehaviour
     {
 
         // Assumes a tilt tween has been started during the drag.
-        tweener_1.Kill();
-        tweener_1 = null;
+        tiltTween.Kill();
+        tiltTween = null;
         // Snaps straight back upright instead of tweening.
         transform.eulerAngles = Vector3.zero;
         if (Ps != null)
