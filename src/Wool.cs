@@ -11,7 +11,7 @@ public class Wool : MonoBehaviour
 
     public Sprite[] sprites;
 
-    ParticleSystem system;
+    ParticleSystem eatEffect;
     void Start()
     {
         Myself = GetComponent<OrderContrl>();
@@ -19,7 +19,7 @@ public class Wool : MonoBehaviour
 
 
 
-        system = GameObject.Find("eat").GetComponent<ParticleSystem>();
+        eatEffect = GameObject.Find("eat").GetComponent<ParticleSystem>();
 
     }
 
@@ -64,8 +64,8 @@ public class Wool : MonoBehaviour
                         Myself.FitBox();
                     }
                     Myself.type = Myself._type = ObjType.clothes;
-                    system.Play();
-                    system.transform.position = transform.position;
+                    eatEffect.Play();
+                    eatEffect.transform.position = transform.position;
                     wools[i].gameObject.SetActive(false);
                     // Removes the Wool component; the object stays as clothing.
                     Destroy(this);
