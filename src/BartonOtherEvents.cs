@@ -50,7 +50,7 @@ public class BartonOtherEvents : MonoBehaviour
 
     public Transform Water;
 
-    bool Unlock;
+    bool Unlocked;
 
 
 
@@ -102,9 +102,9 @@ public class BartonOtherEvents : MonoBehaviour
     /// </summary>
     public void UnLock()
     {
-        // The key must be within 0.8 units of the lock. Unlock stops the animation from playing
+        // The key must be within 0.8 units of the lock. Unlocked stops the animation from playing
         // twice.
-        if (!Unlock && Vector2.Distance(Key.position, LockPoint.position) < 0.8f)
+        if (!Unlocked && Vector2.Distance(Key.position, LockPoint.position) < 0.8f)
         {
 
 
@@ -112,7 +112,7 @@ public class BartonOtherEvents : MonoBehaviour
 
             state_unlock = UAC_kl_lock.animation.Play("开锁");
             state_unlock.playTimes = 1;
-            Unlock = true;
+            Unlocked = true;
             // Requires an object named "eat" that has a ParticleSystem; Find returns null
             // otherwise.
             Transform eatEffect = GameObject.Find("eat").transform;
@@ -153,20 +153,20 @@ public class BartonOtherEvents : MonoBehaviour
         }
     }
 
-    int IsRunning;
+    int Water_Click_Count;
     public Transform WaterPoint;
     public SpriteRenderer WaterInBucket;
     public void Running_water()
     {
-        IsRunning++;
+        Water_Click_Count++;
         // Odd click counts scale the water to 1.2 (running) and even counts to 0, over 0.6 s.
-        Water.DOScaleY(IsRunning % 2 * 1.2f, 0.6f);
+        Water.DOScaleY(Water_Click_Count % 2 * 1.2f, 0.6f);
     }
 
     public void BucketDrag()
     {
         // The bucket fills only while water runs and the bucket is within 0.7 units of WaterPoint.
-        if (IsRunning % 2 == 1)
+        if (Water_Click_Count % 2 == 1)
         {
             if (Vector2.Distance(WaterInBucket.transform.position, WaterPoint.position) < 0.7f)
             {
