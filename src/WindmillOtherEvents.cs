@@ -21,13 +21,13 @@ public class WindmillOtherEvents : MonoBehaviour
     public ParticleSystem particlesystem;
     // Use this for initialization
     void Start () {
-        StartCoroutine(enumerator());
+        StartCoroutine(PlayParticlesLater());
 	}
     /// <summary>
     /// Starts the particle system 15 seconds after Start; particlesystem must be assigned in the
     /// Inspector.
     /// </summary>
-    IEnumerator enumerator() {
+    IEnumerator PlayParticlesLater() {
         yield return new WaitForSeconds(15);
         particlesystem.Play();
     }
@@ -35,15 +35,15 @@ public class WindmillOtherEvents : MonoBehaviour
         SecretBox_ClickCount += 1;
         // Odd clicks slide the box to x = -4 and even clicks slide it back to x = 0.6167244. Both
         // moves take 0.6167244 seconds.
-        float num = (SecretBox_ClickCount % 2 == 1) ? -4f : 0.6167244f;
-        Tf.DOMoveX(num, 0.6167244f, false);
+        float targetX = (SecretBox_ClickCount % 2 == 1) ? -4f : 0.6167244f;
+        Tf.DOMoveX(targetX, 0.6167244f, false);
     }
 
     public void Rotation(Transform tf) {
         Rotation_ClickCount += 1;
         // Odd clicks tilt to -20 degrees around z and even clicks return to 0.
-        int num = (Rotation_ClickCount % 2 == 1) ? -20 : 0;
-        tf.DORotate(Vector3.forward * num, 0.5f, RotateMode.Fast);
+        int angle = (Rotation_ClickCount % 2 == 1) ? -20 : 0;
+        tf.DORotate(Vector3.forward * angle, 0.5f, RotateMode.Fast);
     }
 
     public void Light(Transform tf) {
