@@ -17,7 +17,7 @@ public class Hidden_Level : MonoBehaviour
     /// <summary>
     /// Entries 0 and 1 are the closed door and wall positions, 2 and 3 the open ones.
     /// </summary>
-    List<Vector2> vector2s = new List<Vector2> { new Vector2(22.83f, 0), new Vector2(33.2f, -0.14f), new Vector2(22.83f, 11), new Vector2(51, -1) };
+    List<Vector2> doorWallPositions = new List<Vector2> { new Vector2(22.83f, 0), new Vector2(33.2f, -0.14f), new Vector2(22.83f, 11), new Vector2(51, -1) };
     DragonBones.UnityArmatureComponent UAC;
     public AudioSource source;
     public AudioSource source2;
@@ -30,10 +30,10 @@ public class Hidden_Level : MonoBehaviour
 
     void OnEnable()
     {
-        StartCoroutine(enumerator());
+        StartCoroutine(RestoreOpenLimit());
     }
 
-    IEnumerator enumerator()
+    IEnumerator RestoreOpenLimit()
     {
         yield return new WaitForSeconds(0.6f);
         // Restores the open camera limit after re-enabling while the door is open, after a short
@@ -59,7 +59,7 @@ public class Hidden_Level : MonoBehaviour
     void Close()
     {
         // The wall moves only after the door tween finishes.
-        Door.DOLocalMove(vector2s[0], 1).OnComplete(() => Wall.DOLocalMove(vector2s[1], 1));
+        Door.DOLocalMove(doorWallPositions[0], 1).OnComplete(() => Wall.DOLocalMove(doorWallPositions[1], 1));
         UAC.animation.Play("dj").playTimes = 1;
         moveCamera.Right = 28;
         moveCamera._Init();
@@ -69,7 +69,7 @@ public class Hidden_Level : MonoBehaviour
     void Open()
     {
         source.Play();
-        Door.DOLocalMove(vector2s[2], 1).OnComplete(() => Wall.DOLocalMove(vector2s[3], 1));
+        Door.DOLocalMove(doorWallPositions[2], 1).OnComplete(() => Wall.DOLocalMove(doorWallPositions[3], 1));
         UAC.animation.Play("dj").playTimes = 1;
         moveCamera.Right = 41;
         moveCamera._Init();
