@@ -23,7 +23,7 @@ public class MewsOtherEvents : MonoBehaviour
 
     private UnityArmatureComponent UAC;
     public UnityArmatureComponent UAC_hehua;
-    private AnimationState state;
+    private AnimationState State_light;
     private AnimationState State_h1;
     private AnimationState State_h2;
 
@@ -109,11 +109,11 @@ public class MewsOtherEvents : MonoBehaviour
                 BGM1.Play();
                 State_h2=UAC_hehua.animation.Play("dj_he");
                 State_h2.playTimes = 1;
-                state = UAC.animation.Play("jieshu");
+                State_light = UAC.animation.Play("jieshu");
             }
             Comein = false;
         }
-        DragonBonesUtil.DragonPlayFinish(ref state, () =>
+        DragonBonesUtil.DragonPlayFinish(ref State_light, () =>
           {
               Light.DOLocalMoveY(5f, 1f);
               SceneContrl.NowLuminance += 0.2f;
