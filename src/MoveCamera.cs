@@ -19,7 +19,7 @@ public class MoveCamera : MonoBehaviour
 
     public float sensitivityAmt = 1f;  //拖动视角的灵敏度
 
-    Camera _Camera;
+    Camera TouchCamera;
 
     public float ToleranceValue;
 
@@ -30,27 +30,27 @@ public class MoveCamera : MonoBehaviour
     private SpriteRenderer Ban_Sr;
 
     public float Left, Right;
-    Vector2 LeftTf, RightTf;
+    Vector2 ViewLeft, ViewRight;
     float Min, Max;
 
     void Start()
     {
         MainCamTf = Camera.main.transform;
 
-        _Camera = GameObject.Find("UICamera") == null ? Camera.main : GameObject.Find("UICamera").GetComponent<Camera>();
+        TouchCamera = GameObject.Find("UICamera") == null ? Camera.main : GameObject.Find("UICamera").GetComponent<Camera>();
         _Init();
     }
 
     public void _Init()
     {
-        LeftTf = Camera.main.ViewportToWorldPoint(Vector3.zero);
-        RightTf = Camera.main.ViewportToWorldPoint(Vector3.one);
+        ViewLeft = Camera.main.ViewportToWorldPoint(Vector3.zero);
+        ViewRight = Camera.main.ViewportToWorldPoint(Vector3.one);
 
 
         // Min/Max are the x positions where the view's left or right edge meets Left/Right, offset
         // by half the visible width measured at init.
-        Min = Left - (LeftTf.x - transform.position.x);
-        Max = Right - (RightTf.x - transform.position.x);
+        Min = Left - (ViewLeft.x - transform.position.x);
+        Max = Right - (ViewRight.x - transform.position.x);
     }
 
     void LateUpdate()
@@ -58,8 +58,8 @@ public class MoveCamera : MonoBehaviour
         // No panning while an object is being dragged.
         if (!ModelDrag.haveClick)
         {
-            LeftTf = Camera.main.ViewportToWorldPoint(Vector3.zero);
-            RightTf = Camera.main.ViewportToWorldPoint(Vector3.one);
+            ViewLeft = Camera.main.ViewportToWorldPoint(Vector3.zero);
+            ViewRight = Camera.main.ViewportToWorldPoint(Vector3.one);
             if (true)
             {
                 var pos = transform.position;
@@ -67,7 +67,7 @@ public class MoveCamera : MonoBehaviour
                 {
                     if (Input.GetTouch(i).phase == TouchPhase.Began)
                     {
-                        MouseDownPos = _Camera.ScreenToWorldPoint(Input.GetTouch(i).position);
+                        MouseDownPos = TouchCamera.ScreenToWorldPoint(Input.GetTouch(i).position);
                         Vector2 pos1 = Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position);
                         FingerID = Input.GetTouch(i).fingerId;
                     }
@@ -76,42 +76,42 @@ public class MoveCamera : MonoBehaviour
                     {
                         if (Input.GetTouch(i).fingerId == FingerID)
                         {
-                            var temp = transform.position;
-                            MousePos = _Camera.ScreenToWorldPoint(Input.GetTouch(i).position);
+                            var newPos = transform.position;
+                            MousePos = TouchCamera.ScreenToWorldPoint(Input.GetTouch(i).position);
                             if (UseSpring)
                             {
                                 // With the spring on, panning freezes once an edge passes its
                                 // bound by more than ToleranceValue.
-                                if ((RightTf.x <= Right + ToleranceValue) && (LeftTf.x >= Left - ToleranceValue))
+                                if ((ViewRight.x <= Right + ToleranceValue) && (ViewLeft.x >= Left - ToleranceValue))
                                 {
-                                    if (RightTf.x > Right)
+                                    if (ViewRight.x > Right)
                                     {
                                         // Overshoot scales the drag through DragCurve. The default
                                         // curve goes from 1 down to 0, so resistance grows toward
                                         // the tolerance limit, and halfway past gives half speed.
-                                        temp = Vector3.left * (MousePos.x - MouseDownPos.x) * sensitivityAmt * GetCurve(DragCurve, (RightTf.x - Right) / ToleranceValue) + transform.position;
+                                        newPos = Vector3.left * (MousePos.x - MouseDownPos.x) * sensitivityAmt * GetCurve(DragCurve, (ViewRight.x - Right) / ToleranceValue) + transform.position;
                                     }
-                                    else if (LeftTf.x < Left)
+                                    else if (ViewLeft.x < Left)
                                     {
-                                        temp = Vector3.left * (MousePos.x - MouseDownPos.x) * sensitivityAmt * GetCurve(DragCurve, (Left - LeftTf.x) / ToleranceValue) + transform.position;
+                                        newPos = Vector3.left * (MousePos.x - MouseDownPos.x) * sensitivityAmt * GetCurve(DragCurve, (Left - ViewLeft.x) / ToleranceValue) + transform.position;
                                     }
                                     else
                                     {
-                                        temp = Vector3.left * (MousePos.x - MouseDownPos.x) * sensitivityAmt + transform.position;
+                                        newPos = Vector3.left * (MousePos.x - MouseDownPos.x) * sensitivityAmt + transform.position;
                                     }
                                 }
                             }
                             else
                             {
-                                temp = Vector3.left * (MousePos.x - MouseDownPos.x) * sensitivityAmt + transform.position;
+                                newPos = Vector3.left * (MousePos.x - MouseDownPos.x) * sensitivityAmt + transform.position;
                             }
 
                             // The 0.01 margin keeps the camera just inside the tolerance band, so
                             // the spring test above still passes and panning isn't frozen for
                             // good.
-                            temp.x = Mathf.Clamp(temp.x, Min - ToleranceValue + 0.01f, Max + ToleranceValue - 0.01f);
+                            newPos.x = Mathf.Clamp(newPos.x, Min - ToleranceValue + 0.01f, Max + ToleranceValue - 0.01f);
 
-                            transform.position = temp;
+                            transform.position = newPos;
 
                             // Deltas are per frame; the anchor follows the finger.
                             MouseDownPos = MousePos;
@@ -125,15 +125,15 @@ public class MoveCamera : MonoBehaviour
                             FingerID = int.MinValue;
                             if (UseSpring)
                             {
-                                if (RightTf.x > Right)
+                                if (ViewRight.x > Right)
                                 {
                                     // Duration grows with overshoot: 2 units back takes 0.25
                                     // seconds.
-                                    transform.DOMoveX(Max, (RightTf.x - Right) / 8f);
+                                    transform.DOMoveX(Max, (ViewRight.x - Right) / 8f);
                                 }
-                                else if (LeftTf.x < Left)
+                                else if (ViewLeft.x < Left)
                                 {
-                                    transform.DOMoveX(Min, (Left - LeftTf.x) / 8f);
+                                    transform.DOMoveX(Min, (Left - ViewLeft.x) / 8f);
                                 }
                             }
                         }
