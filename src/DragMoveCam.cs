@@ -11,7 +11,7 @@ public class DragMoveCam : MonoBehaviour
     ModelDrag drag;
     Vector2 MousePos;
     float CenterX;
-    float letf;
+    float left;
     float right;
     MoveCamera moveCamera;
     public bool canMove=true;
@@ -22,7 +22,7 @@ public class DragMoveCam : MonoBehaviour
 
        // Screen thresholds are cached at Start and not updated if the resolution changes.
        CenterX = Screen.width / 2;
-        letf = Screen.width * 0.2f;
+        left = Screen.width * 0.2f;
         right = Screen.width * 0.8f;
 
         SceneContrl sceneContrl= GameObject.Find("SceneContrl").GetComponent<SceneContrl>();
@@ -39,12 +39,12 @@ public class DragMoveCam : MonoBehaviour
 
             if (moveCamera.Left < Camera.main.ViewportToWorldPoint(Vector2.zero).x )
             {
-                if (MousePos.x < letf )
+                if (MousePos.x < left )
 
                 {
                     // Speed grows with depth into the edge zone; on a 1000 pixel screen at x 100
                     // it moves 0.1/1.1, about 0.09 units per physics step.
-                    Camera.main.transform.position += Vector3.left * ((letf - MousePos.x) / CenterX)/1.1f;
+                    Camera.main.transform.position += Vector3.left * ((left - MousePos.x) / CenterX)/1.1f;
                 }
             }
 
