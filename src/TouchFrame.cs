@@ -33,9 +33,9 @@ public class TouchFrame : MonoBehaviour
     protected void Init()
     {
         List<TouchFrame> touchFrames = new List<TouchFrame>(FindObjectsOfType<TouchFrame>());
-        foreach (TouchFrame T in touchFrames)
+        foreach (TouchFrame frame in touchFrames)
         {
-            T.TouchID = Int32.MinValue;
+            frame.TouchID = Int32.MinValue;
         }
     }
 
