@@ -11,7 +11,7 @@ public class CameraUtil : MonoBehaviour {
 	/// </summary>
 	void Awake() {
         //通过修改摄像机的正交大小调整视距
-        if ((float)Screen.width/(float)Screen.height > 1.7777778f)
+        if ((float)Screen.width/Screen.height > 1.7777778f)
         {
             float size = GetComponent<Camera>().orthographicSize;
             print("aa:" + size);
