@@ -21,7 +21,7 @@ public class MewsOtherEvents : MonoBehaviour
 
     public Transform Light;
 
-    private UnityArmatureComponent UAC;
+    private UnityArmatureComponent UAC_light;
     public UnityArmatureComponent UAC_hehua;
     private AnimationState State_light;
     private AnimationState State_h1;
@@ -41,7 +41,7 @@ public class MewsOtherEvents : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        UAC = Light.GetComponent<UnityArmatureComponent>();
+        UAC_light = Light.GetComponent<UnityArmatureComponent>();
     }
 
     // Update is called once per frame
@@ -85,7 +85,7 @@ public class MewsOtherEvents : MonoBehaviour
                 }
                 Light.DOLocalMoveY(2.1f, 1f).OnComplete(()=>
                 {
-                    UAC.animation.Play("hd");
+                    UAC_light.animation.Play("hd");
                     // Luminance drops 0.2 here and rises 0.2 when the end animation finishes, so
                     // the two must stay paired.
                     SceneContrl.NowLuminance -= 0.2f;
@@ -109,7 +109,7 @@ public class MewsOtherEvents : MonoBehaviour
                 BGM1.Play();
                 State_h2=UAC_hehua.animation.Play("dj_he");
                 State_h2.playTimes = 1;
-                State_light = UAC.animation.Play("jieshu");
+                State_light = UAC_light.animation.Play("jieshu");
             }
             Comein = false;
         }
