@@ -1654,23 +1654,23 @@ public class OrderContrl : ObjProperty
     /// </summary>
     public float CanMoveArea(Bounds bounds, Collider2D collider2D = null)
     {
-        float int1 = Mathf.NegativeInfinity;
+        float drop = Mathf.NegativeInfinity;
         if (collider2D != null)
         {
             if (collider2D.bounds == bounds)
             {
-                return int1;
+                return drop;
             }
 
-            float a = GetBoundsBottomPoint(bounds).y;
-            float b = GetBoundsBottomPoint(collider2D.bounds).y;
-            if (a > b)
+            float itemBottom = GetBoundsBottomPoint(bounds).y;
+            float areaBottom = GetBoundsBottomPoint(collider2D.bounds).y;
+            if (itemBottom > areaBottom)
             {
-                int1 = a - b;
+                drop = itemBottom - areaBottom;
             }
         }
 
-        return int1;
+        return drop;
     }
 
     /// <summary>
@@ -1680,52 +1680,52 @@ public class OrderContrl : ObjProperty
     /// </summary>
     private Transform CanMoveArea()
     {
-        int int1 = -1;
+        int best = -1;
 
-        float int2 = Mathf.NegativeInfinity;
+        float bestDrop = Mathf.NegativeInfinity;
 
-        List<Transform> O_offe = new List<Transform>();
+        List<Transform> candidates = new List<Transform>();
         for (int i = 0; i < ColliderController.AreaList.Count; i++)
         {
-            var list = ColliderController.AreaList[i];
-            if (list != null)
+            var area = ColliderController.AreaList[i];
+            if (area != null)
             {
                 
-                var temp = list.GetComponent<OrderContrl>();
-                if (temp != null && temp.Gettype() == ObjType.container && temp.transform != LastParent)
+                var contrl = area.GetComponent<OrderContrl>();
+                if (contrl != null && contrl.Gettype() == ObjType.container && contrl.transform != LastParent)
                 {
                     
-                    Bounds bounds1 = list.bounds;
+                    Bounds bounds1 = area.bounds;
                     if (bounds1.Contains(new Vector3(transform.position.x,
-                            UseGravity ? list.bounds.center.y : GetBoundsBottomPoint(Sr.bounds).y,
-                            list.bounds.center.z)))
+                            UseGravity ? area.bounds.center.y : GetBoundsBottomPoint(Sr.bounds).y,
+                            area.bounds.center.z)))
                     {
-                        if (temp.transform != LastParent)
+                        if (contrl.transform != LastParent)
                         {
-                            if (temp.OnlySeed)
+                            if (contrl.OnlySeed)
                             {
                                 if (_type == ObjType.seed)
                                 {
-                                    O_offe.Add(list.transform);
+                                    candidates.Add(area.transform);
                                 }
                             }
-                            else if (temp.OnlyHumanCantComeIn)
+                            else if (contrl.OnlyHumanCantComeIn)
                             {
                                 if (_type != ObjType.food)
                                 {
-                                    O_offe.Add(list.transform);
+                                    candidates.Add(area.transform);
                                 }
                             }
-                            else if (temp.OnlyHuman)
+                            else if (contrl.OnlyHuman)
                             {
                                 if (_type == ObjType.food)
                                 {
-                                    O_offe.Add(list.transform);
+                                    candidates.Add(area.transform);
                                 }
                             }
                             else
                             {
-                                O_offe.Add(list.transform);
+                                candidates.Add(area.transform);
                             }
                         }
                     }
@@ -1733,36 +1733,36 @@ public class OrderContrl : ObjProperty
             }
         }
 
-        for (int i = 0; i < O_offe.Count; i++)
+        for (int i = 0; i < candidates.Count; i++)
         {
-            if (int2 < 0)
+            if (bestDrop < 0)
             {
-                int2 = CanMoveArea(box.bounds, O_offe[i].GetComponent<OrderContrl>().Collider2d);
-                if (int2 > 0)
+                bestDrop = CanMoveArea(box.bounds, candidates[i].GetComponent<OrderContrl>().Collider2d);
+                if (bestDrop > 0)
                 {
-                    int1 = i;
+                    best = i;
                 }
             }
             else
             {
-                float tint = CanMoveArea(box.bounds, O_offe[i].GetComponent<OrderContrl>().Collider2d);
-                if (tint > 0 && int2 > tint)
+                float drop = CanMoveArea(box.bounds, candidates[i].GetComponent<OrderContrl>().Collider2d);
+                if (drop > 0 && bestDrop > drop)
                 {
-                    int2 = tint;
+                    bestDrop = drop;
 
-                    int1 = i;
+                    best = i;
                 }
             }
         }
 
-        if (int1 >= 0)
+        if (best >= 0)
         {
-            var area = O_offe[int1].GetComponent<OrderContrl>().Collider2d;
+            var area = candidates[best].GetComponent<OrderContrl>().Collider2d;
 
             var bounds1 = area.bounds;
 
-            Vector3 pos = bounds1.ClosestPoint(GetBoundsBottomPoint(box.bounds, O_offe[int1]));
-            return O_offe[int1];
+            Vector3 pos = bounds1.ClosestPoint(GetBoundsBottomPoint(box.bounds, candidates[best]));
+            return candidates[best];
         }
 
         return null;
