@@ -428,7 +428,7 @@ public class OrderContrl : ObjProperty
         }
         #endregion
         #region dragonBones
-        // Plays "dj_2" in a loop once the one-shot "dj_1" started in sd has finished.
+        // Plays "dj_2" in a loop once the one-shot "dj_1" started in LayEgg has finished.
         DragonBonesUtil.DragonPlayFinish(ref state_dj1, new DragonCallBack(() =>
         {
             state_dj2 = MyUAC.animation.Play("dj_2", -1);
@@ -1974,7 +1974,7 @@ public class OrderContrl : ObjProperty
     /// </summary>
     public void Layeggs()
     {
-        Invoke("sd", 0.001f);
+        Invoke("LayEgg", 0.001f);
     }
 
     /// <summary>
@@ -1982,7 +1982,7 @@ public class OrderContrl : ObjProperty
     /// time in 8, otherwise ordinary. The egg is placed 0.7 above the henhouse with up to ±0.2 of x
     /// jitter, and tilted in proportion to that jitter.
     /// </summary>
-    private void sd()
+    private void LayEgg()
     {
         Debug.LogError(transform.parent.GetComponent<Henhouse>() + transform.parent.name);
         Henhouse hens = transform.parent.GetComponent<Henhouse>();
