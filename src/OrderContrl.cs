@@ -835,11 +835,11 @@ public class OrderContrl : ObjProperty
             Collider2d.enabled = false;
         }
 
-        var position = (Vector3) GetBoundsBottomPoint(GetComponent<BoxCollider>().bounds);
-        RaycastHit2D left = Physics2D.Raycast(position, Vector2.left);
-        RaycastHit2D right = Physics2D.Raycast(position, Vector2.right);
-        RaycastHit2D up = Physics2D.Raycast(position, Vector2.up);
-        RaycastHit2D down = Physics2D.Raycast(position, Vector2.down);
+        var bottom = GetBoundsBottomPoint(GetComponent<BoxCollider>().bounds);
+        RaycastHit2D left = Physics2D.Raycast(bottom, Vector2.left);
+        RaycastHit2D right = Physics2D.Raycast(bottom, Vector2.right);
+        RaycastHit2D up = Physics2D.Raycast(bottom, Vector2.up);
+        RaycastHit2D down = Physics2D.Raycast(bottom, Vector2.down);
         Collider2D CliffOfGround = null;
         // CliffOfGround is set only when all four rays from the bottom point hit the same
         // collider, meaning the point is inside that single shape.
@@ -859,7 +859,7 @@ public class OrderContrl : ObjProperty
             if (tmp != null)
             {
                     
-                var a = GetBoundsBottomPoint(GetComponent<Collider>().bounds, tmp.transform);
+                var itemBottom = GetBoundsBottomPoint(GetComponent<Collider>().bounds, tmp.transform);
                 //悬崖判定
                 if (SceneManager.GetActiveScene().name == "Neptune")
                 {
@@ -872,7 +872,7 @@ public class OrderContrl : ObjProperty
                         Vector3 A = tmp.transform.GetChild(0).position;
                         Vector3 B = tmp.transform.GetChild(1).position;
                         Vector3 tmpV =
-                            Vector2.Distance(a, A) > Vector2.Distance(a, B)
+                            Vector2.Distance(itemBottom, A) > Vector2.Distance(itemBottom, B)
                                 ? B
                                 : A;
                         InCliff = true;
@@ -898,7 +898,7 @@ public class OrderContrl : ObjProperty
                         Vector3 A = tmp.transform.GetChild(0).position;
                         Vector3 B = tmp.transform.GetChild(1).position;
                         Vector3 tmpV =
-                            Vector2.Distance(a, A) > Vector2.Distance(a, B)
+                            Vector2.Distance(itemBottom, A) > Vector2.Distance(itemBottom, B)
                                 ? B
                                 : A;
                         KillDotween();
@@ -1390,10 +1390,10 @@ public class OrderContrl : ObjProperty
 
     public Vector3 GetLeftHand()
     {
-        var storftposftwo = transform.Find("zuoshou");
-        if (storftposftwo != null)
+        var leftHand = transform.Find("zuoshou");
+        if (leftHand != null)
         {
-            return storftposftwo.GetComponent<SpriteRenderer>().bounds.min;
+            return leftHand.GetComponent<SpriteRenderer>().bounds.min;
         }
 
         return new Vector3(Mathf.NegativeInfinity, Mathf.NegativeInfinity, Mathf.NegativeInfinity);
@@ -1401,20 +1401,20 @@ public class OrderContrl : ObjProperty
 
     public Vector3 GetRightHand()
     {
-        var storftposftone = transform.Find("youshou");
-        if (storftposftone != null)
+        var rightHand = transform.Find("youshou");
+        if (rightHand != null)
         {
-            return GetBoundsRightBottomPoint(storftposftone.GetComponent<SpriteRenderer>().bounds);
+            return GetBoundsRightBottomPoint(rightHand.GetComponent<SpriteRenderer>().bounds);
         }
 
         return new Vector3(Mathf.NegativeInfinity, Mathf.NegativeInfinity, Mathf.NegativeInfinity);
     }
     public Vector3 GetHead()
     {
-        var storftposft = transform.Find("tou");
-        if (storftposft != null)
+        var head = transform.Find("tou");
+        if (head != null)
         {
-            return GetBoundsTopPoint(storftposft.GetComponent<BoxCollider2D>().bounds);
+            return GetBoundsTopPoint(head.GetComponent<BoxCollider2D>().bounds);
         }
 
         return new Vector3(Mathf.NegativeInfinity, Mathf.NegativeInfinity, Mathf.NegativeInfinity);
@@ -1474,8 +1474,7 @@ public class OrderContrl : ObjProperty
     /// </summary>
     public float SortingOrder(Vector2 Position)
     {
-        var v1 = 1 - Mathf.Abs(Position.y - ScreenMaxY()) / 10;
-        return v1;
+        return 1 - Mathf.Abs(Position.y - ScreenMaxY()) / 10;
     }
 
     public void SetOrderOfZ(SpriteRenderer sr = null, Transform Parent = null)
@@ -1486,23 +1485,23 @@ public class OrderContrl : ObjProperty
             return;
         }
 
-        float vec = 0;
+        float z = 0;
         float dis = GetMoveYDistance(sr);
         if ((Parent == null))
         {
-            vec = SortingOrder(sr, dis);
+            z = SortingOrder(sr, dis);
         }
         else
         {
-            vec = SortingOrder(Parent, sr, dis);
+            z = SortingOrder(Parent, sr, dis);
         }
 
-        if (vec < 0)
+        if (z < 0)
         {
             return;
         }
 
-        transform.position = new Vector3(transform.position.x, transform.position.y, vec);
+        transform.position = new Vector3(transform.position.x, transform.position.y, z);
         print(sr.transform.position + "本地坐标" + transform.localPosition);
     }
 
@@ -1614,12 +1613,12 @@ public class OrderContrl : ObjProperty
             if (foods[i].Gettype() == ObjType.food)
             {
                 var head = foods[i].transform.Find("tou");
-                var x = foods[i].transform.Find("box/zui");
+                var mouth = foods[i].transform.Find("box/zui");
                 if (Intersects(Sr.bounds, head.GetComponent<Renderer>().bounds, transform, head))
                 {
-                    if (x != null)
+                    if (mouth != null)
                     {
-                        if (Vector2.Distance(x.position, transform.position) < 0.4f)
+                        if (Vector2.Distance(mouth.position, transform.position) < 0.4f)
                         {
                             if (foods[i].Character != null)
                             {
