@@ -1084,36 +1084,36 @@ public class OrderContrl : ObjProperty
                     }
                     else if (cap_ID < 0 && humanList[i].OrderCenter != this && LastParent != humanList[i].transform)
                     {
-                        var hand = humanList[i].transform.Find("tou");
+                        var head = humanList[i].transform.Find("tou");
                         
-                        var handPos = new Vector3(humanList[i].GetHead().x,humanList[i].GetHead().y+(GetBoundsTopPoint(GetComponent<Collider>().bounds).y-GetBoundsBottomPoint(GetComponent<Collider>().bounds).y)/2,humanList[i].GetHead().z-0.0001f);
+                        var headPos = new Vector3(humanList[i].GetHead().x,humanList[i].GetHead().y+(GetBoundsTopPoint(GetComponent<Collider>().bounds).y-GetBoundsBottomPoint(GetComponent<Collider>().bounds).y)/2,humanList[i].GetHead().z-0.0001f);
                         
                         
 
-                        if (Vector2.Distance(GetBoundsBottomPoint(bounds()), hand.position) < 0.900f)
+                        if (Vector2.Distance(GetBoundsBottomPoint(bounds()), head.position) < 0.900f)
                         {
                             // A head with one child already carries an item, which is knocked off
                             // and placed again.
-                            if (hand.childCount == 1)
+                            if (head.childCount == 1)
                             {
-                                OrderContrl contrl0 = hand.GetChild(0).GetComponent<OrderContrl>();
-                                if (contrl0 != null)
+                                OrderContrl onHead = head.GetChild(0).GetComponent<OrderContrl>();
+                                if (onHead != null)
                                 {
-                                    if (contrl0.sorting != null)
+                                    if (onHead.sorting != null)
                                     {
-                                        contrl0.sorting.sortingOrder = 0;
+                                        onHead.sorting.sortingOrder = 0;
                                     }
                                     else
-                                        contrl0.Sr.sortingOrder = 0;
+                                        onHead.Sr.sortingOrder = 0;
 
-                                    contrl0.LastParent = humanList[i].transform;
-                                    contrl0.SetVessels(contrl0.UseGravity);
+                                    onHead.LastParent = humanList[i].transform;
+                                    onHead.SetVessels(onHead.UseGravity);
                                 }
                             }
 
-                            transform.SetParent(hand);
+                            transform.SetParent(head);
                             LastParent = humanList[i].transform;
-                            gameObject.layer = hand.gameObject.layer;
+                            gameObject.layer = head.gameObject.layer;
                             if (sorting != null)
                             {
                                 sorting.sortingOrder = 6;
@@ -1125,7 +1125,7 @@ public class OrderContrl : ObjProperty
 
                             if (PutTweener1 == null)
                             {
-                                Vector2 vec = hand.InverseTransformPoint(handPos);
+                                Vector2 vec = head.InverseTransformPoint(headPos);
                                 PutTweener1 = transform.DOLocalMove(vec, 0.3f);
                             }
 
@@ -1250,12 +1250,12 @@ public class OrderContrl : ObjProperty
         {
             if (LastParent != humanList[i].transform)
             {
-                var hand = humanList[i].transform.Find("tou");
+                var head = humanList[i].transform.Find("tou");
                 capData capData = null;
-                print("换帽子"+humanList[i]+"i"+i+humanList[i].name+name+Vector2.Distance(hand.position, transform.position));
-                if (Vector2.Distance(hand.position,transform.position)<1.3f)
+                print("换帽子"+humanList[i]+"i"+i+humanList[i].name+name+Vector2.Distance(head.position, transform.position));
+                if (Vector2.Distance(head.position,transform.position)<1.3f)
                 {
-                    transform.SetParent(hand);
+                    transform.SetParent(head);
                     gameObject.layer = humanList[i].gameObject.layer;
                     humanList[i].OrderCenter = this;
                     print("到这里还行");
@@ -1341,16 +1341,16 @@ public class OrderContrl : ObjProperty
 
                     // After the new hat is parented, a second child means an old hat is present,
                     // and it is dropped.
-                    if (hand.childCount == 2)
+                    if (head.childCount == 2)
                     {
-                        var top = hand.GetChild(0);
-                        OrderContrl orderContrl1 = top.GetComponent<OrderContrl>();
+                        var top = head.GetChild(0);
+                        OrderContrl oldHat = top.GetComponent<OrderContrl>();
                         top.eulerAngles = Vector3.zero;
                         top.SetParent(null);
                         top.GetComponent<OrderContrl>().LastParent = humanList[i].transform;
                         top.gameObject.layer = 0;
-                        if (orderContrl1 != null)
-                            orderContrl1.SetVessels(UseGravity);
+                        if (oldHat != null)
+                            oldHat.SetVessels(UseGravity);
                     }
 
                     return true;
