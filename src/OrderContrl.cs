@@ -1178,15 +1178,15 @@ public class OrderContrl : ObjProperty
                         var clothData = cloth.Cloths_Dic[name];
                         for (int j = 0; j < human.childCount; j++)
                         {
-                            var go = human.GetChild(j).name;
-                            if (go == "zuoshou" || go == "youshou" || go == "zuotui" || go == "youtui" ||
-                                go == "shenti")
+                            var limb = human.GetChild(j).name;
+                            if (limb == "zuoshou" || limb == "youshou" || limb == "zuotui" || limb == "youtui" ||
+                                limb == "shenti")
                             {
-                                if (clothData.clothDataDic.ContainsKey(go))
+                                if (clothData.clothDataDic.ContainsKey(limb))
                                 {
-                                    human.GetChild(j).GetChild(0).localPosition = clothData.clothDataDic[go].Pos;
+                                    human.GetChild(j).GetChild(0).localPosition = clothData.clothDataDic[limb].Pos;
                                     human.GetChild(j).GetChild(0).GetComponent<SpriteRenderer>().sprite =
-                                        GetClothSprite(sp, clothData.clothDataDic[go].name);
+                                        GetClothSprite(sp, clothData.clothDataDic[limb].name);
                                     human.GetChild(j).GetChild(0).GetComponent<SpriteRenderer>().color =
                                         UnityEngine.Color.white;
                                 }
@@ -1574,23 +1574,23 @@ public class OrderContrl : ObjProperty
             return y;
         }
 
-        float p = 0;
+        float drop = 0;
         if (y > 0)
         {
             for (int i = 0; i < ColliderController.AreaList.Count; i++)
             {
-                Bounds box = ColliderController.AreaList[i].bounds;
-                if (box.Contains(new Vector3(sr.transform.position.x, ColliderController.AreaList[i].bounds.center.y,
+                Bounds areaBounds = ColliderController.AreaList[i].bounds;
+                if (areaBounds.Contains(new Vector3(sr.transform.position.x, ColliderController.AreaList[i].bounds.center.y,
                         ColliderController.AreaList[i].bounds.center.z)))
                 {
-                    p = CanMoveArea(sr.bounds, ColliderController.AreaList[i]);
+                    drop = CanMoveArea(sr.bounds, ColliderController.AreaList[i]);
                     if (y < 0)
-                        y = p;
+                        y = drop;
                     else
                     {
-                        if (y > p && p > 0)
+                        if (y > drop && drop > 0)
                         {
-                            y = p;
+                            y = drop;
                         }
                     }
                 }
