@@ -148,7 +148,7 @@ public class OrderContrl : ObjProperty
         {
             if (transform.Find("box") == null)
             {
-                Debug.LogError(this.name + "找不到box");
+                Debug.LogError(name + "找不到box");
             }
 
             Collider2d = transform.Find("box").GetComponent<Collider2D>();
@@ -189,10 +189,10 @@ public class OrderContrl : ObjProperty
         drag = GetComponent<ModelDrag>();
         if (drag != null && GetComponent<DragMoveCam>() == null) 
         {
-            this.gameObject.AddComponent<DragMoveCam>();
+            gameObject.AddComponent<DragMoveCam>();
         }
 
-        this.box = transform.GetComponent<BoxCollider>();
+        box = transform.GetComponent<BoxCollider>();
 
 
         Character = GetComponent<character>();
@@ -220,7 +220,7 @@ public class OrderContrl : ObjProperty
 
         // Food objects do not look up a ground here, so their linearEquation comes only from
         // elsewhere or stays unset.
-        if (this._type != ObjType.food)
+        if (_type != ObjType.food)
         {
             GetGround();
         }
@@ -230,7 +230,7 @@ public class OrderContrl : ObjProperty
         // may have changed.
         sceneContrl.LoadedScene.AddListener(() =>
         {
-            if (this._type != ObjType.food)
+            if (_type != ObjType.food)
             {
                 GetGround();
             }
@@ -347,7 +347,7 @@ public class OrderContrl : ObjProperty
                 // layer 9 while dragging.
                 gameObject.layer = 0;
                List<GameObject> list= new List<GameObject>() ;
-                CommonUtil.FindChild(this.transform, list);
+                CommonUtil.FindChild(transform, list);
                 for (int i = 0; i < list.Count; i++)
                 {
                     if (list[i] != null)
@@ -455,7 +455,7 @@ public class OrderContrl : ObjProperty
         KillDotween();
         List<GameObject> objs = new List<GameObject>();
         CommonUtil.FindChild(transform, objs);
-        this.gameObject.layer = 9;
+        gameObject.layer = 9;
         for (int i = 0; i < objs.Count; i++)
         {
             if (objs[i] != null)
@@ -745,8 +745,8 @@ public class OrderContrl : ObjProperty
     /// </summary>
     public void FitBox()
     {
-        Destroy(this.box);
-        drag.box = this.box = gameObject.AddComponent<BoxCollider>();
+        Destroy(box);
+        drag.box = box = gameObject.AddComponent<BoxCollider>();
     }
 
     public void Falled(Vector3 vector)
@@ -1521,7 +1521,7 @@ public class OrderContrl : ObjProperty
         }
         else
         {
-            z = SortingOrder(GetBoundsBottomPoint(this.Sr.bounds));
+            z = SortingOrder(GetBoundsBottomPoint(Sr.bounds));
         }
 
         transform.position = new Vector3(transform.position.x, transform.position.y, z);
