@@ -622,7 +622,7 @@ public class OrderContrl : ObjProperty
                 container = null;
             }
 
-            if (container != null && !InLastPareanrtsList(container))
+            if (container != null && !InLastParentsList(container))
             {
                 if (!float.IsNegativeInfinity(y))
                 {
@@ -721,7 +721,7 @@ public class OrderContrl : ObjProperty
         LastParents.Add(tf);
     }
 
-    private bool InLastPareanrtsList(Transform tf)
+    private bool InLastParentsList(Transform tf)
     {
         if (LastParents.Contains(tf))
         {
@@ -1239,10 +1239,10 @@ public class OrderContrl : ObjProperty
     
     /// <summary>
     /// Puts the hat on the first character whose "tou" is within 1.3 units. Position, rotation and
-    /// scale come from the CapData table for idnex, looked up by the character's name, so each name
+    /// scale come from the CapData table for index, looked up by the character's name, so each name
     /// must be in that table.
     /// </summary>
-    private bool ChangeCap(List<OrderContrl> humanList, int idnex)
+    private bool ChangeCap(List<OrderContrl> humanList, int index)
     {
         
         print("换帽子的方法执行了");
@@ -1259,7 +1259,7 @@ public class OrderContrl : ObjProperty
                     gameObject.layer = humanList[i].gameObject.layer;
                     humanList[i].OrderCenter = this;
                     print("到这里还行");
-                    switch (idnex)
+                    switch (index)
                     {
                         case 0:
                             capData = CapData.GetInstance().TransData1[humanList[i].name];
@@ -1984,13 +1984,13 @@ public class OrderContrl : ObjProperty
     private void LayEgg()
     {
         Debug.LogError(transform.parent.GetComponent<Henhouse>() + transform.parent.name);
-        Henhouse hens = transform.parent.GetComponent<Henhouse>();
-        if (MyUAC != null && hens && !hens.haveEgg)
+        Henhouse henhouse = transform.parent.GetComponent<Henhouse>();
+        if (MyUAC != null && henhouse && !henhouse.haveEgg)
         {
    
             //声音
             AudionManager.GetInstance().GetSoundPoolList()[8].Play();
-            hens.haveEgg = true;
+            henhouse.haveEgg = true;
             int randomnum = Random.Range(0, 8);
             GameObject eggObj = null;
             if (randomnum != 0)
@@ -2010,7 +2010,7 @@ public class OrderContrl : ObjProperty
             state_dj1 = MyUAC.animation.Play("dj_1", -1);
             print(state_dj1 + "!!!!!!" + MyUAC);
             eggObj.GetComponent<egg>().muji = MyUAC;
-            eggObj.GetComponent<egg>().henhouse = hens;
+            eggObj.GetComponent<egg>().henhouse = henhouse;
         }
     }
 
