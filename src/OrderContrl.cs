@@ -148,7 +148,7 @@ public class OrderContrl : ObjProperty
         {
             if (transform.Find("box") == null)
             {
-                Debug.LogError(this.name + "找不到box");
+                Debug.LogError(name + "找不到box");
             }
 
             Collider2d = transform.Find("box").GetComponent<Collider2D>();
@@ -189,10 +189,10 @@ public class OrderContrl : ObjProperty
         drag = GetComponent<ModelDrag>();
         if (drag != null && GetComponent<DragMoveCam>() == null) 
         {
-            this.gameObject.AddComponent<DragMoveCam>();
+            gameObject.AddComponent<DragMoveCam>();
         }
 
-        this.box = transform.GetComponent<BoxCollider>();
+        box = transform.GetComponent<BoxCollider>();
 
 
         Character = GetComponent<character>();
@@ -220,7 +220,7 @@ public class OrderContrl : ObjProperty
 
         // Food objects do not look up a ground here, so their linearEquation comes only from
         // elsewhere or stays unset.
-        if (this._type != ObjType.food)
+        if (_type != ObjType.food)
         {
             GetGround();
         }
@@ -230,7 +230,7 @@ public class OrderContrl : ObjProperty
         // may have changed.
         sceneContrl.LoadedScene.AddListener(() =>
         {
-            if (this._type != ObjType.food)
+            if (_type != ObjType.food)
             {
                 GetGround();
             }
@@ -347,7 +347,7 @@ public class OrderContrl : ObjProperty
                 // layer 9 while dragging.
                 gameObject.layer = 0;
                List<GameObject> list= new List<GameObject>() ;
-                CommonUtil.FindChild(this.transform, list);
+                CommonUtil.FindChild(transform, list);
                 for (int i = 0; i < list.Count; i++)
                 {
                     if (list[i] != null)
@@ -428,7 +428,7 @@ public class OrderContrl : ObjProperty
         }
         #endregion
         #region dragonBones
-        // Plays "dj_2" in a loop once the one-shot "dj_1" started in sd has finished.
+        // Plays "dj_2" in a loop once the one-shot "dj_1" started in LayEgg has finished.
         DragonBonesUtil.DragonPlayFinish(ref state_dj1, new DragonCallBack(() =>
         {
             state_dj2 = MyUAC.animation.Play("dj_2", -1);
@@ -455,7 +455,7 @@ public class OrderContrl : ObjProperty
         KillDotween();
         List<GameObject> objs = new List<GameObject>();
         CommonUtil.FindChild(transform, objs);
-        this.gameObject.layer = 9;
+        gameObject.layer = 9;
         for (int i = 0; i < objs.Count; i++)
         {
             if (objs[i] != null)
@@ -622,7 +622,7 @@ public class OrderContrl : ObjProperty
                 container = null;
             }
 
-            if (container != null && !InLastPareanrtsList(container))
+            if (container != null && !InLastParentsList(container))
             {
                 if (!float.IsNegativeInfinity(y))
                 {
@@ -721,7 +721,7 @@ public class OrderContrl : ObjProperty
         LastParents.Add(tf);
     }
 
-    private bool InLastPareanrtsList(Transform tf)
+    private bool InLastParentsList(Transform tf)
     {
         if (LastParents.Contains(tf))
         {
@@ -745,8 +745,8 @@ public class OrderContrl : ObjProperty
     /// </summary>
     public void FitBox()
     {
-        Destroy(this.box);
-        drag.box = this.box = gameObject.AddComponent<BoxCollider>();
+        Destroy(box);
+        drag.box = box = gameObject.AddComponent<BoxCollider>();
     }
 
     public void Falled(Vector3 vector)
@@ -835,11 +835,11 @@ public class OrderContrl : ObjProperty
             Collider2d.enabled = false;
         }
 
-        var position = (Vector3) GetBoundsBottomPoint(GetComponent<BoxCollider>().bounds);
-        RaycastHit2D left = Physics2D.Raycast(position, Vector2.left);
-        RaycastHit2D right = Physics2D.Raycast(position, Vector2.right);
-        RaycastHit2D up = Physics2D.Raycast(position, Vector2.up);
-        RaycastHit2D down = Physics2D.Raycast(position, Vector2.down);
+        var bottom = GetBoundsBottomPoint(GetComponent<BoxCollider>().bounds);
+        RaycastHit2D left = Physics2D.Raycast(bottom, Vector2.left);
+        RaycastHit2D right = Physics2D.Raycast(bottom, Vector2.right);
+        RaycastHit2D up = Physics2D.Raycast(bottom, Vector2.up);
+        RaycastHit2D down = Physics2D.Raycast(bottom, Vector2.down);
         Collider2D CliffOfGround = null;
         // CliffOfGround is set only when all four rays from the bottom point hit the same
         // collider, meaning the point is inside that single shape.
@@ -859,7 +859,7 @@ public class OrderContrl : ObjProperty
             if (tmp != null)
             {
                     
-                var a = GetBoundsBottomPoint(GetComponent<Collider>().bounds, tmp.transform);
+                var itemBottom = GetBoundsBottomPoint(GetComponent<Collider>().bounds, tmp.transform);
                 //悬崖判定
                 if (SceneManager.GetActiveScene().name == "Neptune")
                 {
@@ -872,7 +872,7 @@ public class OrderContrl : ObjProperty
                         Vector3 A = tmp.transform.GetChild(0).position;
                         Vector3 B = tmp.transform.GetChild(1).position;
                         Vector3 tmpV =
-                            Vector2.Distance(a, A) > Vector2.Distance(a, B)
+                            Vector2.Distance(itemBottom, A) > Vector2.Distance(itemBottom, B)
                                 ? B
                                 : A;
                         InCliff = true;
@@ -898,7 +898,7 @@ public class OrderContrl : ObjProperty
                         Vector3 A = tmp.transform.GetChild(0).position;
                         Vector3 B = tmp.transform.GetChild(1).position;
                         Vector3 tmpV =
-                            Vector2.Distance(a, A) > Vector2.Distance(a, B)
+                            Vector2.Distance(itemBottom, A) > Vector2.Distance(itemBottom, B)
                                 ? B
                                 : A;
                         KillDotween();
@@ -1084,36 +1084,36 @@ public class OrderContrl : ObjProperty
                     }
                     else if (cap_ID < 0 && humanList[i].OrderCenter != this && LastParent != humanList[i].transform)
                     {
-                        var hand = humanList[i].transform.Find("tou");
+                        var head = humanList[i].transform.Find("tou");
                         
-                        var handPos = new Vector3(humanList[i].GetHead().x,humanList[i].GetHead().y+(GetBoundsTopPoint(GetComponent<Collider>().bounds).y-GetBoundsBottomPoint(GetComponent<Collider>().bounds).y)/2,humanList[i].GetHead().z-0.0001f);
+                        var headPos = new Vector3(humanList[i].GetHead().x,humanList[i].GetHead().y+(GetBoundsTopPoint(GetComponent<Collider>().bounds).y-GetBoundsBottomPoint(GetComponent<Collider>().bounds).y)/2,humanList[i].GetHead().z-0.0001f);
                         
                         
 
-                        if (Vector2.Distance(GetBoundsBottomPoint(bounds()), hand.position) < 0.900f)
+                        if (Vector2.Distance(GetBoundsBottomPoint(bounds()), head.position) < 0.900f)
                         {
                             // A head with one child already carries an item, which is knocked off
                             // and placed again.
-                            if (hand.childCount == 1)
+                            if (head.childCount == 1)
                             {
-                                OrderContrl contrl0 = hand.GetChild(0).GetComponent<OrderContrl>();
-                                if (contrl0 != null)
+                                OrderContrl onHead = head.GetChild(0).GetComponent<OrderContrl>();
+                                if (onHead != null)
                                 {
-                                    if (contrl0.sorting != null)
+                                    if (onHead.sorting != null)
                                     {
-                                        contrl0.sorting.sortingOrder = 0;
+                                        onHead.sorting.sortingOrder = 0;
                                     }
                                     else
-                                        contrl0.Sr.sortingOrder = 0;
+                                        onHead.Sr.sortingOrder = 0;
 
-                                    contrl0.LastParent = humanList[i].transform;
-                                    contrl0.SetVessels(contrl0.UseGravity);
+                                    onHead.LastParent = humanList[i].transform;
+                                    onHead.SetVessels(onHead.UseGravity);
                                 }
                             }
 
-                            transform.SetParent(hand);
+                            transform.SetParent(head);
                             LastParent = humanList[i].transform;
-                            gameObject.layer = hand.gameObject.layer;
+                            gameObject.layer = head.gameObject.layer;
                             if (sorting != null)
                             {
                                 sorting.sortingOrder = 6;
@@ -1125,7 +1125,7 @@ public class OrderContrl : ObjProperty
 
                             if (PutTweener1 == null)
                             {
-                                Vector2 vec = hand.InverseTransformPoint(handPos);
+                                Vector2 vec = head.InverseTransformPoint(headPos);
                                 PutTweener1 = transform.DOLocalMove(vec, 0.3f);
                             }
 
@@ -1178,15 +1178,15 @@ public class OrderContrl : ObjProperty
                         var clothData = cloth.Cloths_Dic[name];
                         for (int j = 0; j < human.childCount; j++)
                         {
-                            var go = human.GetChild(j).name;
-                            if (go == "zuoshou" || go == "youshou" || go == "zuotui" || go == "youtui" ||
-                                go == "shenti")
+                            var limb = human.GetChild(j).name;
+                            if (limb == "zuoshou" || limb == "youshou" || limb == "zuotui" || limb == "youtui" ||
+                                limb == "shenti")
                             {
-                                if (clothData.clothDataDic.ContainsKey(go))
+                                if (clothData.clothDataDic.ContainsKey(limb))
                                 {
-                                    human.GetChild(j).GetChild(0).localPosition = clothData.clothDataDic[go].Pos;
+                                    human.GetChild(j).GetChild(0).localPosition = clothData.clothDataDic[limb].Pos;
                                     human.GetChild(j).GetChild(0).GetComponent<SpriteRenderer>().sprite =
-                                        GetClothSprite(sp, clothData.clothDataDic[go].name);
+                                        GetClothSprite(sp, clothData.clothDataDic[limb].name);
                                     human.GetChild(j).GetChild(0).GetComponent<SpriteRenderer>().color =
                                         UnityEngine.Color.white;
                                 }
@@ -1239,10 +1239,10 @@ public class OrderContrl : ObjProperty
     
     /// <summary>
     /// Puts the hat on the first character whose "tou" is within 1.3 units. Position, rotation and
-    /// scale come from the CapData table for idnex, looked up by the character's name, so each name
+    /// scale come from the CapData table for index, looked up by the character's name, so each name
     /// must be in that table.
     /// </summary>
-    private bool ChangeCap(List<OrderContrl> humanList, int idnex)
+    private bool ChangeCap(List<OrderContrl> humanList, int index)
     {
         
         print("换帽子的方法执行了");
@@ -1250,16 +1250,16 @@ public class OrderContrl : ObjProperty
         {
             if (LastParent != humanList[i].transform)
             {
-                var hand = humanList[i].transform.Find("tou");
+                var head = humanList[i].transform.Find("tou");
                 CapPlacement capData = null;
-                print("换帽子"+humanList[i]+"i"+i+humanList[i].name+name+Vector2.Distance(hand.position, transform.position));
-                if (Vector2.Distance(hand.position,transform.position)<1.3f)
+                print("换帽子"+humanList[i]+"i"+i+humanList[i].name+name+Vector2.Distance(head.position, transform.position));
+                if (Vector2.Distance(head.position,transform.position)<1.3f)
                 {
-                    transform.SetParent(hand);
+                    transform.SetParent(head);
                     gameObject.layer = humanList[i].gameObject.layer;
                     humanList[i].OrderCenter = this;
                     print("到这里还行");
-                    switch (idnex)
+                    switch (index)
                     {
                         case 0:
                             capData = CapData.GetInstance().TransData1[humanList[i].name];
@@ -1341,16 +1341,16 @@ public class OrderContrl : ObjProperty
 
                     // After the new hat is parented, a second child means an old hat is present,
                     // and it is dropped.
-                    if (hand.childCount == 2)
+                    if (head.childCount == 2)
                     {
-                        var top = hand.GetChild(0);
-                        OrderContrl orderContrl1 = top.GetComponent<OrderContrl>();
+                        var top = head.GetChild(0);
+                        OrderContrl oldHat = top.GetComponent<OrderContrl>();
                         top.eulerAngles = Vector3.zero;
                         top.SetParent(null);
                         top.GetComponent<OrderContrl>().LastParent = humanList[i].transform;
                         top.gameObject.layer = 0;
-                        if (orderContrl1 != null)
-                            orderContrl1.SetVessels(UseGravity);
+                        if (oldHat != null)
+                            oldHat.SetVessels(UseGravity);
                     }
 
                     return true;
@@ -1390,10 +1390,10 @@ public class OrderContrl : ObjProperty
 
     public Vector3 GetLeftHand()
     {
-        var storftposftwo = transform.Find("zuoshou");
-        if (storftposftwo != null)
+        var leftHand = transform.Find("zuoshou");
+        if (leftHand != null)
         {
-            return storftposftwo.GetComponent<SpriteRenderer>().bounds.min;
+            return leftHand.GetComponent<SpriteRenderer>().bounds.min;
         }
 
         return new Vector3(Mathf.NegativeInfinity, Mathf.NegativeInfinity, Mathf.NegativeInfinity);
@@ -1401,20 +1401,20 @@ public class OrderContrl : ObjProperty
 
     public Vector3 GetRightHand()
     {
-        var storftposftone = transform.Find("youshou");
-        if (storftposftone != null)
+        var rightHand = transform.Find("youshou");
+        if (rightHand != null)
         {
-            return GetBoundsRightBottomPoint(storftposftone.GetComponent<SpriteRenderer>().bounds);
+            return GetBoundsRightBottomPoint(rightHand.GetComponent<SpriteRenderer>().bounds);
         }
 
         return new Vector3(Mathf.NegativeInfinity, Mathf.NegativeInfinity, Mathf.NegativeInfinity);
     }
     public Vector3 GetHead()
     {
-        var storftposft = transform.Find("tou");
-        if (storftposft != null)
+        var head = transform.Find("tou");
+        if (head != null)
         {
-            return GetBoundsTopPoint(storftposft.GetComponent<BoxCollider2D>().bounds);
+            return GetBoundsTopPoint(head.GetComponent<BoxCollider2D>().bounds);
         }
 
         return new Vector3(Mathf.NegativeInfinity, Mathf.NegativeInfinity, Mathf.NegativeInfinity);
@@ -1474,8 +1474,7 @@ public class OrderContrl : ObjProperty
     /// </summary>
     public float SortingOrder(Vector2 Position)
     {
-        var v1 = 1 - Mathf.Abs(Position.y - ScreenMaxY()) / 10;
-        return v1;
+        return 1 - Mathf.Abs(Position.y - ScreenMaxY()) / 10;
     }
 
     public void SetOrderOfZ(SpriteRenderer sr = null, Transform Parent = null)
@@ -1486,23 +1485,23 @@ public class OrderContrl : ObjProperty
             return;
         }
 
-        float vec = 0;
+        float z = 0;
         float dis = GetMoveYDistance(sr);
         if ((Parent == null))
         {
-            vec = SortingOrder(sr, dis);
+            z = SortingOrder(sr, dis);
         }
         else
         {
-            vec = SortingOrder(Parent, sr, dis);
+            z = SortingOrder(Parent, sr, dis);
         }
 
-        if (vec < 0)
+        if (z < 0)
         {
             return;
         }
 
-        transform.position = new Vector3(transform.position.x, transform.position.y, vec);
+        transform.position = new Vector3(transform.position.x, transform.position.y, z);
         print(sr.transform.position + "本地坐标" + transform.localPosition);
     }
 
@@ -1522,7 +1521,7 @@ public class OrderContrl : ObjProperty
         }
         else
         {
-            z = SortingOrder(GetBoundsBottomPoint(this.Sr.bounds));
+            z = SortingOrder(GetBoundsBottomPoint(Sr.bounds));
         }
 
         transform.position = new Vector3(transform.position.x, transform.position.y, z);
@@ -1575,23 +1574,23 @@ public class OrderContrl : ObjProperty
             return y;
         }
 
-        float p = 0;
+        float drop = 0;
         if (y > 0)
         {
             for (int i = 0; i < ColliderController.AreaList.Count; i++)
             {
-                Bounds box = ColliderController.AreaList[i].bounds;
-                if (box.Contains(new Vector3(sr.transform.position.x, ColliderController.AreaList[i].bounds.center.y,
+                Bounds areaBounds = ColliderController.AreaList[i].bounds;
+                if (areaBounds.Contains(new Vector3(sr.transform.position.x, ColliderController.AreaList[i].bounds.center.y,
                         ColliderController.AreaList[i].bounds.center.z)))
                 {
-                    p = CanMoveArea(sr.bounds, ColliderController.AreaList[i]);
+                    drop = CanMoveArea(sr.bounds, ColliderController.AreaList[i]);
                     if (y < 0)
-                        y = p;
+                        y = drop;
                     else
                     {
-                        if (y > p && p > 0)
+                        if (y > drop && drop > 0)
                         {
-                            y = p;
+                            y = drop;
                         }
                     }
                 }
@@ -1614,12 +1613,12 @@ public class OrderContrl : ObjProperty
             if (foods[i].Gettype() == ObjType.food)
             {
                 var head = foods[i].transform.Find("tou");
-                var x = foods[i].transform.Find("box/zui");
+                var mouth = foods[i].transform.Find("box/zui");
                 if (Intersects(Sr.bounds, head.GetComponent<Renderer>().bounds, transform, head))
                 {
-                    if (x != null)
+                    if (mouth != null)
                     {
-                        if (Vector2.Distance(x.position, transform.position) < 0.4f)
+                        if (Vector2.Distance(mouth.position, transform.position) < 0.4f)
                         {
                             if (foods[i].Character != null)
                             {
@@ -1654,23 +1653,23 @@ public class OrderContrl : ObjProperty
     /// </summary>
     public float CanMoveArea(Bounds bounds, Collider2D collider2D = null)
     {
-        float int1 = Mathf.NegativeInfinity;
+        float drop = Mathf.NegativeInfinity;
         if (collider2D != null)
         {
             if (collider2D.bounds == bounds)
             {
-                return int1;
+                return drop;
             }
 
-            float a = GetBoundsBottomPoint(bounds).y;
-            float b = GetBoundsBottomPoint(collider2D.bounds).y;
-            if (a > b)
+            float itemBottom = GetBoundsBottomPoint(bounds).y;
+            float areaBottom = GetBoundsBottomPoint(collider2D.bounds).y;
+            if (itemBottom > areaBottom)
             {
-                int1 = a - b;
+                drop = itemBottom - areaBottom;
             }
         }
 
-        return int1;
+        return drop;
     }
 
     /// <summary>
@@ -1680,52 +1679,52 @@ public class OrderContrl : ObjProperty
     /// </summary>
     private Transform CanMoveArea()
     {
-        int int1 = -1;
+        int best = -1;
 
-        float int2 = Mathf.NegativeInfinity;
+        float bestDrop = Mathf.NegativeInfinity;
 
-        List<Transform> O_offe = new List<Transform>();
+        List<Transform> candidates = new List<Transform>();
         for (int i = 0; i < ColliderController.AreaList.Count; i++)
         {
-            var list = ColliderController.AreaList[i];
-            if (list != null)
+            var area = ColliderController.AreaList[i];
+            if (area != null)
             {
                 
-                var temp = list.GetComponent<OrderContrl>();
-                if (temp != null && temp.Gettype() == ObjType.container && temp.transform != LastParent)
+                var contrl = area.GetComponent<OrderContrl>();
+                if (contrl != null && contrl.Gettype() == ObjType.container && contrl.transform != LastParent)
                 {
                     
-                    Bounds bounds1 = list.bounds;
+                    Bounds bounds1 = area.bounds;
                     if (bounds1.Contains(new Vector3(transform.position.x,
-                            UseGravity ? list.bounds.center.y : GetBoundsBottomPoint(Sr.bounds).y,
-                            list.bounds.center.z)))
+                            UseGravity ? area.bounds.center.y : GetBoundsBottomPoint(Sr.bounds).y,
+                            area.bounds.center.z)))
                     {
-                        if (temp.transform != LastParent)
+                        if (contrl.transform != LastParent)
                         {
-                            if (temp.OnlySeed)
+                            if (contrl.OnlySeed)
                             {
                                 if (_type == ObjType.seed)
                                 {
-                                    O_offe.Add(list.transform);
+                                    candidates.Add(area.transform);
                                 }
                             }
-                            else if (temp.OnlyHumanCantComeIn)
+                            else if (contrl.OnlyHumanCantComeIn)
                             {
                                 if (_type != ObjType.food)
                                 {
-                                    O_offe.Add(list.transform);
+                                    candidates.Add(area.transform);
                                 }
                             }
-                            else if (temp.OnlyHuman)
+                            else if (contrl.OnlyHuman)
                             {
                                 if (_type == ObjType.food)
                                 {
-                                    O_offe.Add(list.transform);
+                                    candidates.Add(area.transform);
                                 }
                             }
                             else
                             {
-                                O_offe.Add(list.transform);
+                                candidates.Add(area.transform);
                             }
                         }
                     }
@@ -1733,36 +1732,36 @@ public class OrderContrl : ObjProperty
             }
         }
 
-        for (int i = 0; i < O_offe.Count; i++)
+        for (int i = 0; i < candidates.Count; i++)
         {
-            if (int2 < 0)
+            if (bestDrop < 0)
             {
-                int2 = CanMoveArea(box.bounds, O_offe[i].GetComponent<OrderContrl>().Collider2d);
-                if (int2 > 0)
+                bestDrop = CanMoveArea(box.bounds, candidates[i].GetComponent<OrderContrl>().Collider2d);
+                if (bestDrop > 0)
                 {
-                    int1 = i;
+                    best = i;
                 }
             }
             else
             {
-                float tint = CanMoveArea(box.bounds, O_offe[i].GetComponent<OrderContrl>().Collider2d);
-                if (tint > 0 && int2 > tint)
+                float drop = CanMoveArea(box.bounds, candidates[i].GetComponent<OrderContrl>().Collider2d);
+                if (drop > 0 && bestDrop > drop)
                 {
-                    int2 = tint;
+                    bestDrop = drop;
 
-                    int1 = i;
+                    best = i;
                 }
             }
         }
 
-        if (int1 >= 0)
+        if (best >= 0)
         {
-            var area = O_offe[int1].GetComponent<OrderContrl>().Collider2d;
+            var area = candidates[best].GetComponent<OrderContrl>().Collider2d;
 
             var bounds1 = area.bounds;
 
-            Vector3 pos = bounds1.ClosestPoint(GetBoundsBottomPoint(box.bounds, O_offe[int1]));
-            return O_offe[int1];
+            Vector3 pos = bounds1.ClosestPoint(GetBoundsBottomPoint(box.bounds, candidates[best]));
+            return candidates[best];
         }
 
         return null;
@@ -1974,7 +1973,7 @@ public class OrderContrl : ObjProperty
     /// </summary>
     public void Layeggs()
     {
-        Invoke("sd", 0.001f);
+        Invoke("LayEgg", 0.001f);
     }
 
     /// <summary>
@@ -1982,16 +1981,16 @@ public class OrderContrl : ObjProperty
     /// time in 8, otherwise ordinary. The egg is placed 0.7 above the henhouse with up to ±0.2 of x
     /// jitter, and tilted in proportion to that jitter.
     /// </summary>
-    private void sd()
+    private void LayEgg()
     {
         Debug.LogError(transform.parent.GetComponent<Henhouse>() + transform.parent.name);
-        Henhouse hens = transform.parent.GetComponent<Henhouse>();
-        if (MyUAC != null && hens && !hens.haveEgg)
+        Henhouse henhouse = transform.parent.GetComponent<Henhouse>();
+        if (MyUAC != null && henhouse && !henhouse.haveEgg)
         {
    
             //声音
             AudionManager.GetInstance().GetSoundPoolList()[8].Play();
-            hens.haveEgg = true;
+            henhouse.haveEgg = true;
             int randomnum = Random.Range(0, 8);
             GameObject eggObj = null;
             if (randomnum != 0)
@@ -2011,7 +2010,7 @@ public class OrderContrl : ObjProperty
             state_dj1 = MyUAC.animation.Play("dj_1", -1);
             print(state_dj1 + "!!!!!!" + MyUAC);
             eggObj.GetComponent<egg>().muji = MyUAC;
-            eggObj.GetComponent<egg>().henhouse = hens;
+            eggObj.GetComponent<egg>().henhouse = henhouse;
         }
     }
 
