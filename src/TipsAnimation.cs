@@ -15,18 +15,18 @@ public class TipsAnimation : MonoBehaviour
         sr = GetComponent<SpriteRenderer>();
         transform.DOScale(1.05f, 0.5f).SetLoops(-1, LoopType.Yoyo);
         dealyTime = Random.Range(0.1f, 3f);
-        Invoke("aaa", dealyTime);
+        Invoke("StartShowCycle", dealyTime);
     }
-    void aaa()
+    void StartShowCycle()
     {
         // The coroutine is not started if the object was hidden before the delay ran out.
         if (gameObject.activeInHierarchy)
-        StartCoroutine(Aniamation());
+        StartCoroutine(ShowCycle());
     }
     private float dealyTime;
-    IEnumerator Aniamation()
+    IEnumerator ShowCycle()
     {
-        while (this.gameObject.activeInHierarchy)
+        while (gameObject.activeInHierarchy)
         {
             sr.color = Color.white;
             yield return new WaitForSeconds(3);
