@@ -4,7 +4,7 @@ using UnityEngine;
 public class ScrollAnimation : MonoBehaviour
 {
     RectTransform rectTransform;
-    Tweener tweener1, tweener2;
+    Tweener openTween, closeTween;
     GameObject GridGB;
     [HideInInspector]public float _Time = 10;
     [SerializeField]
@@ -58,11 +58,11 @@ public class ScrollAnimation : MonoBehaviour
         OpenBtn.SetActive(false);
 
         // The camera moves down only when this tween is killed, which CloseScoll does.
-        tweener1 = rectTransform.DOAnchorPosY(141, 0.4f).OnKill(() =>
+        openTween = rectTransform.DOAnchorPosY(141, 0.4f).OnKill(() =>
         {
             Camera.main.transform.DOMoveY(CamStartY - 0.7f, 0.5f);
         });
-        tweener2?.Kill();
+        closeTween?.Kill();
     }
     void CloseScoll()
     {
@@ -73,11 +73,11 @@ public class ScrollAnimation : MonoBehaviour
             // shows only when that slide is killed.
             sceneContrl.MainCamera.transform.DOMoveY(CamStartY, 0.5f).OnKill(() =>
             {
-                tweener2 = rectTransform.DOAnchorPosY(-500, 0.6f).OnKill(() =>
+                closeTween = rectTransform.DOAnchorPosY(-500, 0.6f).OnKill(() =>
                 {
                     OpenBtn.SetActive(true);
                 });
-                tweener1?.Kill();
+                openTween?.Kill();
             });
         }
     }
