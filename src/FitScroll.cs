@@ -45,12 +45,12 @@ public class FitScroll : MonoBehaviour
         for (int i = 0; i < transform.childCount; i++)
         {
             Component child = transform.GetChild(i);
-            Vector2 size1 = character.GetComponent<RectTransform>().sizeDelta;
+            Vector2 characterSize = character.GetComponent<RectTransform>().sizeDelta;
             RectTransform childRect = child.GetComponent<RectTransform>();
             ScrollItem item = child.GetComponent<ScrollItem>();
             if (item.endPos.x < character.GetComponent<ScrollItem>().endPos.x)
             {
-                item.endPos = new Vector2(item.endPos.x + size1.x / 2, item.endPos.y);
+                item.endPos = new Vector2(item.endPos.x + characterSize.x / 2, item.endPos.y);
                 // Killing without completing keeps the item where it is, so the new tween starts
                 // from its current spot rather than snapping to an old target first.
                 item.tweener.Kill(complete: false);
@@ -59,7 +59,7 @@ public class FitScroll : MonoBehaviour
             else if (item.endPos.x > character.GetComponent<ScrollItem>().endPos.x)
             {
                 item.tweener.Kill(complete: false);
-                item.endPos = new Vector2(item.endPos.x - size1.x / 2, item.endPos.y);
+                item.endPos = new Vector2(item.endPos.x - characterSize.x / 2, item.endPos.y);
                 item.tweener = childRect.DOAnchorPos(item.endPos, .3f);
             }
         }
@@ -80,19 +80,19 @@ public class FitScroll : MonoBehaviour
         for (int i = 0; i < transform.childCount; i++)
         {
             Transform child = transform.GetChild(i);
-            Vector2 size1 = character.GetComponent<RectTransform>().sizeDelta;
+            Vector2 characterSize = character.GetComponent<RectTransform>().sizeDelta;
             RectTransform childRect = child.GetComponent<RectTransform>();
             ScrollItem item = child.GetComponent<ScrollItem>();
             if (item.endPos.x < character.GetComponent<ScrollItem>().endPos.x)
             {
                 item.tweener.Kill(complete: false);
-                item.endPos = new Vector2(item.endPos.x - size1.x / 2, item.endPos.y);
+                item.endPos = new Vector2(item.endPos.x - characterSize.x / 2, item.endPos.y);
                 item.tweener = childRect.DOAnchorPos(child.GetComponent<ScrollItem>().endPos, .3f);
             }
             else if (item.endPos.x > character.GetComponent<ScrollItem>().endPos.x)
             {
                 item.tweener.Kill(complete: false);
-                item.endPos = new Vector2(item.endPos.x + size1.x / 2, item.endPos.y);
+                item.endPos = new Vector2(item.endPos.x + characterSize.x / 2, item.endPos.y);
                 item.tweener = childRect.DOAnchorPos(child.GetComponent<ScrollItem>().endPos, .3f);
             }
         }
