@@ -18,9 +18,9 @@ public class ObjController: MonoBehaviour
 
     public GameObject clone;
 
-    bool Created;
+    bool respawnQueued;
 
-    bool First;
+    bool spawnedOnce;
 
     ParticleSystem particle;
 
@@ -40,23 +40,23 @@ public class ObjController: MonoBehaviour
     }
 
     /// <summary>
-    /// The first spawn is immediate with no particles. Later spawns wait one second, and Created
+    /// The first spawn is immediate with no particles. Later spawns wait one second, and respawnQueued
     /// stops Invoke from being queued every frame.
     /// </summary>
     private void Update()
     {
         if (clone == null)
         {
-            if (!Created)
+            if (!respawnQueued)
             {
-                if (!First)
+                if (!spawnedOnce)
                 {
-                    Creator();
-                    First = true;
+                    Spawn();
+                    spawnedOnce = true;
                     return;
                 }
-                Invoke("Creator", 1);
-                Created = true;
+                Invoke("Spawn", 1);
+                respawnQueued = true;
             }
         }
         else
@@ -73,7 +73,7 @@ public class ObjController: MonoBehaviour
         }
     }
 
-    void Creator()
+    void Spawn()
     {
         clone = Instantiate(Prefabs, transform);
         clone.GetComponent<SpriteRenderer>().sprite = sprite;
@@ -81,14 +81,14 @@ public class ObjController: MonoBehaviour
         clone.transform.localPosition = Vector3.zero + Vector3.down * 0.00001f;
         clone.name = name.ToLower();
         drag = clone.GetComponent<ModelDrag>();
-        var temp = clone.GetComponent<OrderContrl>();
-        temp.type = temp._type = type;
-        temp.FitBox();
-        if (First)
+        var order = clone.GetComponent<OrderContrl>();
+        order.type = order._type = type;
+        order.FitBox();
+        if (spawnedOnce)
         {
             particle.transform.position = clone.transform.position;
             particle.Play();
         }
-        Created = false;
+        respawnQueued = false;
     }
 }
