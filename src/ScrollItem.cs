@@ -11,7 +11,7 @@ public class ScrollItem : MonoBehaviour
     ModelDrag Drag;
     RectTransform GridRect;
     bool canMove;
-    BoxCollider ScrollSR;
+    BoxCollider trayBox;
     public Vector2 endPos;
     bool isDragIn;
     public Vector3 startTouchPos;
@@ -27,7 +27,7 @@ public class ScrollItem : MonoBehaviour
     DragMoveCam dragMoveCam;
     character character;
     FitScroll fitScroll;
-    Collider _Collider;
+    Collider trayCollider;
     AudioSource source;
     public Tweener tweener;
  
@@ -42,7 +42,7 @@ public class ScrollItem : MonoBehaviour
         character = GetComponent<character>();
         scroll = GameObject.Find("Scroll View").GetComponentInParent<ScrollRect>();
         this_Coll = GetComponent<BoxCollider>();
-        ScrollSR = GameObject.Find("Renwubanshi_1").GetComponent<BoxCollider>();
+        trayBox = GameObject.Find("Renwubanshi_1").GetComponent<BoxCollider>();
         Grid = scroll.transform.GetChild(0);
         GridRect = Grid.GetComponent<RectTransform>();
         fitScroll = Grid.GetComponent<FitScroll>();
@@ -52,7 +52,7 @@ public class ScrollItem : MonoBehaviour
         Drag.DragEvent.AddListener(() => OnTouchDrag());
         Drag.OverEvent.AddListener(MouseUp);
         endPos = GetComponent<RectTransform>().anchoredPosition;
-        _Collider = ScrollSR.GetComponent<Collider>();
+        trayCollider = trayBox.GetComponent<Collider>();
         source = GetComponent<AudioSource>();
     }
 
@@ -106,7 +106,7 @@ public class ScrollItem : MonoBehaviour
             Drag.Canmove = true;
             dragMoveCam.canMove = true;
             Drag.isClick = true;
-            if (ScrollSR.bounds.Intersects(this_Coll.bounds))
+            if (trayBox.bounds.Intersects(this_Coll.bounds))
             {
                 isDragIn = true;
             }
@@ -125,7 +125,7 @@ public class ScrollItem : MonoBehaviour
                 scroll.enabled = true;
             }
             //拖拽出去时 初始化动画脚本
-            if (order.Intersects(ScrollSR.bounds, GetComponent<Collider>().bounds, ScrollSR.transform, transform) || _Collider.bounds.Intersects(this_Coll.bounds))
+            if (order.Intersects(trayBox.bounds, GetComponent<Collider>().bounds, trayBox.transform, transform) || trayCollider.bounds.Intersects(this_Coll.bounds))
             {
                 if (transform.parent != Grid && !yz.activeSelf)
                 {
@@ -190,10 +190,10 @@ public class ScrollItem : MonoBehaviour
         }
     }
 
-    public void ToScene(string Sn)
+    public void ToScene(string sceneName)
     { 
         // Null when no data is saved for this room, so the item stays in the tray.
-        ObjData objData = order._GetDate(Sn);
+        ObjData objData = order._GetDate(sceneName);
         if (objData != null)
         {
  
