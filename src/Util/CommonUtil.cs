@@ -95,10 +95,10 @@ namespace Util
 		/// </summary>
 		public static bool IsChinese()
         {
-            string str=Application.systemLanguage.ToString();
+            string language=Application.systemLanguage.ToString();
 			// The language enum is compared by name; all three Chinese values count as Chinese and
 			// every other language falls back to false.
-			if (str.CompareTo ("ChineseSimplified")==0 || str.CompareTo ("ChineseTraditional")==0 || str.CompareTo ("Chinese")==0)
+			if (language.CompareTo ("ChineseSimplified")==0 || language.CompareTo ("ChineseTraditional")==0 || language.CompareTo ("Chinese")==0)
 				return true;
 
 			return false;
@@ -127,7 +127,7 @@ namespace Util
                     //得到手指的屏幕位置
                     Vector2 pos = touch.position;
                     //查询是否转化为世界坐标
-                    if(WorldSpace) pos =  (Vector2)camera.ScreenToWorldPoint(pos);//世界空间位置
+                    if(WorldSpace) pos =  camera.ScreenToWorldPoint(pos);//世界空间位置
                     return pos;
                 }
             }
