@@ -25,12 +25,12 @@ public class FitScroll : MonoBehaviour
     /// </summary>
     public void Fit()
     {
-        float leng = 0;
+        float width = 0;
         for (int i = 0; i < transform.childCount; i++)
         {
-            leng += transform.GetChild(i).GetComponent<RectTransform>().sizeDelta.x;
+            width += transform.GetChild(i).GetComponent<RectTransform>().sizeDelta.x;
         }
-        rect.sizeDelta = new Vector2(leng + 0, rect.sizeDelta.y);
+        rect.sizeDelta = new Vector2(width + 0, rect.sizeDelta.y);
     }
 
 
