@@ -95,7 +95,7 @@ public class Container : MonoBehaviour
         {
             // Width is skipped only when Lose_sight_of_Width is set; otherwise the object must be
             // strictly narrower than the container.
-            if (Lose_sight_of_Width || orderContrl.With() < MyselfOrder.With())
+            if (Lose_sight_of_Width || orderContrl.Width() < MyselfOrder.Width())
             {
                 // Dropping back into the same container skips the fall and falls through to the
                 // reject path below.
@@ -133,7 +133,7 @@ public class Container : MonoBehaviour
                     // Up is set; the pivot-to-center offset keeps off-center pivots aligned. E.g.
                     // edge y 1, height 2, pivot 0.3 above center gives y 2.3.
                     Vector3 FallPostion = new Vector3(orderContrl.position.x ,
-                     Postion.y + orderContrl.Higt() / 2+( orderContrl.position.y- orderContrl.box.bounds.center.y),transform.position.z);
+                     Postion.y + orderContrl.Height() / 2+( orderContrl.position.y- orderContrl.box.bounds.center.y),transform.position.z);
                      print("输出一下"+FallPostion+"min"+ Postion);
                     orderContrl.Falled(FallPostion, transform,FallEase);
                     ComeInEvents.Invoke();

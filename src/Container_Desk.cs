@@ -35,7 +35,7 @@ public class Container_Desk : Container
         {
             if (IsAllowType(orderContrl._type))
             {
-                if (Lose_sight_of_Width || orderContrl.With() < MyselfOrder.With())
+                if (Lose_sight_of_Width || orderContrl.Width() < MyselfOrder.Width())
                 {
                     if (LastParent != transform)
                     {

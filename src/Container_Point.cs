@@ -66,7 +66,7 @@ public class Container_Point : Container
                         Vector3 target = MyselfOrder.GetBoundsBottomPoint(collider2d.bounds);
                         if (!UseCenterPoint)
                         {
-                            target.y += orderContrl.Higt() / 2;
+                            target.y += orderContrl.Height() / 2;
                         }
                         else
                        {

@@ -35,7 +35,7 @@ public class Container_basket : Container
         //食物大于容器放不下  小于可以放下
         if (IsAllowType(orderContrl._type))
         {
-            if (Lose_sight_of_Width || orderContrl.With() < MyselfOrder.With())
+            if (Lose_sight_of_Width || orderContrl.Width() < MyselfOrder.Width())
             {
                 if (LastParent != transform)
                 {
@@ -57,7 +57,7 @@ public class Container_basket : Container
                     // Top edge minus half the height hangs the object from the basket rim, not
                     // resting on the bottom.
                     Vector3 FallPostion = new Vector3(orderContrl.position.x
-                    , Top.y - orderContrl.Higt() / 2+( orderContrl.position.y- orderContrl.box.bounds.center.y),transform.position.z);
+                    , Top.y - orderContrl.Height() / 2+( orderContrl.position.y- orderContrl.box.bounds.center.y),transform.position.z);
                     orderContrl.Falled(FallPostion, transform,FallEase);
                     ComeInEvents.Invoke();
                     return;

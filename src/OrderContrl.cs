@@ -587,7 +587,7 @@ public class OrderContrl : ObjProperty
                 // the box height + the pivot's offset from the box centre. Z comes from
                 // SortingOrder, so lower items are drawn in front.
                 Falled(new Vector3(transform.position.x,
-                    y + Higt() / 2 + (transform.position.y - box.bounds.center.y),
+                    y + Height() / 2 + (transform.position.y - box.bounds.center.y),
                     SortingOrder(Vector2.up * y)), y);
             }
             else
@@ -654,7 +654,7 @@ public class OrderContrl : ObjProperty
                                     
                                 transform.position = new Vector3(position.x, position.y, z);
                                 Falled(new Vector3(transform.position.x,
-                                        y + Higt() / 2 + (position.y - box.bounds.center.y),
+                                        y + Height() / 2 + (position.y - box.bounds.center.y),
                                         z), y);
                             }
                             else
@@ -686,7 +686,7 @@ public class OrderContrl : ObjProperty
                 if (!float.IsNegativeInfinity(y))
                 {
                     Falled(new Vector3(transform.position.x,
-                        y + Higt() / 2 + (transform.position.y - box.bounds.center.y),
+                        y + Height() / 2 + (transform.position.y - box.bounds.center.y),
                         SortingOrder(Vector2.up * y)), y);
                 }
                 else
@@ -1892,7 +1892,7 @@ public class OrderContrl : ObjProperty
         return type;
     }
 
-    public float With()
+    public float Width()
     {
         if (box)
         {
@@ -1912,7 +1912,7 @@ public class OrderContrl : ObjProperty
         return float.NaN;
     }
 
-    public float Higt()
+    public float Height()
     {
         return box.bounds.max.y - box.bounds.min.y;
     }

@@ -81,7 +81,7 @@ public class Processmachine : Container
         }
         // Accepts the item only if its type is allowed and it is narrower than this container
         // (unless width is ignored). It must also come from elsewhere and fit under MaxCount.
-        if (IsAllowType(orderContrl._type) && (Lose_sight_of_Width || orderContrl.With() < MyselfOrder.With()) && LastParent != transform && NowCount + 1 <= MaxCount)
+        if (IsAllowType(orderContrl._type) && (Lose_sight_of_Width || orderContrl.Width() < MyselfOrder.Width()) && LastParent != transform && NowCount + 1 <= MaxCount)
         {
             ChildOrder = orderContrl;
             orderContrl.SetParent(transform);
@@ -90,7 +90,7 @@ public class Processmachine : Container
             Vector2 floor = collider2d.bounds.min;
             // Rests the item's collider bottom on this collider's floor: floor y plus half its
             // height, plus the offset from its pivot to its box centre.
-            Vector3 position = new Vector3(orderContrl.transform.position.x, floor.y + orderContrl.Higt() / 2f + (orderContrl.transform.position.y - orderContrl.box.bounds.center.y), transform.position.z);
+            Vector3 position = new Vector3(orderContrl.transform.position.x, floor.y + orderContrl.Height() / 2f + (orderContrl.transform.position.y - orderContrl.box.bounds.center.y), transform.position.z);
             orderContrl.Falled(position, transform, Ease.OutBounce);
         }
         else
