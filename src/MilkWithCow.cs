@@ -38,7 +38,7 @@ public class MilkWithCow : Container
         // Accepts only a cup whose milk sprite is fully transparent, of an allowed type, while
         // below MaxCount.
         if (orderContrl.name.Contains("leglen")&& orderContrl.transform.GetChild(0).GetChild(0).GetComponent<SpriteRenderer>().color.a==0
-            && IsAllowType(orderContrl.Gettype()) && NowCount < MaxCount)
+            && IsAllowType(orderContrl.GetObjType()) && NowCount < MaxCount)
         {
             MyFlurry.LogEvent("马厩挤牛奶");
             ComeInEvents.Invoke();

@@ -16,7 +16,7 @@ public class ObjProperty : MonoBehaviour {
     protected Collider2D Collider2d;
 
 
-    protected bool IsDragon;
+    protected bool HasArmature;
 
     public List<StartParentData> StartData;
 
@@ -42,7 +42,7 @@ public class ObjProperty : MonoBehaviour {
     /// <summary>
     /// Overwrites the entry for an existing key instead of throwing.
     /// </summary>
-    public virtual void _SetDate(string SN, bool IsSleep = false)
+    public virtual void _SetData(string SN, bool IsSleep = false)
     {
         ObjData temp = new ObjData(transform.parent, transform.position, transform.eulerAngles, transform.localScale, IsSleep);
         if (ObjDataDic.ContainsKey(SN))
@@ -61,7 +61,7 @@ public class ObjProperty : MonoBehaviour {
     /// </summary>
     /// <param name="SN"></param>
     /// <returns></returns>
-    public virtual ObjData _GetDate(string SN)
+    public virtual ObjData _GetData(string SN)
     {
         if (ObjDataDic.ContainsKey(SN))
         {
@@ -73,7 +73,7 @@ public class ObjProperty : MonoBehaviour {
         }
     }
 
-    public virtual void _RemoveDate(string Sn)
+    public virtual void _RemoveData(string Sn)
     {
         if (ObjDataDic.ContainsKey(Sn))
         {
@@ -95,15 +95,15 @@ public class ObjData
     public Transform Parent;
     public Vector3 Position;
     public Vector3 eulerAngles;
-    public Vector3 LacalScale;
+    public Vector3 LocalScale;
     public bool IsSleep;
 
-    public ObjData(Transform Parent, Vector3 Position, Vector3 eulerAngles, Vector3 LacalScale, bool IsSleep)
+    public ObjData(Transform Parent, Vector3 Position, Vector3 eulerAngles, Vector3 LocalScale, bool IsSleep)
     {
         this.Parent = Parent;
         this.Position = Position;
         this.eulerAngles = eulerAngles;
-        this.LacalScale = LacalScale;
+        this.LocalScale = LocalScale;
         this.IsSleep = IsSleep;
     }
 }

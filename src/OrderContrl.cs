@@ -215,7 +215,7 @@ public class OrderContrl : ObjProperty
 
         if (GetComponent<UnityArmatureComponent>() != null)
         {
-            IsDragon = true;
+            HasArmature = true;
         }
 
         // Food objects do not look up a ground here, so their linearEquation comes only from
@@ -811,8 +811,8 @@ public class OrderContrl : ObjProperty
                         }
                         
                         Sr.sprite = sprites[0];
-                        // Both the backing type and _type are switched, because Gettype reads one
-                        // and the drop logic reads the other.
+                        // Both the backing type and _type are switched, because GetObjType reads
+                        // one and the drop logic reads the other.
                         type = _type = ObjType.container;
                         transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sprites[0];
                         FitBox();
@@ -947,7 +947,7 @@ public class OrderContrl : ObjProperty
             if (ColliderController.AreaList[i] != null)
             {
                 var tmp = ColliderController.AreaList[i].GetComponentInParent<OrderContrl>();
-                if (tmp != null && tmp.Gettype() == ObjType.food)
+                if (tmp != null && tmp.GetObjType() == ObjType.food)
                 {
                     if (tmp.CanTakeThing && tmp.enabled)
                     {
@@ -974,8 +974,8 @@ public class OrderContrl : ObjProperty
             return true;
         }
 
-        else if (Gettype() != ObjType.container && Gettype() != ObjType.cliff && Gettype() != ObjType.ground &&
-                 Gettype() != ObjType.food && Gettype() != ObjType.animals && Gettype() != ObjType.dinosaur)
+        else if (GetObjType() != ObjType.container && GetObjType() != ObjType.cliff && GetObjType() != ObjType.ground &&
+                 GetObjType() != ObjType.food && GetObjType() != ObjType.animals && GetObjType() != ObjType.dinosaur)
         {
             for (int i = 0; i < humanList.Count; i++)
             {
@@ -1610,7 +1610,7 @@ public class OrderContrl : ObjProperty
         OrderContrl[] foods = FindObjectsOfType<OrderContrl>();
         for (int i = 0; i < foods.Length; i++)
         {
-            if (foods[i].Gettype() == ObjType.food)
+            if (foods[i].GetObjType() == ObjType.food)
             {
                 var head = foods[i].transform.Find("tou");
                 var mouth = foods[i].transform.Find("box/zui");
@@ -1691,7 +1691,7 @@ public class OrderContrl : ObjProperty
             {
                 
                 var contrl = area.GetComponent<OrderContrl>();
-                if (contrl != null && contrl.Gettype() == ObjType.container && contrl.transform != LastParent)
+                if (contrl != null && contrl.GetObjType() == ObjType.container && contrl.transform != LastParent)
                 {
                     
                     Bounds bounds1 = area.bounds;
@@ -1887,7 +1887,7 @@ public class OrderContrl : ObjProperty
 
     #endregion
 
-    public ObjType Gettype()
+    public ObjType GetObjType()
     {
         return type;
     }

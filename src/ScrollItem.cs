@@ -129,7 +129,7 @@ public class ScrollItem : MonoBehaviour
             {
                 if (transform.parent != Grid && !yz.activeSelf)
                 {
-                    order._RemoveDate(transform.root.name);
+                    order._RemoveData(transform.root.name);
                     Drag.Canmove = false;
                     yz.gameObject.SetActive(true);
                     order.enabled = false;//放到里面不会冲突
@@ -193,7 +193,7 @@ public class ScrollItem : MonoBehaviour
     public void ToScene(string sceneName)
     { 
         // Null when no data is saved for this room, so the item stays in the tray.
-        ObjData objData = order._GetDate(sceneName);
+        ObjData objData = order._GetData(sceneName);
         if (objData != null)
         {
  
@@ -215,7 +215,7 @@ public class ScrollItem : MonoBehaviour
             }
             transform.position = objData.Position;
             transform.eulerAngles = objData.eulerAngles;
-            transform.localScale = objData.LacalScale;
+            transform.localScale = objData.LocalScale;
             dragMoveCam.canMove = true;
             character.enabled = true;
             fitScroll.MinusCharacter(transform);
@@ -239,7 +239,7 @@ public class ScrollItem : MonoBehaviour
                 gameObjects[i].layer = 9;
             }
             // Saves placement and sleep state under the current room so ToScene can restore it.
-            order._SetDate(transform.root.name,character.isSleep);
+            order._SetData(transform.root.name,character.isSleep);
             character._Awake();
             transform.eulerAngles = Vector3.zero; 
             Drag.Canmove = false;
@@ -279,7 +279,7 @@ public class ScrollItem : MonoBehaviour
         else
         {
             print("删除了在该场景的数据");
-            order._RemoveDate(transform.root.name);
+            order._RemoveData(transform.root.name);
         }
     }
 }

@@ -207,7 +207,7 @@ public class DragDropTests
         });
         Host.Frame();
         var first = spawner.clone.GetComponent<OrderContrl>();
-        Assert.Equal(ObjType.seed, first.Gettype());
+        Assert.Equal(ObjType.seed, first.GetObjType());
         World.Drop(first, 1, 1, 1.1f);
         Assert.NotSame(first.gameObject, spawner.clone);
         Assert.True(spawner.clone.transform.parent == spawner.transform && World.Printed("effect eat"));
