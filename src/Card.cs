@@ -58,10 +58,9 @@ public class Card : MonoBehaviour
                     AudionManager.GetInstance().PlaySound(24);
                 }
                 RandomPos = Random.insideUnitSphere * Multiple;             
-                // This local time shadows the shuffle timer, and dividing by 14 keeps speed
-                // constant: a 7-unit hop takes 0.5 s.
-                float time = Vector2.Distance(transform.localPosition, RandomPos) / 14;
-                tweener = transform.DOLocalMove(RandomPos, time).OnComplete(() => { tweener = null; });
+                // Dividing by 14 keeps the speed constant: a 7-unit hop takes 0.5 s.
+                float duration = Vector2.Distance(transform.localPosition, RandomPos) / 14;
+                tweener = transform.DOLocalMove(RandomPos, duration).OnComplete(() => { tweener = null; });
             }
         }
         // When the timer ends, wandering stops and the card heads to the slot CardGameMagr
