@@ -189,7 +189,7 @@ public class AdMagr : MonoBehaviour
         if (haveAds == false && Buy.GetInstance().Payed == false)
         {
             isFailed = false;
-            if (GarteviaAds.Instance.IsIntersititalReady())
+            if (GarteviaAds.Instance.IsInterstitialReady())
             {
                 isClose = false;
                 // haveAds is set before the show callback arrives, so Update cannot request a

@@ -157,7 +157,7 @@ public class GarteviaAds : AndroidJavaProxy
     /// <summary>
     /// ads is null until Init runs, so every public call here requires Init first.
     /// </summary>
-    public bool IsIntersititalReady()
+    public bool IsInterstitialReady()
     {
         return ads.Call<bool>("isInterstitialReady");
     }

@@ -110,7 +110,7 @@ public class TestScript : MonoBehaviour
         showInterstitialBtn.onClick.AddListener(() =>
         {
             // Shows only when ready; otherwise the click does nothing.
-            if (GarteviaAds.Instance.IsIntersititalReady())
+            if (GarteviaAds.Instance.IsInterstitialReady())
             {
                 GarteviaAds.Instance.ShowInterstitial();
             }
