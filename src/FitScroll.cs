@@ -30,7 +30,7 @@ public class FitScroll : MonoBehaviour
         {
             width += transform.GetChild(i).GetComponent<RectTransform>().sizeDelta.x;
         }
-        rect.sizeDelta = new Vector2(width + 0, rect.sizeDelta.y);
+        rect.sizeDelta = new Vector2(width, rect.sizeDelta.y);
     }
 
 
