@@ -68,13 +68,7 @@ public class Processmachine : Container
     public override void ComeIn(Transform LastParent, OrderContrl orderContrl)
     {
         StepWithCount();
-        print(string.Concat(new object[]
-        {
-            orderContrl,
-            "要进入",
-            name,
-            "这个容器"
-        }));
+        print(orderContrl + "要进入" + name + "这个容器");
         if (orderContrl == null || MyselfOrder == null)
         {
             Debug.LogError("出现未知重大问题" + name + orderContrl + MyselfOrder);
