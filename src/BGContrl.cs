@@ -85,7 +85,7 @@ public class BGContrl : MonoBehaviour
         Gamma();
         
     }
-    public void WindowsIsDayOrNight(GameObject @object)
+    public void WindowsIsDayOrNight(GameObject window)
     {
         AudionManager.GetInstance().PlaySound(14);
         
@@ -157,41 +157,41 @@ public class BGContrl : MonoBehaviour
         }
     }
 
-    public void LightSwitch_2(GameObject @object)
+    public void LightSwitch_2(GameObject lamp)
     {
         source.Play();
-        @object.SetActive(!@object.activeSelf);
+        lamp.SetActive(!lamp.activeSelf);
         // Lamp steps add on top of the 0.5 night base: 2 × 0.25, 4 × 0.125, 3 × 0.167 ≈ 0.501 and
         // 7 × 0.072 = 0.504 each bring it to about 1. The value is not clamped.
-        SceneContrl.NowLuminance = @object.activeSelf ? SceneContrl.NowLuminance + 0.25f : SceneContrl.NowLuminance - 0.25f;
+        SceneContrl.NowLuminance = lamp.activeSelf ? SceneContrl.NowLuminance + 0.25f : SceneContrl.NowLuminance - 0.25f;
         Gamma();
     }
-    public void LightSwitch_1(GameObject @object)
+    public void LightSwitch_1(GameObject lamp)
     {
         source.Play();
-        @object.SetActive(!@object.activeSelf);
-        SceneContrl.NowLuminance = @object.activeSelf ? SceneContrl.NowLuminance + 0.5f : SceneContrl.NowLuminance - 0.5f;
+        lamp.SetActive(!lamp.activeSelf);
+        SceneContrl.NowLuminance = lamp.activeSelf ? SceneContrl.NowLuminance + 0.5f : SceneContrl.NowLuminance - 0.5f;
         Gamma();
     }
-    public void LightSwitch_3(GameObject @object)
+    public void LightSwitch_3(GameObject lamp)
     {
         source.Play();
-        @object.SetActive(!@object.activeSelf);
-        SceneContrl.NowLuminance = @object.activeSelf ? SceneContrl.NowLuminance + 0.167f : SceneContrl.NowLuminance - 0.167f;
+        lamp.SetActive(!lamp.activeSelf);
+        SceneContrl.NowLuminance = lamp.activeSelf ? SceneContrl.NowLuminance + 0.167f : SceneContrl.NowLuminance - 0.167f;
         Gamma();
     }
-     public void LightSwitch_4(GameObject @object)
+     public void LightSwitch_4(GameObject lamp)
     {
         source.Play();
-        @object.SetActive(!@object.activeSelf);
-        SceneContrl.NowLuminance = @object.activeSelf ? SceneContrl.NowLuminance + 0.125f : SceneContrl.NowLuminance - 0.125f;
+        lamp.SetActive(!lamp.activeSelf);
+        SceneContrl.NowLuminance = lamp.activeSelf ? SceneContrl.NowLuminance + 0.125f : SceneContrl.NowLuminance - 0.125f;
         Gamma();
     }
-     public void LightSwitch_7(GameObject @object)
+     public void LightSwitch_7(GameObject lamp)
     {
         source.Play();
-        @object.SetActive(!@object.activeSelf);
-        SceneContrl.NowLuminance = @object.activeSelf ? SceneContrl.NowLuminance + 0.072f : SceneContrl.NowLuminance - 0.072f;
+        lamp.SetActive(!lamp.activeSelf);
+        SceneContrl.NowLuminance = lamp.activeSelf ? SceneContrl.NowLuminance + 0.072f : SceneContrl.NowLuminance - 0.072f;
         Gamma();
     }
     /// <summary>

@@ -7,10 +7,10 @@ public class FloristOtherEvents : MonoBehaviour
 {
     int Night_State;
     public Sprite[] sprites;
-    public void GameObjectSetActive(GameObject @object)
+    public void GameObjectSetActive(GameObject target)
     {
         // Toggles, so calling it twice leaves the object as it was.
-        @object.SetActive(!@object.activeSelf);
+        target.SetActive(!target.activeSelf);
     }
 
     public void Ad()

@@ -109,9 +109,9 @@ public class WindmillOtherEvents : MonoBehaviour
         }
     }
 
-    public void _SetActive(GameObject @object) {
+    public void _SetActive(GameObject target) {
         // Inverts the object's own active flag, whatever its current state is.
-        @object.SetActive(!@object.activeSelf);
+        target.SetActive(!target.activeSelf);
     }
     public void LogEvent(string EventName) {
         MyFlurry.LogEvent(EventName);
