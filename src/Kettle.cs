@@ -66,12 +66,7 @@ public class Kettle : MonoBehaviour
                     // Turns back upright and stops pouring when not over soil; uprightTween keeps
                     // this from restarting each frame.
                     uprightTween = transform.DORotate(Vector3.zero, 0.3f);
-                    if (Play)
-                    {
-                        Water.SetActive(false);
-                    }
-                    if (pouring != null)
-                        pouring.gameObject.SetActive(false);
+                    StopPouring();
                 }
                    
             }
@@ -86,12 +81,7 @@ public class Kettle : MonoBehaviour
 
         drag.OverEvent.AddListener(() =>
         {
-            if (Play)
-            {
-                Water.SetActive(false);
-            }
-            if (pouring != null)
-                pouring.gameObject.SetActive(false);
+            StopPouring();
             if (uprightTween == null)
             {
                 tiltTween?.Kill();
@@ -100,6 +90,17 @@ public class Kettle : MonoBehaviour
                 uprightTween = transform.DORotate(Vector3.zero, 0.3f);
             }
         });
+    }
+
+    // Hides the water and the pouring effect.
+    void StopPouring()
+    {
+        if (Play)
+        {
+            Water.SetActive(false);
+        }
+        if (pouring != null)
+            pouring.gameObject.SetActive(false);
     }
 
     /// <summary>
